@@ -1,0 +1,32 @@
+using System;
+using Quasalia.Controls.SciChart.LicensingWizard.Services;
+using Quasalia.Framework.Core.Behaviours;
+using Quasalia.Framework.Core.Disposables;
+
+namespace Quasalia.Controls.SciChart.LicensingWizard.Pages
+{
+    /// <summary>
+    /// Copies the activation client's licence state into LicenseInfo once, at construction.
+    /// </summary>
+    public class HomePageFetchLicenseDetailsBehaviour : Behaviour<HomePageViewModel>
+    {
+        public HomePageFetchLicenseDetailsBehaviour(HomePageViewModel target, IActivationClientService activationClient) : base(target)
+        {
+            // IsActivated is taken as the opposite of IsTrial, so a non-trial licence always shows
+            // as activated, even when IsLicenseValid is false.
+            Target.LicenseInfo = new LicenseInfoViewModel()
+            {
+                IsTrial = activationClient.IsTrial,
+                IsActivated = !activationClient.IsTrial,
+                IsLicenseValid = activationClient.IsLicenseValid,
+                SupportExpires = activationClient.ExpiresOn,
+                LicenseType = activationClient.Type,
+                LicensedTo = activationClient.LicensedTo,
+                ProductCode = activationClient.ProductCode,
+                OrderId = activationClient.OrderId,
+                Quantity = activationClient.Quantity,
+                VersionInfo = activationClient.VersionInfo
+            };
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Quasalia.Controls.SciChart.Wpf
+{
+    internal interface AssistantTree
+    {
+        /// <summary>
+        /// Maps one double to another double.
+        /// </summary>
+        double CopyBuilder(double value);
+    }
+}

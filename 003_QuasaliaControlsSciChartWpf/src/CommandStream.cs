@@ -1,0 +1,10 @@
+namespace Quasalia.Controls.SciChart.Wpf
+{
+    internal interface CommandStream
+    {
+        /// <summary>
+        /// Exposes a single DoubleAxisDelta value.
+        /// </summary>
+        DoubleAxisDelta CopyBuilder { get; }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Quasalia.Controls.SciChart.Wpf
+{
+    internal enum FunctionResolver
+    {
+        /// <summary>
+        /// Five-value enum with implicit values 0 through 4.
+        /// </summary>
+        firstFont,
+        currentValues,
+        currentId,
+        containerInstance,
+        lineList
+    }
+}

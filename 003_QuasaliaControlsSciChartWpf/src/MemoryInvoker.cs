@@ -1,0 +1,14 @@
+/*
+ * Generic contract exposing an array of its type and one parameterless action.
+ */
+namespace Quasalia.Controls.SciChart.Wpf
+{
+	internal interface MemoryInvoker<uriInstance>
+	{
+		uriInstance[] ViewReference
+		{
+			get;
+		}
+		void SelectClient();
+	}
+}

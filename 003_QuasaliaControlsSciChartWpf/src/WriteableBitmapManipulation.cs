@@ -1,0 +1,679 @@
+// ReSharper disable InconsistentNaming
+
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Quasalia.Controls.SciChart.Numerics;
+
+namespace Quasalia.Controls.SciChart.Wpf
+{
+    /// <summary>
+    /// Least-squares straight line through the values, with each value's list index used as its X,
+    /// so X runs 0, 1, 2 and so on.
+    /// </summary>
+    internal class LinearTrend
+    {
+        private readonly double _b, _a;
+
+        /// <summary>
+        /// An empty list gives zero counts and the means become NaN. With a single value the
+        /// denominator is zero, so the slope is NaN.
+        /// </summary>
+        public LinearTrend(IList yValues)
+        {
+            double meanX = 0;
+            double meanY = 0;
+
+            var xValuesLength = yValues.Count;
+            for (var i = 0; i < xValuesLength; i++)
+            {
+                meanX += i;
+                // Each element must implement IComparable or the cast throws.
+                meanY += BuilderSettings.bob((IComparable) yValues[i]);
+            }
+            // mean
+            meanX /= yValues.Count;
+            meanY /= yValues.Count;
+
+            // SSxx, SSxy
+            double SSxx = 0, SSxy = 0;
+            for (var i = 0; i < xValuesLength; i++)
+            {
+                // Despite the names, SSxx collects the cross products and SSxy the squared X
+                // deviations. Their ratio on the next line is therefore the usual slope SSxy/SSxx.
+                SSxx += (i - meanX)*(BuilderSettings.bob((IComparable) yValues[i]) - meanY);
+                SSxy += Math.Pow(i - meanX, 2);
+            }
+
+            // Example: for values 1, 3, 5, meanX is 1 and meanY is 3. The cross-product sum is 4
+            // and the squared sum is 2, giving a slope of 2 and an intercept of 1.
+            _a = SSxx/SSxy;
+            // Slope reads _a, so this must follow the assignment above.
+            _b = meanY - Slope*meanX;
+        }
+
+        public double ValueAt(double x)
+        {
+            return _a*x + _b;
+        }
+
+        public double Intercept
+        {
+            get
+            {
+                return _b;
+            }
+        }
+
+        public double Slope
+        {
+            get
+            {
+                return _a;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Arithmetic for double values. Invalid values are those for which PackageContext.JoinControl
+    /// returns true, and Max and Min skip them.
+    /// </summary>
+    internal sealed class DoubleMath : ComponentEventArgs<double>
+    {
+        public double MaxValue
+        {
+            get
+            {
+                return double.MaxValue;
+            }
+        }
+
+        public double MinValue
+        {
+            get
+            {
+                return double.MinValue;
+            }
+        }
+
+        public double Zero
+        {
+            get
+            {
+                return 0.0;
+            }
+        }
+
+        public double Max(double x, double y)
+        {
+            // If one argument is invalid the other is returned, so it never wins the comparison.
+            // If both are invalid, y comes back.
+            if (PackageContext.JoinControl(x)) return y;
+
+            if (PackageContext.JoinControl(y))
+                return x;
+
+            if (x > y)
+            {
+                return x;
+            }
+            return y;
+        }
+
+        public double Min(double x, double y)
+        {
+            if (PackageContext.JoinControl(x)) return y;
+
+            if (PackageContext.JoinControl(y))
+                return x;
+
+            if (x < y)
+            {
+                return x;
+            }
+            return y;
+        }
+
+        public double MinMax(double x, double y, double value)
+        {
+            var min = Min(y, value);
+            var max = Max(y, value);
+
+            if (min.CompareTo(x) <= 0)
+                return max;
+
+            return min;
+        }
+
+        public bool IsInvalid(double x)
+        {
+            return PackageContext.JoinControl(x);
+        }
+
+        public double Subtract(double x, double y)
+        {
+            return x - y;
+        }
+
+        public double Abs(double x)
+        {
+            return Math.Abs(x);
+        }
+
+        public double ToDouble(double x)
+        {
+            return x;
+        }
+
+        public double Multiply(double x, double y)
+        {
+            return x*y;
+        }
+
+        public double Add(double x, double y)
+        {
+            return x + y;
+        }
+
+        public double Increment(ref double x)
+        {
+            return x = x + 1;
+        }
+
+        public double Decrement(ref double x)
+        {
+            return x = x - 1;
+        }
+    }
+
+    /// <summary>
+    /// Arithmetic for float values. NaN counts as invalid and is skipped by Max and Min.
+    /// </summary>
+    internal sealed class SingleMath : ComponentEventArgs<float>
+    {
+        public float MaxValue
+        {
+            get
+            {
+                return float.MaxValue;
+            }
+        }
+
+        public float MinValue
+        {
+            get
+            {
+                return float.MinValue;
+            }
+        }
+
+        public float Zero
+        {
+            get
+            {
+                return 0.0f;
+            }
+        }
+
+        public float Max(float x, float y)
+        {
+            if (IsInvalid(x)) return y;
+
+            if (IsInvalid(y))
+                return x;
+
+            if (x > y)
+            {
+                return x;
+            }
+            return y;
+        }
+
+        public float Min(float x, float y)
+        {
+            if (IsInvalid(x)) return y;
+
+            if (IsInvalid(y))
+                return x;
+
+            if (x < y)
+            {
+                return x;
+            }
+            return y;
+        }
+
+        public float MinMax(float x, float y, float value)
+        {
+            var min = Min(y, value);
+            var max = Max(y, value);
+
+            if (min.CompareTo(x) <= 0)
+                return max;
+
+            return min;
+        }
+
+        public bool IsInvalid(float x)
+        {
+            // Only NaN compares unequal to itself.
+            return !(x == x);
+        }
+
+        public float Subtract(float x, float y)
+        {
+            return x - y;
+        }
+
+        public float Abs(float x)
+        {
+            return Math.Abs(x);
+        }
+
+        public double ToDouble(float x)
+        {
+            return x;
+        }
+
+        public float Multiply(float x, float y)
+        {
+            return x*y;
+        }
+
+        public float Multiply(float x, double y)
+        {
+            // The product is done in double and rounded back to float, which can yield infinity
+            // for large results.
+            return (float)(x*y);
+        }
+
+        public float Add(float x, float y)
+        {
+            return x + y;
+        }
+
+        public float Increment(ref float x)
+        {
+            return x = x + 1;
+        }
+
+        public float Decrement(ref float x)
+        {
+            return x = x - 1;
+        }
+    }
+
+    /// <summary>
+    /// One shared math instance per supported value type, looked up by the generic argument.
+    /// </summary>
+    internal static class MathFactory
+    {
+        private static readonly SingleMath _singleMath = new SingleMath();
+        private static readonly DoubleMath _doubleMath = new DoubleMath();
+        private static readonly Int32Math _int32Math = new Int32Math();
+        private static readonly Int64Math _int64Math = new Int64Math();
+        private static readonly BookmarkEditor _dateTimeMath = new BookmarkEditor();
+        private static readonly TimeSpanMath _timeSpanMath = new TimeSpanMath();
+        private static readonly PathCollection _decimalMath = new PathCollection();
+        private static readonly UInt16Math _uint16Math = new UInt16Math();
+        private static readonly Int16Math _int16Math = new Int16Math();
+        private static readonly UInt32Math _uint32Math = new UInt32Math();
+        private static readonly UInt64Math _uint64Math = new UInt64Math();
+        private static readonly SByteMath _sbyteMath = new SByteMath();
+        private static readonly OutlineStream _byteMath = new OutlineStream();
+
+        /// <summary>
+        /// Each instance must implement ComponentEventArgs&lt;T&gt; for the type it is keyed by, or
+        /// the cast in FindMath throws InvalidCastException.
+        /// </summary>
+        private static readonly IDictionary<Type, object> _mathByType = new Dictionary<Type, object>
+        { 
+            { typeof(double), _doubleMath },
+            { typeof(DateTime), _dateTimeMath },
+            { typeof(float), _singleMath },
+            { typeof(int), _int32Math },
+            { typeof(long), _int64Math },
+            { typeof(decimal), _decimalMath },
+            { typeof(TimeSpan), _timeSpanMath },
+            { typeof(short), _int16Math },
+            { typeof(ushort), _uint16Math },
+            { typeof(sbyte), _sbyteMath },
+            { typeof(ulong), _uint64Math },
+            { typeof(uint), _uint32Math },
+            { typeof(byte), _byteMath },
+        };
+
+        internal static ComponentEventArgs<T> GetMath<T>()
+        {
+            var ops = FindMath<T>();
+            if (ops != null)
+                return ops;
+
+            // Unlike FindMath, an unsupported type is an error here rather than null.
+            throw new NotSupportedException("Type: " + typeof(T));
+        }
+
+        internal static ComponentEventArgs<T> FindMath<T>()
+        {
+            var type = typeof(T);
+            object result;
+
+            return _mathByType.TryGetValue(type, out result)
+                       ? (ComponentEventArgs<T>) result
+                       : null;
+        }
+    }
+
+    internal sealed class Int32Math : ComponentEventArgs<int>
+    {
+        public int MaxValue
+        {
+            get
+            {
+                return int.MaxValue;
+            }
+        }
+
+        public int MinValue
+        {
+            get
+            {
+                return int.MinValue;
+            }
+        }
+
+        public int Zero
+        {
+            get
+            {
+                return 0;
+            }
+        }
+
+        public int Max(int x, int y)
+        {
+            if (x > y)
+                return x;
+            return y;
+        }
+
+        public int Min(int x, int y)
+        {
+            if (x < y)
+                return x;
+            return y;
+        }
+
+        public int MinMax(int x, int y, int value)
+        {
+            var min = Min(y, value);
+            var max = Max(y, value);
+
+            if (min.CompareTo(x) <= 0)
+                return max;
+
+            return min;
+        }
+
+        public bool IsInvalid(int x)
+        {
+            return false;
+        }
+
+        public int Subtract(int x, int y)
+        {
+            return x - y;
+        }
+
+        public int Abs(int x)
+        {
+            return Math.Abs(x);
+        }
+
+        public double ToDouble(int x)
+        {
+            return x;
+        }
+
+        public int Multiply(int x, int y)
+        {
+            return x * y;
+        }
+
+        public int Multiply(int x, double y)
+        {
+            return (int)(x * y);
+        }
+
+        public int Add(int x, int y)
+        {
+            return x + y;
+        }
+
+        public int Increment(ref int x)
+        {
+            return x = x + 1;
+        }
+
+        public int Decrement(ref int x)
+        {
+            return x = x - 1;
+        }
+    }
+
+    internal sealed class Int64Math : ComponentEventArgs<long>
+    {
+        public long MaxValue
+        {
+            get
+            {
+                return long.MaxValue;
+            }
+        }
+
+        public long MinValue
+        {
+            get
+            {
+                return long.MinValue;
+            }
+        }
+
+        public long Zero
+        {
+            get
+            {
+                return 0;
+            }
+        }
+
+        public long Max(long x, long y)
+        {
+            if (x > y)
+                return x;
+            return y;
+        }
+
+        public long Min(long x, long y)
+        {
+            if (x < y)
+                return x;
+            return y;
+        }
+
+        public long MinMax(long x, long y, long value)
+        {
+            var min = Min(y, value);
+            var max = Max(y, value);
+
+            if (min.CompareTo(x) <= 0)
+                return max;
+
+            return min;
+        }
+
+        public bool IsInvalid(long x)
+        {
+            return false;
+        }
+
+        public long Subtract(long x, long y)
+        {
+            return x - y;
+        }
+
+        public long Abs(long x)
+        {
+            return Math.Abs(x);
+        }
+
+        public double ToDouble(long x)
+        {
+            return x;
+        }
+
+        public long Multiply(long x, long y)
+        {
+            return x * y;
+        }
+
+        public long Multiply(long x, double y)
+        {
+            return (long)(x * y);
+        }
+
+        public long Add(long x, long y)
+        {
+            return x + y;
+        }
+
+        public long Increment(ref long x)
+        {
+            return x = x + 1;
+        }
+
+        public long Decrement(ref long x)
+        {
+            return x = x - 1;
+        }
+    }
+
+    internal abstract class DeltaCalculatorBase : IDeltaCalculator
+    {
+        private const uint DefaultMinorsPerMajor = 10;
+
+        protected DeltaCalculatorBase()
+        {
+        }
+
+        /// <summary>
+        /// The range is reduced to doubles before the spacing is worked out, so every value type
+        /// shares one algorithm.
+        /// </summary>
+        public IAxisDelta<double> CalculateDelta(double minValue, double maxValue, int pixelsPerMajor, uint minorsPerMajor = DefaultMinorsPerMajor)
+        {
+            BuilderInfo.CopyBuilder(minValue);
+            BuilderInfo.CopyBuilder(maxValue);
+            var result = GetAxisDeltaCalculator(minValue, maxValue, pixelsPerMajor, minorsPerMajor);
+            return result.AxisDelta;
+        }
+
+        /// <summary>
+        /// Subclasses override this to choose the spacing algorithm. By default a ProcessSerializer
+        /// is used.
+        /// </summary>
+        protected virtual CommandStream GetAxisDeltaCalculator(double minValue, double maxValue, int pixelsPerMajor, uint minorsPerMajor)
+        {
+            return new ProcessSerializer(minValue, maxValue, pixelsPerMajor, minorsPerMajor);
+        }
+
+        IAxisDelta IDeltaCalculator.GetDeltaFromRange(IComparable minValue, IComparable maxValue, int pixelsPerMajor, uint minorsPerMajor)
+        {
+            return CalculateDelta(BuilderSettings.bob(minValue), BuilderSettings.bob(maxValue), pixelsPerMajor, minorsPerMajor);
+        }
+    }
+
+    internal class LogarithmicDeltaCalculator : DeltaCalculatorBase
+    {
+        private static DeltaCalculatorBase _instance;
+        protected LogarithmicDeltaCalculator() { }
+
+        // ReSharper disable once InconsistentNaming
+        internal static DeltaCalculatorBase Instance
+        {
+            // Lazily created without locking, so concurrent first access can create more than one
+            // instance.
+            get { return _instance ?? (_instance = new LogarithmicDeltaCalculator()); }
+        }
+
+        protected override CommandStream GetAxisDeltaCalculator(double minValue, double maxValue, int pixelsPerMajor, uint minorsPerMajor)
+        {
+            return new DoubleAxisDeltaCalculator(minValue, maxValue, pixelsPerMajor, minorsPerMajor);
+        }
+    }
+
+    internal class DoubleAxisDeltaCalculator : CommandStream
+    {
+        private readonly int _pixelsPerMajor;
+        /// <summary>
+        /// This field is static, so each new calculator overwrites the value for all of them.
+        /// </summary>
+        private static uint _minorsPerMajor;
+
+        private DoubleRange _majorDeltaRange;
+
+        private double _delta;
+        private double _minorDelta;
+
+        internal DoubleAxisDeltaCalculator(double minValue, double maxValue, int pixelWidth, uint minorsPerMajor = 10)
+        {
+            // A width below one pixel would make the minor delta divide by zero or turn negative.
+            if (pixelWidth < 1)
+            {
+                throw new ArgumentException("Axis width in device units can't be less than 1px");
+            }
+            _pixelsPerMajor = pixelWidth;
+            _minorsPerMajor = minorsPerMajor;
+
+            Calculate(minValue, maxValue);
+        }
+
+        public DoubleAxisDelta AxisDelta
+        {
+            get { return new DoubleAxisDelta(_minorDelta, _delta); }
+        }
+
+        internal DoubleRange MajorDeltaRange
+        {
+            get { return _majorDeltaRange; }
+        }
+
+        private void Calculate(double min, double max)
+        {
+            // The ranges are in log10 decades. For min 1 and max 1000, maxLog10 is 3 and minLog10
+            // is 0.
+            var maxLog10 = Math.Ceiling(Math.Log10(max));
+            var minLog10 = Math.Floor(Math.Log10(Math.Abs(min)));
+
+            // At least one decade is always counted. With the example above this gives 3, so
+            // minDelta is 1000/1000 = 1 and the major range is 1 to 1000.
+            var numberOfMinorPowerOf10 = Math.Max(Math.Abs(Math.Sign(min) == -1 ? maxLog10 + minLog10 : maxLog10 - minLog10), 1);
+            var maxPowerOf10 = Math.Pow(10, maxLog10);
+            var minDelta = maxPowerOf10/Math.Pow(10, numberOfMinorPowerOf10);
+            _majorDeltaRange = new DoubleRange(minDelta, maxPowerOf10);
+
+            _delta = AutoDelta(minLog10, maxLog10, _minorsPerMajor);
+            // The minor delta is the major delta divided by the pixel width passed in, not by the
+            // minor count.
+            _minorDelta = _delta/_pixelsPerMajor;
+        }
+
+        private static double AutoDelta(double min, double max, uint minorsPerMajor)
+        {
+            var ideal = PackageContext.bnu(Math.Abs(max - min)/minorsPerMajor);
+            const int log10 = 1;
+            // The exponent is at least 1, so the major delta is never below 10.
+            return Math.Pow(10, Math.Max(log10, ideal));
+        }
+    }
+}

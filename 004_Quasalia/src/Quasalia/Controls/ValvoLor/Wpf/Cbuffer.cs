@@ -1,0 +1,148 @@
+using System.Runtime.InteropServices;
+using SharpDX;
+
+namespace Quasalia.Controls.ValvoLor.Wpf
+{
+    /// <summary>
+    /// Per-draw shader constants: colour, the viewport size in currentId/containerInstance, and a
+    /// rectangle or sprite size in lastNames/logCount/lineList/parentQuery; the layout has to match
+    /// the shader's constant buffer.
+    /// </summary>
+    [StructLayout(LayoutKind.Explicit, Size = 48)]
+    internal struct ToolbarDesigner
+    {
+        [FieldOffset(0)]
+        public Vector4 firstFont;
+        [FieldOffset(16)]
+        public float er;
+        [FieldOffset(20)]
+        public float currentValues;
+        [FieldOffset(24)]
+        public float currentId;
+        [FieldOffset(28)]
+        public float containerInstance;
+        [FieldOffset(32)]
+        public float lineList;
+        [FieldOffset(36)]
+        public float parentQuery;
+        [FieldOffset(40)]
+        public float lastNames;
+        [FieldOffset(44)]
+        public float logCount;
+        /// <summary>
+        /// This field begins at offset 48 while the declared size is 48, so it lies past the stated
+        /// end.
+        /// </summary>
+        [FieldOffset(48)]
+        public Vector4 es;
+
+        /// <summary>
+        /// Field-by-field equality over all fields except es, which is why equality and the hash
+        /// both leave it out.
+        /// </summary>
+        public bool CopyBuilder(ToolbarDesigner other)
+        {
+            return other.firstFont.Equals(this.firstFont)
+                   && other.er.Equals(er)
+                   && other.currentValues.Equals(currentValues)
+                   && other.currentId.Equals(currentId)
+                   && other.containerInstance.Equals(containerInstance)
+                   && other.lineList.Equals(lineList)
+                   && other.parentQuery.Equals(parentQuery)
+                   && other.lastNames.Equals(lastNames)
+                   && other.logCount.Equals(logCount);
+        }
+
+        /// <summary>
+        /// Multiply by 397 and XOR, over the same fields as equality, so equal values hash alike.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            var hashCode = firstFont.GetHashCode();
+            hashCode = (hashCode * 397) ^ er.GetHashCode();
+            hashCode = (hashCode * 397) ^ currentValues.GetHashCode();
+            hashCode = (hashCode * 397) ^ currentId.GetHashCode();
+            hashCode = (hashCode * 397) ^ containerInstance.GetHashCode();
+            hashCode = (hashCode * 397) ^ lineList.GetHashCode();
+            hashCode = (hashCode * 397) ^ parentQuery.GetHashCode();
+            hashCode = (hashCode * 397) ^ lastNames.GetHashCode();
+            hashCode = (hashCode * 397) ^ logCount.GetHashCode();
+            return hashCode;
+        }
+
+        public override bool Equals(object obj)
+        {
+            if (ReferenceEquals(null, obj))
+            {
+                return false;
+            }
+            return obj is ToolbarDesigner && CopyBuilder((ToolbarDesigner)obj);
+        }
+    }
+
+    /// <summary>
+    /// Matrix constants in five 64-byte 4x4 slots followed by four 16-byte vectors, 384 bytes in
+    /// all, matching the shader's layout.
+    /// </summary>
+    [StructLayout(LayoutKind.Explicit, Size = 384)]
+    internal struct DatabaseStack
+    {
+        [FieldOffset(0)]
+        public Matrix firstFont;
+        [FieldOffset(64)]
+        public Matrix currentValues;
+        [FieldOffset(128)]
+        public Matrix currentId;
+        [FieldOffset(192)]
+        public Matrix containerInstance;
+        [FieldOffset(256)]
+        public Matrix lineList;
+        [FieldOffset(320)]
+        public Vector4 et;
+        [FieldOffset(336)]
+        public Vector4 eu;
+        [FieldOffset(352)]
+        public Vector4 ev;
+        [FieldOffset(368)]
+        public Vector4 ew;
+
+        /// <summary>
+        /// Compares every field, so any changed matrix or vector counts as different.
+        /// </summary>
+        public bool CopyBuilder(DatabaseStack other)
+        {
+            return other.firstFont.Equals(this.firstFont) 
+                   && other.currentValues.Equals(currentValues)
+                   && other.currentId.Equals(currentId)
+                   && other.containerInstance.Equals(containerInstance) 
+                   && other.lineList.Equals(lineList)
+                   && other.et.Equals(et) 
+                   && other.eu.Equals(eu) 
+                   && other.ev.Equals(ev)
+                   && other.ew.Equals(ew);
+        }
+
+        public override int GetHashCode()
+        {
+            var hashCode = firstFont.GetHashCode();
+            hashCode = (hashCode * 397) ^ currentValues.GetHashCode();
+            hashCode = (hashCode * 397) ^ currentId.GetHashCode();
+            hashCode = (hashCode * 397) ^ containerInstance.GetHashCode();
+            hashCode = (hashCode * 397) ^ lineList.GetHashCode();
+            hashCode = (hashCode * 397) ^ et.GetHashCode();
+            hashCode = (hashCode * 397) ^ eu.GetHashCode();
+            hashCode = (hashCode * 397) ^ ev.GetHashCode();
+            hashCode = (hashCode * 397) ^ ew.GetHashCode();
+            return hashCode;
+        }
+
+        public override bool Equals(object obj)
+        {
+            if (ReferenceEquals(null, obj))
+            {
+                return false;
+            }
+            return obj is DatabaseStack && CopyBuilder((DatabaseStack)obj);
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using GalaSoft.MvvmLight.Threading;
+using Microsoft.Practices.Unity;
+using System;
+using System.Windows;
+using Thorlabs.PluginInterfaces;
+using Thorlabs.WPF.S4FC.View;
+
+namespace Thorlabs.WPF.S4FC.Plugin
+{
+    public class S4FCPluginUI : IPluginUI
+    {
+        private bool isStandAlone;
+        ToolBar _toolBar;
+        MainView _mainView;
+
+        /// <summary>
+        /// Needs Application.Current. The shared theme is merged before the plugin theme, so the
+        /// plugin's keys win. Both are merged before the views are built so their styles resolve.
+        /// </summary>
+        public S4FCPluginUI(bool IsStandAlone, UnityServiceLocator LocalServiceLocator)
+        {
+            isStandAlone = IsStandAlone;
+            // Must run on the UI thread, which it captures for later dispatching.
+            DispatcherHelper.Initialize();
+            ResourceDictionary ControlsDictionary = new ResourceDictionary();
+            ControlsDictionary.Source = new Uri("pack://application:,,,/Thorlabs.WPF.SharedLibrary;component/Resources/Theme.xaml", UriKind.Absolute);
+            Application.Current.Resources.MergedDictionaries.Add(ControlsDictionary);
+
+            ResourceDictionary ControlsDictionary1 = new ResourceDictionary();
+            ControlsDictionary1.Source = new Uri("pack://application:,,,/Thorlabs.WPF.S4FC;component/Resources/Theme.xaml", UriKind.Absolute);
+            Application.Current.Resources.MergedDictionaries.Add(ControlsDictionary1);
+            _toolBar = new ToolBar(isStandAlone, LocalServiceLocator);
+            _mainView = new MainView(isStandAlone, LocalServiceLocator);
+        }
+
+        public FrameworkElement GetTopView()
+        {
+            return _toolBar;
+        }
+
+        public FrameworkElement GetMainView()
+        {
+            return _mainView;
+        }
+    }
+}
