@@ -7,7 +7,7 @@ namespace Quasalia.Controls.SciChart.Wpf
     /// <summary>
     /// Contains helpers for rounding <see cref="DateTime"/> values when stepping through a date-time range.
     /// </summary>
-    internal static class DateTimeHelper
+    internal static partial class DateTimeHelper
     {
         /// <summary>
         /// List representing first months of quarters in a year.

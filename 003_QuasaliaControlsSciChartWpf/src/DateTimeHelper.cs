@@ -2,7 +2,7 @@ using System;
 
 namespace Quasalia.Controls.SciChart.Wpf
 {
-    internal static class DateTimeHelper
+    internal static partial class DateTimeHelper
     {
         /// <summary>
         /// Determines whether the specified date is valid, e.g. we can't work with DateTime values outside .NET's range, which is Jan 1 0001 and Dec 31 9999

@@ -6,7 +6,7 @@ using System.Windows;
 
 namespace Quasalia.Controls.SciChart.Wpf
 {
-    internal static class PointUtil
+    internal static partial class PointUtil
     {
         public static Point TransposePoint(float x, float y, bool swapXy)
         {

@@ -14,7 +14,7 @@ using System.Windows;
 
 namespace Quasalia.Controls.SciChart.Wpf
 {
-    internal static class PointUtil
+    internal static partial class PointUtil
     {
         #region Helper structures
 
