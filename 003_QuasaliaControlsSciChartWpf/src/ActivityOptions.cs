@@ -1,7 +1,6 @@
 /*
  * Single-method contract taking one object argument and returning nothing.
  */
-using Quasalia.Controls.SciChart.Visuals.RenderableSeries;
 
 namespace Quasalia.Controls.SciChart.Wpf
 {

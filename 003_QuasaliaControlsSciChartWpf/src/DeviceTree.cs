@@ -17,7 +17,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// <summary>
         /// Months use the average month length, so 12 months come to 365.2425 days.
         /// </summary>
-        internal static TimeSpan TimeSpanMonths(int value)
+        internal static TimeSpan CopyBuilder(int value)
         {
             return TimeSpan.FromDays(value*AverageDaysInMonth);
         }
@@ -25,14 +25,14 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             return TimeSpan.FromDays(value * 7);
         }
-        public static TimeSpan TimeSpanYears(int value)
+        public static TimeSpan BuildMenuItem(int value)
         {
             return TimeSpan.FromDays(value * DeviceTree.AverageDaysInYear);
         }
         /// <summary>
         /// The ticks are compared as doubles through SolutionResolver.IsDoubleEqual.
         /// </summary>
-        public static bool IsEqual(this TimeSpan current, TimeSpan other)
+        public static bool CopyBuilder(this TimeSpan current, TimeSpan other)
         {
             return SolutionResolver.IsDoubleEqual(current.Ticks, other.Ticks);
         }

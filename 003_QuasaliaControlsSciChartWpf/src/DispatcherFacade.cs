@@ -37,7 +37,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// </summary>
         /// <param name="action">An <see cref="Action"/> to perform.</param>
         /// <param name="priority">Indicates in which order the <paramref name="action"/> should be processed.</param>
-        public void BeginInvoke(Action action, DispatcherPriority priority)
+        public void CopyBuilder(Action action, DispatcherPriority priority)
         {
             if (this.dispatcher == null)
             {
@@ -56,7 +56,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// </summary>
         /// <param name="action">An <see cref="Action"/> to be performed.</param>
         /// <param name="priority">The priority according to <see cref="DispatcherPriority"/>.</param>
-        public void Invoke(Action action, DispatcherPriority priority)
+        public void JoinControl(Action action, DispatcherPriority priority)
         {
             // if the synchronization context is null then always execute synchronously, otherwise marshall to the correct thread
             if (this.dispatcher == null || this.dispatcher.CheckAccess())
@@ -67,7 +67,7 @@ namespace Quasalia.Controls.SciChart.Wpf
 
             // From another thread this only queues the action and does not wait for it, so the
             // caller continues before the action has run.
-            this.BeginInvoke(action, priority);
+            this.CopyBuilder(action, priority);
         }
 
         /// <summary>

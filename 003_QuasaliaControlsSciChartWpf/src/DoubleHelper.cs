@@ -73,7 +73,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             // The double is truncated to a long before clamping, so fractional ticks are dropped
             // and out-of-range values end at the DateTime limits.
             var rawTicks = (long) ticks;
-            long clippedTicks = SolutionResolver.JoinControl(rawTicks, DateTime.MinValue.Ticks, DateTime.MaxValue.Ticks);
+            long clippedTicks = MathUtil.Clamp(rawTicks, DateTime.MinValue.Ticks, DateTime.MaxValue.Ticks);
             return new DateTime(clippedTicks);
         }
 

@@ -161,7 +161,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// </summary>
         public bool EnableStream(double value)
         {
-            return Component.SelectClient(value);
+            return DoubleHelper.IsNotANumber(value);
         }
 
 #pragma warning disable 1591

@@ -9,7 +9,7 @@ namespace Quasalia.Controls.SciChart.Wpf
     /// </summary>
     internal sealed class SByteMath : ComponentEventArgs<sbyte>
     {
-        public sbyte MinValue
+        public sbyte CopyBuilder
         {
             get
             {
@@ -17,7 +17,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public sbyte MaxValue
+        public sbyte JoinControl
         {
             get
             {
@@ -25,7 +25,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public sbyte Zero
+        public sbyte BuildMenuItem
         {
             get
             {
@@ -33,14 +33,14 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public sbyte Max(sbyte x, sbyte y)
+        public sbyte ShowOptions(sbyte x, sbyte y)
         {
             if (x > y)
                 return x;
             return y;
         }
 
-        public sbyte Min(sbyte x, sbyte y)
+        public sbyte ResolveGroup(sbyte x, sbyte y)
         {
             if (x < y)
                 return x;
@@ -51,10 +51,10 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// If the smaller of y and value is at or below x, the larger of the two is returned,
         /// otherwise the smaller. For example MinMax(5, 3, 8) gives 8 and MinMax(2, 3, 8) gives 3.
         /// </summary>
-        public sbyte MinMax(sbyte x, sbyte y, sbyte value)
+        public sbyte TestSelection(sbyte x, sbyte y, sbyte value)
         {
-            var min = Min(y, value);
-            var max = Max(y, value);
+            var min = ResolveGroup(y, value);
+            var max = ShowOptions(y, value);
 
             if (min.CompareTo(x) <= 0)
                 return max;
@@ -65,28 +65,28 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// <summary>
         /// Every sbyte is a valid value, so this is always false.
         /// </summary>
-        public bool IsInvalid(sbyte x)
+        public bool PublishStub(sbyte x)
         {
             return false;
         }
 
-        public sbyte Subtract(sbyte x, sbyte y)
+        public sbyte ResolveImage(sbyte x, sbyte y)
         {
             return (sbyte)(x - y);
         }
 
-        public sbyte Abs(sbyte x)
+        public sbyte OpenComponent(sbyte x)
         {
             // Math.Abs(-128) throws OverflowException because 128 does not fit in an sbyte.
             return (sbyte) Math.Abs(x);
         }
 
-        public double ToDouble(sbyte x)
+        public double AttachXmlFile(sbyte x)
         {
             return x;
         }
 
-        public sbyte Multiply(sbyte x, sbyte y)
+        public sbyte AllocateToolbox(sbyte x, sbyte y)
         {
             return (sbyte)(x * y);
         }
@@ -95,22 +95,22 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// The product is computed as a double and then cast, so the fraction is truncated toward
         /// zero, e.g. 7 * 0.5 gives 3.
         /// </summary>
-        public sbyte Multiply(sbyte x, double y)
+        public sbyte AllocateToolbox(sbyte x, double y)
         {
             return (sbyte)(x * y);
         }
 
-        public sbyte Add(sbyte x, sbyte y)
+        public sbyte InsertDeployment(sbyte x, sbyte y)
         {
             return (sbyte)(x + y);
         }
 
-        public sbyte Increment(ref sbyte x)
+        public sbyte ExitReference(ref sbyte x)
         {
             return x = (sbyte) (x + 1);
         }
 
-        public sbyte Decrement(ref sbyte x)
+        public sbyte CopyPane(ref sbyte x)
         {
             return x = (sbyte) (x - 1);
         }
@@ -122,7 +122,7 @@ namespace Quasalia.Controls.SciChart.Wpf
     /// </summary>
     internal sealed class Int16Math : ComponentEventArgs<short>
     {
-        public short MinValue
+        public short CopyBuilder
         {
             get
             {
@@ -130,7 +130,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public short MaxValue
+        public short JoinControl
         {
             get
             {
@@ -138,7 +138,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public short Zero
+        public short BuildMenuItem
         {
             get
             {
@@ -146,24 +146,24 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public short Max(short x, short y)
+        public short ShowOptions(short x, short y)
         {
             if (x > y)
                 return x;
             return y;
         }
 
-        public short Min(short x, short y)
+        public short ResolveGroup(short x, short y)
         {
             if (x < y)
                 return x;
             return y;
         }
 
-        public short MinMax(short x, short y, short value)
+        public short TestSelection(short x, short y, short value)
         {
-            var min = Min(y, value);
-            var max = Max(y, value);
+            var min = ResolveGroup(y, value);
+            var max = ShowOptions(y, value);
 
             if (min.CompareTo(x) <= 0)
                 return max;
@@ -171,49 +171,49 @@ namespace Quasalia.Controls.SciChart.Wpf
             return min;
         }
 
-        public bool IsInvalid(short x)
+        public bool PublishStub(short x)
         {
             return false;
         }
 
-        public short Subtract(short x, short y)
+        public short ResolveImage(short x, short y)
         {
             return (short)(x - y);
         }
 
-        public short Abs(short x)
+        public short OpenComponent(short x)
         {
             // Math.Abs(-32768) throws OverflowException.
             return (short)Math.Abs(x);
         }
 
-        public double ToDouble(short x)
+        public double AttachXmlFile(short x)
         {
             return x;
         }
 
-        public short Multiply(short x, short y)
+        public short AllocateToolbox(short x, short y)
         {
             return (short)(x * y);
         }
 
-        public short Multiply(short x, double y)
+        public short AllocateToolbox(short x, double y)
         {
             // Truncates toward zero after the double product, e.g. -7 * 0.5 gives -3.
             return (short)(x * y);
         }
 
-        public short Add(short x, short y)
+        public short InsertDeployment(short x, short y)
         {
             return (short)(x + y);
         }
 
-        public short Increment(ref short x)
+        public short ExitReference(ref short x)
         {
             return x = (short)(x + 1);
         }
 
-        public short Decrement(ref short x)
+        public short CopyPane(ref short x)
         {
             return x = (short)(x - 1);
         }
@@ -224,7 +224,7 @@ namespace Quasalia.Controls.SciChart.Wpf
     /// </summary>
     internal sealed class TimeSpanMath : ComponentEventArgs<TimeSpan>
     {
-        public TimeSpan MinValue
+        public TimeSpan CopyBuilder
         {
             get
             {
@@ -232,7 +232,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public TimeSpan MaxValue
+        public TimeSpan JoinControl
         {
             get
             {
@@ -240,7 +240,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public TimeSpan Zero
+        public TimeSpan BuildMenuItem
         {
             get
             {
@@ -248,24 +248,24 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public TimeSpan Max(TimeSpan x, TimeSpan y)
+        public TimeSpan ShowOptions(TimeSpan x, TimeSpan y)
         {
             if (x.Ticks > y.Ticks)
                 return x;
             return y;
         }
 
-        public TimeSpan Min(TimeSpan x, TimeSpan y)
+        public TimeSpan ResolveGroup(TimeSpan x, TimeSpan y)
         {
             if (x.Ticks < y.Ticks)
                 return x;
             return y;
         }
 
-        public TimeSpan MinMax(TimeSpan x, TimeSpan y, TimeSpan value)
+        public TimeSpan TestSelection(TimeSpan x, TimeSpan y, TimeSpan value)
         {
-            var min = Min(y, value);
-            var max = Max(y, value);
+            var min = ResolveGroup(y, value);
+            var max = ShowOptions(y, value);
 
             if (min.CompareTo(x) <= 0)
                 return max;
@@ -273,12 +273,12 @@ namespace Quasalia.Controls.SciChart.Wpf
             return min;
         }
 
-        public bool IsInvalid(TimeSpan x)
+        public bool PublishStub(TimeSpan x)
         {
             return false;
         }
 
-        public TimeSpan Subtract(TimeSpan x, TimeSpan y)
+        public TimeSpan ResolveImage(TimeSpan x, TimeSpan y)
         {
             return x - y;
         }
@@ -286,30 +286,30 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// <summary>
         /// Returns x unchanged, so a negative span stays negative.
         /// </summary>
-        public TimeSpan Abs(TimeSpan x)
+        public TimeSpan OpenComponent(TimeSpan x)
         {
             return x;
         }
 
-        public double ToDouble(TimeSpan x)
+        public double AttachXmlFile(TimeSpan x)
         {
             // The double form of a span is its tick count, not seconds.
             return x.Ticks;
         }
 
-        public TimeSpan Multiply(TimeSpan x, TimeSpan y)
+        public TimeSpan AllocateToolbox(TimeSpan x, TimeSpan y)
         {
             // Multiplies the raw tick counts, so units are ticks squared. A long overflow wraps
             // silently in unchecked code.
             return new TimeSpan(x.Ticks * y.Ticks);
         }
 
-        public TimeSpan Multiply(TimeSpan x, double y)
+        public TimeSpan AllocateToolbox(TimeSpan x, double y)
         {
             return new TimeSpan((long)(x.Ticks * y));
         }
 
-        public TimeSpan Add(TimeSpan x, TimeSpan y)
+        public TimeSpan InsertDeployment(TimeSpan x, TimeSpan y)
         {
             return new TimeSpan(x.Ticks + y.Ticks);
         }
@@ -318,12 +318,12 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// Unlike the integer types, x is not written back: the ref argument keeps its value and
         /// only the returned span moves by one tick.
         /// </summary>
-        public TimeSpan Increment(ref TimeSpan x)
+        public TimeSpan ExitReference(ref TimeSpan x)
         {
             return new TimeSpan(x.Ticks + 1);
         }
 
-        public TimeSpan Decrement(ref TimeSpan x)
+        public TimeSpan CopyPane(ref TimeSpan x)
         {
             return new TimeSpan(x.Ticks - 1);
         }
@@ -335,7 +335,7 @@ namespace Quasalia.Controls.SciChart.Wpf
     /// </summary>
     internal sealed class UInt32Math : ComponentEventArgs<uint>
     {
-        public uint MinValue
+        public uint CopyBuilder
         {
             get
             {
@@ -343,7 +343,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public uint MaxValue
+        public uint JoinControl
         {
             get
             {
@@ -351,7 +351,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public uint Zero
+        public uint BuildMenuItem
         {
             get
             {
@@ -359,24 +359,24 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public uint Max(uint x, uint y)
+        public uint ShowOptions(uint x, uint y)
         {
             if (x > y)
                 return x;
             return y;
         }
 
-        public uint Min(uint x, uint y)
+        public uint ResolveGroup(uint x, uint y)
         {
             if (x < y)
                 return x;
             return y;
         }
 
-        public uint MinMax(uint x, uint y, uint value)
+        public uint TestSelection(uint x, uint y, uint value)
         {
-            var min = Min(y, value);
-            var max = Max(y, value);
+            var min = ResolveGroup(y, value);
+            var max = ShowOptions(y, value);
 
             if (min.CompareTo(x) <= 0)
                 return max;
@@ -384,12 +384,12 @@ namespace Quasalia.Controls.SciChart.Wpf
             return min;
         }
 
-        public bool IsInvalid(uint x)
+        public bool PublishStub(uint x)
         {
             return false;
         }
 
-        public uint Subtract(uint x, uint y)
+        public uint ResolveImage(uint x, uint y)
         {
             return x - y;
         }
@@ -397,17 +397,17 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// <summary>
         /// Unsigned values are never negative, so Abs returns x unchanged.
         /// </summary>
-        public uint Abs(uint x)
+        public uint OpenComponent(uint x)
         {
             return x;
         }
 
-        public double ToDouble(uint x)
+        public double AttachXmlFile(uint x)
         {
             return x;
         }
 
-        public uint Multiply(uint x, uint y)
+        public uint AllocateToolbox(uint x, uint y)
         {
             return x * y;
         }
@@ -415,22 +415,22 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// <summary>
         /// x is widened to double for the product, and the result is truncated by the cast.
         /// </summary>
-        public uint Multiply(uint x, double y)
+        public uint AllocateToolbox(uint x, double y)
         {
             return (uint)(x * y);
         }
 
-        public uint Add(uint x, uint y)
+        public uint InsertDeployment(uint x, uint y)
         {
             return x + y;
         }
 
-        public uint Increment(ref uint x)
+        public uint ExitReference(ref uint x)
         {
             return x = x + 1;
         }
 
-        public uint Decrement(ref uint x)
+        public uint CopyPane(ref uint x)
         {
             return x = x - 1;
         }
@@ -441,7 +441,7 @@ namespace Quasalia.Controls.SciChart.Wpf
     /// </summary>
     internal sealed class UInt64Math : ComponentEventArgs<ulong>
     {
-        public ulong MinValue
+        public ulong CopyBuilder
         {
             get
             {
@@ -449,7 +449,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public ulong MaxValue
+        public ulong JoinControl
         {
             get
             {
@@ -457,7 +457,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public ulong Zero
+        public ulong BuildMenuItem
         {
             get
             {
@@ -465,24 +465,24 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public ulong Max(ulong x, ulong y)
+        public ulong ShowOptions(ulong x, ulong y)
         {
             if (x > y)
                 return x;
             return y;
         }
 
-        public ulong Min(ulong x, ulong y)
+        public ulong ResolveGroup(ulong x, ulong y)
         {
             if (x < y)
                 return x;
             return y;
         }
 
-        public ulong MinMax(ulong x, ulong y, ulong value)
+        public ulong TestSelection(ulong x, ulong y, ulong value)
         {
-            var min = Min(y, value);
-            var max = Max(y, value);
+            var min = ResolveGroup(y, value);
+            var max = ShowOptions(y, value);
 
             if (min.CompareTo(x) <= 0)
                 return max;
@@ -490,48 +490,48 @@ namespace Quasalia.Controls.SciChart.Wpf
             return min;
         }
 
-        public bool IsInvalid(ulong x)
+        public bool PublishStub(ulong x)
         {
             return false;
         }
 
-        public ulong Subtract(ulong x, ulong y)
+        public ulong ResolveImage(ulong x, ulong y)
         {
             return x - y;
         }
 
-        public ulong Abs(ulong x)
+        public ulong OpenComponent(ulong x)
         {
             return x;
         }
 
-        public double ToDouble(ulong x)
+        public double AttachXmlFile(ulong x)
         {
             // Values above 2^53 lose precision when converted to double.
             return x;
         }
 
-        public ulong Multiply(ulong x, ulong y)
+        public ulong AllocateToolbox(ulong x, ulong y)
         {
             return x * y;
         }
 
-        public ulong Multiply(ulong x, double y)
+        public ulong AllocateToolbox(ulong x, double y)
         {
             return (ulong)(x * y);
         }
 
-        public ulong Add(ulong x, ulong y)
+        public ulong InsertDeployment(ulong x, ulong y)
         {
             return x + y;
         }
 
-        public ulong Increment(ref ulong x)
+        public ulong ExitReference(ref ulong x)
         {
             return x = x + 1;
         }
 
-        public ulong Decrement(ref ulong x)
+        public ulong CopyPane(ref ulong x)
         {
             return x = x - 1;
         }
@@ -542,7 +542,7 @@ namespace Quasalia.Controls.SciChart.Wpf
     /// </summary>
     internal sealed class UInt16Math : ComponentEventArgs<ushort>
     {
-        public ushort MinValue
+        public ushort CopyBuilder
         {
             get
             {
@@ -550,7 +550,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public ushort MaxValue
+        public ushort JoinControl
         {
             get
             {
@@ -558,7 +558,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public ushort Zero
+        public ushort BuildMenuItem
         {
             get
             {
@@ -566,24 +566,24 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public ushort Max(ushort x, ushort y)
+        public ushort ShowOptions(ushort x, ushort y)
         {
             if (x > y)
                 return x;
             return y;
         }
 
-        public ushort Min(ushort x, ushort y)
+        public ushort ResolveGroup(ushort x, ushort y)
         {
             if (x < y)
                 return x;
             return y;
         }
 
-        public ushort MinMax(ushort x, ushort y, ushort value)
+        public ushort TestSelection(ushort x, ushort y, ushort value)
         {
-            var min = Min(y, value);
-            var max = Max(y, value);
+            var min = ResolveGroup(y, value);
+            var max = ShowOptions(y, value);
 
             if (min.CompareTo(x) <= 0)
                 return max;
@@ -591,47 +591,47 @@ namespace Quasalia.Controls.SciChart.Wpf
             return min;
         }
 
-        public bool IsInvalid(ushort x)
+        public bool PublishStub(ushort x)
         {
             return false;
         }
 
-        public ushort Subtract(ushort x, ushort y)
+        public ushort ResolveImage(ushort x, ushort y)
         {
             return (ushort)(x - y);
         }
 
-        public ushort Abs(ushort x)
+        public ushort OpenComponent(ushort x)
         {
             return x;
         }
 
-        public double ToDouble(ushort x)
+        public double AttachXmlFile(ushort x)
         {
             return x;
         }
 
-        public ushort Multiply(ushort x, ushort y)
+        public ushort AllocateToolbox(ushort x, ushort y)
         {
             return (ushort)(x * y);
         }
 
-        public ushort Multiply(ushort x, double y)
+        public ushort AllocateToolbox(ushort x, double y)
         {
             return (ushort)(x * y);
         }
 
-        public ushort Add(ushort x, ushort y)
+        public ushort InsertDeployment(ushort x, ushort y)
         {
             return (ushort)(x + y);
         }
 
-        public ushort Increment(ref ushort x)
+        public ushort ExitReference(ref ushort x)
         {
             return x = (ushort)(x + 1);
         }
 
-        public ushort Decrement(ref ushort x)
+        public ushort CopyPane(ref ushort x)
         {
             return x = (ushort)(x - 1);
         }

@@ -306,7 +306,7 @@ namespace Quasalia.Controls.SciChart.Wpf
     /// <summary>
     /// One shared math instance per supported value type, looked up by the generic argument.
     /// </summary>
-    internal static class MathFactory
+    internal static class MethodList
     {
         private static readonly SingleMath _singleMath = new SingleMath();
         private static readonly DoubleMath _doubleMath = new DoubleMath();
@@ -343,9 +343,9 @@ namespace Quasalia.Controls.SciChart.Wpf
             { typeof(byte), _byteMath },
         };
 
-        internal static ComponentEventArgs<T> GetMath<T>()
+        internal static ComponentEventArgs<T> CopyBuilder<T>()
         {
-            var ops = FindMath<T>();
+            var ops = JoinControl<T>();
             if (ops != null)
                 return ops;
 
@@ -353,7 +353,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             throw new NotSupportedException("Type: " + typeof(T));
         }
 
-        internal static ComponentEventArgs<T> FindMath<T>()
+        internal static ComponentEventArgs<T> JoinControl<T>()
         {
             var type = typeof(T);
             object result;
