@@ -17,6 +17,6 @@ namespace Quasalia.Controls.SciChart.Wpf
         Model.DataSeries.IPoint2DSeries,
         Model.DataSeries.IPointSeries
     {
-        OutlineSite<double> BuildMenuItem { get; }
+        SymbolLoader<double> BuildMenuItem { get; }
     }
 }

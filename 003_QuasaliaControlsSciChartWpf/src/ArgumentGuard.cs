@@ -6,7 +6,7 @@ namespace Quasalia.Controls.SciChart.Wpf
     /// <summary>
     /// Contains guard clauses.
     /// </summary>
-    internal static class ArgumentGuard
+    internal static class BuilderInfo
     {
         /// <summary>
         /// Throws an exception if given condition is false.
@@ -27,7 +27,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// </summary>
         /// <param name="value">The instance to be checked.</param>
         /// <param name="paramName">Parameter name.</param>
-        internal static void NotNull(object value, string paramName)
+        internal static void CopyBuilder(object value, string paramName)
         {
             if (value == null)
             {

@@ -8,11 +8,11 @@ namespace Quasalia.Controls.SciChart.Wpf
     [Flags]
     internal enum AssemblyStream
     {
-        firstFont = 1,
-        currentValues = 2,
-        currentId = 4,
-        containerInstance = 8,
-        lineList = 16, // 0x00000010
-        parentQuery = 32, // 0x00000020
+        IsCategoryAxis = 1,
+        IsLogarithmicAxis = 2,
+        IsXAxis = 4,
+        IsYAxis = 8,
+        IsHorizontalAxis = 16, // 0x00000010
+        FlippedCoordinates = 32, // 0x00000020
     }
 }

@@ -59,7 +59,7 @@ namespace Quasalia.Controls.SciChart.Wpf
                 // Convert rounds fractional numbers to the nearest even value, so 2.5 becomes 2
                 // ticks, and throws OverflowException for values outside the long range.
                 long longValue = (long)System.Convert.ChangeType(value, typeof(long), CultureInfo.InvariantCulture);
-                var ticks = Method.SelectClient(longValue, DateTime.MinValue.Ticks, DateTime.MaxValue.Ticks);
+                var ticks = MathUtil.Clamp(longValue, DateTime.MinValue.Ticks, DateTime.MaxValue.Ticks);
                 return new DateTime(ticks);
             }
             else
@@ -83,7 +83,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             else if (IsRealNumber(value))
             {
                 long longValue = (long)System.Convert.ChangeType(value, typeof(long), CultureInfo.InvariantCulture);
-                var ticks = Method.SelectClient(longValue, TimeSpan.MinValue.Ticks, TimeSpan.MaxValue.Ticks);
+                var ticks = MathUtil.Clamp(longValue, TimeSpan.MinValue.Ticks, TimeSpan.MaxValue.Ticks);
                 return new TimeSpan(ticks);
             }
             else

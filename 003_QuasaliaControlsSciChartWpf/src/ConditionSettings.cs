@@ -7,7 +7,7 @@ namespace Quasalia.Controls.SciChart.Wpf
     /// </summary>
     internal interface ConditionSettings : IPointSeries
     {
-        OutlineSite<double> JoinControl { get; }
+        SymbolLoader<double> JoinControl { get; }
         int XBaseIndex { get; }
     }
 }

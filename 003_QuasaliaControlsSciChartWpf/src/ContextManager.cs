@@ -20,10 +20,10 @@ namespace Quasalia.Controls.SciChart.Wpf
             IList<double> key;
             if (isCategoryAxis == false)
             {
-                key = ActivatorOptions.ViewReference<TX>(xList);
+                key = LineSite.CopyBuilder<TX>(xList);
                 symbolLoader = EnumerableExtensions.ViewReference<double>(key, indexRange, true);
             }
-            IList<double> key2 = ActivatorOptions.ViewReference<TY>(yList);
+            IList<double> key2 = LineSite.CopyBuilder<TY>(yList);
             SymbolLoader<double> symbolLoader2 = EnumerableExtensions.ViewReference<double>(key2, indexRange, true);
             this.GenerateAssembly(symbolLoader, symbolLoader2, indexRange.Min);
         }

@@ -61,7 +61,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// the line apart from real values.
         /// </summary>
         private static bool CopyBuilder<TX, TY>(
-            ComponentEventArgs<TX> xConverter, ComponentEventArgs<TY> yConverter, OutlineSite<TX> xValues, OutlineSite<TY> yValues,
+            ComponentEventArgs<TX> xConverter, ComponentEventArgs<TY> yConverter, SymbolLoader<TX> xValues, SymbolLoader<TY> yValues,
             int startIndex, int maxCount, double bucketEnd, out double yMin, out double yMax, out int pointCount)
             where TX : IComparable where TY : IComparable
         {
@@ -170,15 +170,15 @@ namespace Quasalia.Controls.SciChart.Wpf
             // Sets the starting capacity to two points per pixel plus one; the output may grow
             // beyond this.
             Point2DSeries result = new Point2DSeries(viewportWidth * 2 + 1);
-            OutlineSite<TY> ySite = yValues.CopyBuilder(true);
-            OutlineSite<TX> xSite = xValues.CopyBuilder(true);
+            SymbolLoader<TY> ySite = yValues.CopyBuilder(true);
+            SymbolLoader<TX> xSite = xValues.CopyBuilder(true);
             // Tries the pointer path for double/double first, then a typed path for double X with
             // float Y, and falls back to converting each value.
             bool usedFast = false;
             if (xSite != null && ySite != null)
             {
-                OutlineSite<double> xDoubles = xSite as OutlineSite<double>;
-                OutlineSite<double> yDoubles = ySite as OutlineSite<double>;
+                SymbolLoader<double> xDoubles = xSite as SymbolLoader<double>;
+                SymbolLoader<double> yDoubles = ySite as SymbolLoader<double>;
                 if (xDoubles != null && yDoubles != null)
                 {
                     CopyBuilder(xDoubles, yDoubles, result, minIndex, maxIndex, xMin, xMax, viewportWidth, isCategoryAxis);
@@ -187,8 +187,8 @@ namespace Quasalia.Controls.SciChart.Wpf
 
                 if (!usedFast)
                 {
-                    OutlineSite<double> xDoubleValues = xSite as OutlineSite<double>;
-                    OutlineSite<float> yFloats = ySite as OutlineSite<float>;
+                    SymbolLoader<double> xDoubleValues = xSite as SymbolLoader<double>;
+                    SymbolLoader<float> yFloats = ySite as SymbolLoader<float>;
                     if (xDoubleValues != null && yFloats != null)
                     {
                         CopyBuilder<double, float>(xDoubleValues, yFloats, result, minIndex, maxIndex, xMin, xMax, viewportWidth, isCategoryAxis);
@@ -209,7 +209,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// pixels gives width 2. The bucket counter only moves on when a scan returns true, so a
         /// NaN change splits one X bucket into several groups.
         /// </summary>
-        private static unsafe void CopyBuilder(OutlineSite<double> xValues, OutlineSite<double> yValues,
+        private static unsafe void CopyBuilder(SymbolLoader<double> xValues, SymbolLoader<double> yValues,
                                                Point2DSeries result, int startIndex, int endIndex, double xMin, double xMax, int bucketCount, bool isCategoryAxis)
         {
             fixed (double* xStart = &xValues.JoinControl[startIndex])
@@ -273,7 +273,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// <summary>
         /// Same bucketing as the pointer version, with values converted to double one at a time.
         /// </summary>
-        private static void CopyBuilder<TX, TY>(OutlineSite<TX> xValues, OutlineSite<TY> yValues, Point2DSeries result, int startIndex, int endIndex, double xMin, double xMax, int bucketCount, bool isCategoryAxis)
+        private static void CopyBuilder<TX, TY>(SymbolLoader<TX> xValues, SymbolLoader<TY> yValues, Point2DSeries result, int startIndex, int endIndex, double xMin, double xMax, int bucketCount, bool isCategoryAxis)
             where TX : IComparable where TY : IComparable
         {
             ComponentEventArgs<TX> xConverter = MethodList.CopyBuilder<TX>();

@@ -100,8 +100,8 @@ namespace Quasalia.Controls.SciChart.Wpf
             // are handled after the main loop.
             int lastBucketEnd = maxIndex - pointCount % bucketSize;
 
-            OutlineSite<double> xSite = isCategoryAxis ? null : xValues.CopyBuilder(false);
-            OutlineSite<double> ySite = yValues.CopyBuilder(true);
+            SymbolLoader<double> xSite = isCategoryAxis ? null : xValues.CopyBuilder(false);
+            SymbolLoader<double> ySite = yValues.CopyBuilder(true);
             ServerFactory<double> xOut = result.JoinControl;
             ServerFactory<double> yOut = result.BuildMenuItem;
             // Limits the main loop to the length of the Y column.

@@ -20,10 +20,10 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             // Stays null on a category axis, where points are placed by index rather than by
             // X-value.
-            OutlineSite<double> vector = null;
+            SymbolLoader<double> vector = null;
             if (!isCategoryAxis)
             {
-                var convertedValuesToDouble = LineSite.ConvertValuesToDouble(xValues);
+                var convertedValuesToDouble = LineSite.CopyBuilder(xValues);
                 vector = convertedValuesToDouble.getSubset(range, fifoCorrectionRequired: true);
             }
 
@@ -54,7 +54,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
             // range.Min is kept as the start offset so later indexing maps back to the source
             // series.
-            Initialize(vector, new OutlineSite<double>(yyRange), range.Min);
+            Initialize(vector, new SymbolLoader<double>(yyRange), range.Min);
 
         }
     }

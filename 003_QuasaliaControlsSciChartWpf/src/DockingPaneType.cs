@@ -29,7 +29,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
             
             // x is converted once here, so every resampling branch below works on doubles.
-            System.Collections.Generic.IList<double> xList = ActivatorOptions.ViewReference<uriInstance>((System.Collections.Generic.IList<uriInstance>)xColumn);
+            System.Collections.Generic.IList<double> xList = LineSite.CopyBuilder<uriInstance>((System.Collections.Generic.IList<uriInstance>)xColumn);
             System.Collections.Generic.IList<double> list = (System.Collections.Generic.IList<double>)yColumn;
             // Cluster2D and MinMaxWithUnevenSpacing go to the two StreamManager overloads, and
             // only the second also receives visibleXRange.
@@ -155,8 +155,8 @@ namespace Quasalia.Controls.SciChart.Wpf
             SymbolLoader<double> symbolLoader = (!isCategoryAxis) ? Quasalia.Controls.SciChart.Common.Extensions.EnumerableExtensions.ViewReference<double>(xValues, false) : null;
 
             SymbolLoader<double> yLoader = Quasalia.Controls.SciChart.Common.Extensions.EnumerableExtensions.ViewReference<double>(yValues, true);
-            Assistant<double> xBuffer = point2DSeries.SelectClient;
-            Assistant<double> yBuffer = point2DSeries.SearchOptions;
+            ServerFactory<double> xBuffer = point2DSeries.SelectClient;
+            ServerFactory<double> yBuffer = point2DSeries.SearchOptions;
             // The last bucketed index is also limited by the y loader's Count.
             num10 = (int)System.Math.Min((long)yLoader.Count, (long)num10);
 

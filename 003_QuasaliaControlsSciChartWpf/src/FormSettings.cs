@@ -66,8 +66,8 @@ namespace Quasalia.Controls.SciChart.Wpf
 
         internal FormSettings(DependencyObject propertySource, PropertyPath propertyPath)
         {
-            ReferenceQueue.ViewReference(propertySource, "propertySource");
-            ReferenceQueue.ViewReference(propertySource, "propertySource");
+            BuilderInfo.CopyBuilder(propertySource, "propertySource");
+            BuilderInfo.CopyBuilder(propertySource, "propertySource");
             this.sourceReference = new WeakReference(propertySource);
             // One-way mode copies source changes into Value but never writes Value back to the
             // source.

@@ -18,7 +18,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             SymbolLoader<double> xArray = null;
             if (!useIndexAsX)
             {
-                var xDoubles = ActivatorOptions.ViewReference(xValues);
+                var xDoubles = LineSite.CopyBuilder(xValues);
                 xArray = xDoubles.ViewReference(pointRange, true);
             }
 

@@ -13,7 +13,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// </summary>
         internal LineTree(IndexRange pointRange, IList<TX> xValues, IList<float> yValues, bool isFifo, bool isCategoryAxis)
         {
-            OutlineSite<double> xSite = null;
+            SymbolLoader<double> xSite = null;
             IList<double> xDoubles;
             if (!isCategoryAxis)
             {
@@ -28,7 +28,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             double[] yDoubles = new double[count];
             // When a range view of the Y values is available it is read from 0; otherwise the list
             // is indexed by absolute position.
-            OutlineSite<float> ySite = yValues.CopyBuilder<float>(pointRange, false);
+            SymbolLoader<float> ySite = yValues.CopyBuilder<float>(pointRange, false);
             if (ySite != null)
             {
                 for (int i = 0; i < count; i++)
@@ -40,7 +40,7 @@ namespace Quasalia.Controls.SciChart.Wpf
                     yDoubles[i] = yValues[i + startIndex];
             }
 
-            ResolveImage(xSite, new OutlineSite<double>(yDoubles), pointRange.Min);
+            ResolveImage(xSite, new SymbolLoader<double>(yDoubles), pointRange.Min);
         }
     }
 }

@@ -22,7 +22,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             IList<double> key;
             if (isCategoryAxis == false)
             {
-                key = ActivatorOptions.ViewReference<TX>(xList);
+                key = LineSite.CopyBuilder<TX>(xList);
                 symbolLoader = EnumerableExtensions.ViewReference<double>(key, indexRange, true);
             }
             int min = indexRange.Min;

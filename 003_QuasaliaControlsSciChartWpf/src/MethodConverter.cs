@@ -12,7 +12,7 @@ namespace Quasalia.Controls.SciChart.Wpf {
             sq = new NodeManager<T0>(size);
             copyBuffer = new T0[size];
         }
-        public override OutlineSite<T0> CopyBuilder(int startIndex, int length) {
+        public override SymbolLoader<T0> CopyBuilder(int startIndex, int length) {
             // Clamps startIndex to Count, so an out-of-range start yields an empty slice instead
             // of throwing.
             int start = startIndex > Count ? Count : startIndex;
@@ -21,11 +21,11 @@ namespace Quasalia.Controls.SciChart.Wpf {
             // copyBuffer is shared and gets overwritten by the next call.
             if (sq.Count == bufferSize) {
                 ((NodeManager<T0>) sq).FindPartition(start, copyBuffer, 0, available);
-                return new OutlineSite<T0>(copyBuffer, 0, available);
+                return new SymbolLoader<T0>(copyBuffer, 0, available);
             }
             // Before the buffer fills, the raw array is still in order and is sliced directly
             // without copying.
-            return new OutlineSite<T0>(sq.TestSelection, start, available);
+            return new SymbolLoader<T0>(sq.TestSelection, start, available);
         }
         public T0[] TestSelection() {
             if (sq.Count == bufferSize) {

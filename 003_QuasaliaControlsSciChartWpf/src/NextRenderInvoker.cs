@@ -19,7 +19,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             // The check runs before the subscription, so a null action never gets attached to the
             // static event.
-            ArgumentGuard.NotNull(action, PageScope.CopyBuilder(10965));
+            BuilderInfo.CopyBuilder(action, PageScope.CopyBuilder(10965));
 
             this.action = action;
             // CompositionTarget.Rendering is static and keeps this instance alive until the

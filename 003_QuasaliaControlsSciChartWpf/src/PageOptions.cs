@@ -23,7 +23,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// <summary>
         /// Returns a view over a range of the underlying data array, clipped to the bounds of this collection
         /// </summary>
-        public virtual OutlineSite<T> CopyBuilder(int startIndex, int count)
+        public virtual SymbolLoader<T> CopyBuilder(int startIndex, int count)
         {
             // A start past the end is pulled back to Count, so the view is empty instead of out of
             // range. For example, with Count 10 and startIndex 12, the start becomes 10 and the
@@ -33,7 +33,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             // count 5, the view covers indices 8 and 9, length 2.
             var length = Math.Min(Count - clippedStart, count);
             // The bounds of the view come from Count, not from the length of the array it wraps.
-            return new OutlineSite<T>(sq.TestSelection, clippedStart, length);
+            return new SymbolLoader<T>(sq.TestSelection, clippedStart, length);
         }
 
         /// <summary>

@@ -8,11 +8,11 @@ namespace Quasalia.Controls.SciChart.Wpf {
         private readonly Quasalia.Controls.SciChart.Model.DataSeries.IPointSeries closeSeries;
         private bool useIndexAsX;
         private int xBaseIndex;
-        private readonly OutlineSite<double> xValues;
-        private readonly OutlineSite<double> openValues;
-        private readonly OutlineSite<double> highValues;
-        private readonly OutlineSite<double> lowValues;
-        private readonly OutlineSite<double> closeValues;
+        private readonly SymbolLoader<double> xValues;
+        private readonly SymbolLoader<double> openValues;
+        private readonly SymbolLoader<double> highValues;
+        private readonly SymbolLoader<double> lowValues;
+        private readonly SymbolLoader<double> closeValues;
         /// <summary>
         /// For each series that is an ActivatorDictionary, its value storage is cached for direct
         /// indexed access. Other series fall back to IPoint lookups per index.

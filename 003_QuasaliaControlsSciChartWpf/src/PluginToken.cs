@@ -91,8 +91,8 @@ namespace Quasalia.Controls.SciChart.Wpf
             // Marks the end of full buckets; the remainder becomes one closing pair.
             int lastBucketEnd = maxIndex - pointCount % bucketSize;
 
-            OutlineSite<double> xSite = isCategoryAxis ? null : xValues.CopyBuilder(false);
-            OutlineSite<float> ySite = yValues.CopyBuilder(true);
+            SymbolLoader<double> xSite = isCategoryAxis ? null : xValues.CopyBuilder(false);
+            SymbolLoader<float> ySite = yValues.CopyBuilder(true);
             ServerFactory<double> xOut = result.JoinControl;
             ServerFactory<double> yOut = result.BuildMenuItem;
 

@@ -18,13 +18,13 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// </summary>
         internal QueryMenuTemplate(IndexRange range, IList<TX> xValues, IList<int> yValues, bool isFifo, bool isCategoryAxis)
         {
-            OutlineSite<double> vector;
+            SymbolLoader<double> vector;
 
             // A category axis positions points by index, so no X-vector is built and null is
             // passed on.
             if (!isCategoryAxis)
             {
-                var convertedValuesToDouble = LineSite.ConvertValuesToDouble(xValues);
+                var convertedValuesToDouble = LineSite.CopyBuilder(xValues);
                 vector = convertedValuesToDouble.getSubset(range, fifoCorrectionRequired: true);
             }
             else
@@ -59,7 +59,7 @@ namespace Quasalia.Controls.SciChart.Wpf
                 }
             }
             // range.Min is passed so point indices stay relative to the original series.
-            Initialize(vector, new OutlineSite<double>(yyRange), range.Min);
+            Initialize(vector, new SymbolLoader<double>(yyRange), range.Min);
         }
     }
 }

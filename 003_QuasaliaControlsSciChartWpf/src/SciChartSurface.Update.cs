@@ -13,13 +13,13 @@ namespace Quasalia.Controls.SciChart.Wpf
 {
     internal class AssemblyDesigner : IDisposable
     {
-        private readonly ProjectSettings dispatcherFacade;
+        private readonly ComponentContext dispatcherFacade;
         private readonly Action renderAction;
         private DispatcherTimer timer;
         private volatile bool isRendering;
         private volatile bool isDisposed;
 
-        internal AssemblyDesigner(double? maxFrameRate, ProjectSettings dispatcherFacade, Action renderAction)
+        internal AssemblyDesigner(double? maxFrameRate, ComponentContext dispatcherFacade, Action renderAction)
         {
             this.dispatcherFacade = dispatcherFacade;
             this.renderAction = renderAction;
@@ -29,7 +29,7 @@ namespace Quasalia.Controls.SciChart.Wpf
                 timer = new DispatcherTimer();
                 // maxFrameRate passes through Method.SearchOptions with 0 and 100 before 1000 is
                 // divided by it. A result of 50 gives a 20 ms interval.
-                timer.Interval = TimeSpan.FromMilliseconds(1000 / Method.SearchOptions(maxFrameRate.Value, 0d, 100d));
+                timer.Interval = TimeSpan.FromMilliseconds(1000 / MathUtil.Clamp(maxFrameRate.Value, 0d, 100d));
                 timer.Tick += OnTimerTick;
                 timer.Start();
                 // Returning here means the timer and the Rendering event are never both used.
@@ -49,7 +49,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             isRendering = true;
             // Render is handed to IconProvider instead of being called here, and isRendering stays
             // true until Render's finally block runs.
-            new IconProvider(Render);
+            new NextRenderInvoker(Render);
         }
 
         private void Render()
@@ -93,7 +93,7 @@ namespace Quasalia.Controls.SciChart.Wpf
                 {
                     // The event unsubscription is posted through dispatcherFacade at Normal
                     // priority, and isDisposed stops a second Dispose from posting it again.
-                    dispatcherFacade.SelectClient(UnsubscribeRendering, DispatcherPriority.Normal);
+                    dispatcherFacade.JoinControl(UnsubscribeRendering, DispatcherPriority.Normal);
                 }
 
                 isDisposed = true;

@@ -33,7 +33,7 @@ namespace Quasalia.Controls.SciChart.Wpf
                 return new DeploymentDesigner<uriInstance>(indexRange, (IList<uriInstance>)xColumn, (IList<float>)yColumn, isFifo, isCategoryAxis);
             }
             // x is converted once for all branches below, and y is kept as floats.
-            IList<double> xList = ActivatorOptions.ViewReference<uriInstance>((IList<uriInstance>)xColumn);
+            IList<double> xList = LineSite.CopyBuilder<uriInstance>((IList<uriInstance>)xColumn);
             IList<float> list = (IList<float>)yColumn;
             // Cluster2D and MinMaxWithUnevenSpacing use StreamManager's helpers, and only the
             // latter receives visibleXRange.
@@ -155,8 +155,8 @@ namespace Quasalia.Controls.SciChart.Wpf
             SymbolLoader<double> symbolLoader = (!isCategoryAxis) ? EnumerableExtensions.ViewReference<double>(xList, false) : null;
 
             SymbolLoader<float> symbolLoader2 = EnumerableExtensions.ViewReference<float>(yList, true);
-            Assistant<double> xBuffer = point2DSeries.SelectClient;
-            Assistant<double> yBuffer = point2DSeries.SearchOptions;
+            ServerFactory<double> xBuffer = point2DSeries.SelectClient;
+            ServerFactory<double> yBuffer = point2DSeries.SearchOptions;
             for (; num8 <= num10; num8++)
             {
                 float num11 = symbolLoader2[num8];

@@ -19,7 +19,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             SymbolLoader<double> symbolLoader = null;
             if (isCategoryAxis == false)
             {
-                var key = ActivatorOptions.ViewReference<TX>(xList);
+                var key = LineSite.CopyBuilder<TX>(xList);
                 symbolLoader = EnumerableExtensions.ViewReference<double>(key, indexRange, true);
             }
             int min = indexRange.Min;

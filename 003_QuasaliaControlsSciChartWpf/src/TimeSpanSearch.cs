@@ -5,7 +5,7 @@ namespace Quasalia.Controls.SciChart.Wpf
     /// <summary>
     /// Converts TimeSpan data values to their number of ticks
     /// </summary>
-    internal class TimeSpanSearch : NetworkStack
+    internal class TimeSpanSearch : TimeSpanDeltaCalculatorBase
     {
         private static TimeSpanSearch _instance;
 
@@ -29,7 +29,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// </summary>
         /// <param name="dataValue">The data value</param>
         /// <returns>The number of ticks</returns>
-        protected override long ConvertToIntegralValue(IComparable dataValue)
+        protected override long ToTicks(IComparable dataValue)
         {
             // One tick is 100 nanoseconds, so one second becomes 10,000,000.
             return BuilderSettings.ToTimeSpan(dataValue).Ticks;

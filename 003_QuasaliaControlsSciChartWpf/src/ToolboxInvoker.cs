@@ -43,7 +43,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             if (framesPerSecond.HasValue)
             {
                 this.timer = new DispatcherTimer();
-                this.timer.Interval = TimeSpan.FromMilliseconds(1000d / SolutionResolver.BuildMenuItem(framesPerSecond.Value, 0d, 100d));
+                this.timer.Interval = TimeSpan.FromMilliseconds(1000d / MathUtil.Clamp(framesPerSecond.Value, 0d, 100d));
                 this.timer.Tick += this.OnTimerTick;
                 timer.Start();
             }
@@ -66,7 +66,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             this.isRunning = true;
             // isRunning is cleared only in InvokeCallback, so further ticks are ignored until it
             // has run.
-            var unused = new BookmarkInvoker(this.InvokeCallback);
+            var unused = new NextRenderInvoker(this.InvokeCallback);
         }
 
         /// <summary>The callback</summary>

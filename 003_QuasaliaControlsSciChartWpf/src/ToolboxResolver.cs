@@ -20,7 +20,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         internal ToolboxResolver(IndexRange pointRange, IList<TX> xValues, IList<TY> yValues, bool isFifo,
             bool isCategoryAxis)
         {
-            OutlineSite<double> xSite = null;
+            SymbolLoader<double> xSite = null;
             IList<double> xDoubles;
             // On a category axis X stays null and the index serves as X.
             if (!isCategoryAxis)
@@ -29,7 +29,7 @@ namespace Quasalia.Controls.SciChart.Wpf
                 xSite = xDoubles.CopyBuilder<double>(pointRange, true);
             }
             IList<double> yDoubles = LineSite.CopyBuilder<TY>(yValues);
-            OutlineSite<double> ySite = yDoubles.CopyBuilder<double>(pointRange, true);
+            SymbolLoader<double> ySite = yDoubles.CopyBuilder<double>(pointRange, true);
             ResolveImage(xSite, ySite, pointRange.Min);
         }
     }

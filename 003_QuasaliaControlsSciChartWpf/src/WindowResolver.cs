@@ -9,7 +9,7 @@ namespace Quasalia.Controls.SciChart.Wpf
     /// <summary>
     /// Adds method extensions to <see cref="Assembly"/> to retrieve assembly name and its signing state.
     /// </summary>
-    internal static class WindowResolver
+    internal static class WindowScope
     {
         #region Methods
 
@@ -18,7 +18,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// </summary>
         /// <param name="assembly">The assembly.</param>
         /// <returns>The assembly name.</returns>
-        internal static string ViewReference(this Assembly assembly)
+        internal static string CopyBuilder(this Assembly assembly)
         {
             // The name is everything before the first comma, e.g. "Charts, Culture=neutral" gives
             // "Charts"; a full name with no comma makes IndexOf return -1, and Substring then
@@ -33,7 +33,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// </summary>
         /// <param name="assembly">The assembly.</param>
         /// <returns>Always false.</returns>
-        internal static bool bor(this Assembly assembly)
+        internal static bool bne(this Assembly assembly)
         {
             // The argument is never read, so even a null assembly gives false.
             return false;

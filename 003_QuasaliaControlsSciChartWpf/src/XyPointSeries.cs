@@ -15,7 +15,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// </summary>
         internal XyPointSeries(IndexRange range, IList<T> xValues, IList<double> yValues, bool isSorted, bool existingXValues)
         {
-            OutlineSite<double> resultingXValues = null;
+            SymbolLoader<double> resultingXValues = null;
             if (!existingXValues)
             {
                 // X values of any type are converted to double first so both axes are sliced the
@@ -23,7 +23,7 @@ namespace Quasalia.Controls.SciChart.Wpf
                 IList<double> xValuesTyped = LineSite.CopyBuilder<T>(xValues);
                 resultingXValues = EnumerableExtensions.CopyBuilder<double>(xValuesTyped, range, true);
             }
-            OutlineSite<double> resultingYValues = EnumerableExtensions.CopyBuilder<double>(yValues, range, true);
+            SymbolLoader<double> resultingYValues = EnumerableExtensions.CopyBuilder<double>(yValues, range, true);
             // range.Min is passed as the index of the first point in the slice.
             ResolveImage(resultingXValues, resultingYValues, range.Min);
         }

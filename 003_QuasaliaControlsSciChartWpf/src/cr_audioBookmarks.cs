@@ -20,7 +20,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// Subclasses may replace this in their constructor, as PageSet does, and every member
         /// below then acts on the replacement.
         /// </summary>
-        protected ImageService<T0> zl = new Assistant<T0>(128);
+        protected ImageService<T0> zl = new ServerFactory<T0>(128);
 
         protected DatabaseContext()
         {
