@@ -56,9 +56,9 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// <param name="value">The value to be checked.</param>
         public static void IsValidNumber(double value)
         {
-            // The check itself lives in PackageContext.CopyBuilder, and failing it throws
+            // The check itself lives in DoubleHelper.IsRealNumber, and failing it throws
             // InvalidOperationException rather than ArgumentException.
-            if (!PackageContext.CopyBuilder(value))
+            if (!DoubleHelper.IsRealNumber(value))
             {
                 throw new InvalidOperationException(string.Format(PageScope.CopyBuilder(596655), value));
             }

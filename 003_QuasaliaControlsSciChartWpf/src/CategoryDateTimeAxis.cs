@@ -1,7 +1,7 @@
 /*
  * Computes tick marks for a date axis whose points are placed by index. CommandLoader is a shared,
  * lazily created instance that turns values into DateTime tick counts. GroupSite.ViewReference
- * picks major and minor intervals from a fixed ladder of spans, or from IconStack when the ladder
+ * picks major and minor intervals from a fixed ladder of spans, or from ProcessSerializer when the ladder
  * gives no usable pair. It then asks a DateTimeTickProvider for major tick values and maps them to
  * indices and coordinates through the category calculator. Minor ticks are spaced evenly by index.
  * TickCalculationContext carries the calculator and limits that the LINQ projections need.
@@ -36,8 +36,8 @@ namespace Quasalia.Controls.SciChart.Wpf
 
         protected override long ViewReference(IComparable value)
         {
-            // Returns the Ticks of the value DirectorySet.bpr gives for the input.
-            return DirectorySet.bpr(value).Ticks;
+            // Returns the Ticks of the value BuilderSettings.ToDateTime gives for the input.
+            return BuilderSettings.ToDateTime(value).Ticks;
         }
     }
     internal class GroupSite
@@ -57,13 +57,13 @@ namespace Quasalia.Controls.SciChart.Wpf
                                                                 TimeSpan.FromDays(2),
                                                                 TimeSpan.FromDays(7),
                                                                 TimeSpan.FromDays(14),
-                                                                BitmapEditor.ViewReference(1),
-                                                                BitmapEditor.ViewReference(3),
-                                                                BitmapEditor.ViewReference(6),
-                                                                BitmapEditor.SearchOptions(1),
-                                                                BitmapEditor.SearchOptions(2),
-                                                                BitmapEditor.SearchOptions(5),
-                                                                BitmapEditor.SearchOptions(10)
+                                                                DeviceTree.CopyBuilder(1),
+                                                                DeviceTree.CopyBuilder(3),
+                                                                DeviceTree.CopyBuilder(6),
+                                                                DeviceTree.BuildMenuItem(1),
+                                                                DeviceTree.BuildMenuItem(2),
+                                                                DeviceTree.BuildMenuItem(5),
+                                                                DeviceTree.BuildMenuItem(10)
                                                             };
 
         internal static TickCoordinates ViewReference(IndexRange indexRange, DateRange visibleRange, ICategoryCoordinateCalculator coordinateCalculator, int minorsPerMajor, int maxAutoTicks)
@@ -82,11 +82,11 @@ namespace Quasalia.Controls.SciChart.Wpf
 
             if (minTimeSpan.Equals(TimeSpan.Zero))
             {
-                // Here the span is expressed in multiples of BitmapEditor.SearchOptions(1) before
-                // IconStack splits it.
-                var intervalsOfSecondDelta = new IconStack(0, (double)shownRange.Ticks / BitmapEditor.SearchOptions(1).Ticks, minorsPerMajor, (uint)context.MaxAutoTicks).ViewReference;
-                tickInterval = new TimeSpanDelta(BitmapEditor.SearchOptions((int)intervalsOfSecondDelta.MinorDelta),
-                                                                     BitmapEditor.SearchOptions((int)intervalsOfSecondDelta.MajorDelta));
+                // Here the span is expressed in multiples of DeviceTree.BuildMenuItem(1) before
+                // ProcessSerializer splits it.
+                var intervalsOfSecondDelta = new ProcessSerializer(0, (double)shownRange.Ticks / DeviceTree.BuildMenuItem(1).Ticks, minorsPerMajor, (uint)context.MaxAutoTicks).AxisDelta;
+                tickInterval = new TimeSpanDelta(DeviceTree.BuildMenuItem((int)intervalsOfSecondDelta.MinorDelta),
+                                                                     DeviceTree.BuildMenuItem((int)intervalsOfSecondDelta.MajorDelta));
             }
 
             // Two entries back gives the minor interval, so 7 days pairs with 1 day. A match at
@@ -100,9 +100,9 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
             else
             {
-                // IconStack works on the raw tick count of the span, and its deltas are turned
+                // ProcessSerializer works on the raw tick count of the span, and its deltas are turned
                 // back into TimeSpans.
-                var computedTicks = new IconStack(0, shownRange.Ticks, minorsPerMajor, (uint)context.MaxAutoTicks).ViewReference;
+                var computedTicks = new ProcessSerializer(0, shownRange.Ticks, minorsPerMajor, (uint)context.MaxAutoTicks).AxisDelta;
                 tickInterval = new TimeSpanDelta(TimeSpan.FromTicks((long)computedTicks.MinorDelta), TimeSpan.FromTicks((long)computedTicks.MajorDelta));
             }
 
@@ -191,7 +191,7 @@ namespace Quasalia.Controls.SciChart.Wpf
 
             public double IndexToDataValue(int index)
             {
-                return DirectorySet.bpp(this.CoordinateCalculator.TransformIndexToData(index));
+                return BuilderSettings.ToDouble(this.CoordinateCalculator.TransformIndexToData(index));
             }
 
             public float IndexToCoordinate(int index)

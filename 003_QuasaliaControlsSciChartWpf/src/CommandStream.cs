@@ -5,6 +5,6 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// <summary>
         /// Exposes a single DoubleAxisDelta value.
         /// </summary>
-        DoubleAxisDelta CopyBuilder { get; }
+        DoubleAxisDelta AxisDelta { get; }
     }
 }

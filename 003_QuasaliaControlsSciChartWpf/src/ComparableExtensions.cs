@@ -1,6 +1,6 @@
 /*
  * Convert chart values held as IComparable to double, DateTime and TimeSpan. Numeric checks and
- * conversion go through PathSet, and tick counts pass through Method.SelectClient together with
+ * conversion go through PathSet, and tick counts pass through MathUtil.Clamp together with
  * the target type's tick bounds before the value is built. Values of unsupported types become the
  * default DateTime or TimeSpan rather than throwing.
  */

@@ -40,11 +40,11 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// Oldest entry first; the tag tells Trim which dictionary to remove the key from and how
         /// to size it.
         /// </summary>
-        private readonly LinkedList<Tuple<DeviceTree, TextureType>> entries = new LinkedList<Tuple<DeviceTree, TextureType>>();
+        private readonly LinkedList<Tuple<SymbolAttribute, TextureType>> entries = new LinkedList<Tuple<SymbolAttribute, TextureType>>();
 
-        private readonly Dictionary<DeviceTree, byte[]> brushBytes = new Dictionary<DeviceTree, byte[]>();
-        private readonly Dictionary<DeviceTree, WriteableBitmap> sprites = new Dictionary<DeviceTree, WriteableBitmap>();
-        private readonly Dictionary<DeviceTree, int[]> brushPixels = new Dictionary<DeviceTree, int[]>();
+        private readonly Dictionary<SymbolAttribute, byte[]> brushBytes = new Dictionary<SymbolAttribute, byte[]>();
+        private readonly Dictionary<SymbolAttribute, WriteableBitmap> sprites = new Dictionary<SymbolAttribute, WriteableBitmap>();
+        private readonly Dictionary<SymbolAttribute, int[]> brushPixels = new Dictionary<SymbolAttribute, int[]>();
 
         /// <summary>
         /// The different types of cache entries we have
@@ -116,7 +116,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// </summary>
         public void ViewReference(Size size, Brush brush, byte[] data)
         {
-            var key = new DeviceTree(size, brush);
+            var key = new SymbolAttribute(size, brush);
             if (this.brushBytes.ContainsKey(key))
             {
                 this.memorySize -= this.brushBytes[key].Length;
@@ -127,7 +127,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             {
                 this.brushBytes.Add(key, data);
                 this.memorySize += data.Length;
-                this.entries.AddLast(new Tuple<DeviceTree, TextureType>(key, TextureType.Visual));
+                this.entries.AddLast(new Tuple<SymbolAttribute, TextureType>(key, TextureType.Visual));
                 this.Trim();
             }
         }
@@ -137,7 +137,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// </summary>
         public byte[] ViewReference(Size size, Brush brush)
         {
-            var key = new DeviceTree(size, brush);
+            var key = new SymbolAttribute(size, brush);
             byte[] result;
             if (!this.brushBytes.TryGetValue(key, out result))
             {
@@ -153,7 +153,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// </summary>
         public WriteableBitmap ViewReference(FrameworkElement element)
         {
-            var key = new DeviceTree(element);
+            var key = new SymbolAttribute(element);
 
             WriteableBitmap bmp;
             if (!this.sprites.TryGetValue(key, out bmp))
@@ -162,7 +162,7 @@ namespace Quasalia.Controls.SciChart.Wpf
                 this.sprites.Add(key, bmp);
 
                 this.memorySize += bmp.PixelWidth * bmp.PixelHeight * 4;
-                this.entries.AddLast(new Tuple<DeviceTree, TextureType>(key, TextureType.Sprite));
+                this.entries.AddLast(new Tuple<SymbolAttribute, TextureType>(key, TextureType.Sprite));
             }
 
             this.Trim();
@@ -175,7 +175,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// </summary>
         public void ViewReference(Size size, Brush brush, int[] pixels)
         {
-            var key = new DeviceTree(size, brush);
+            var key = new SymbolAttribute(size, brush);
             if (this.brushPixels.ContainsKey(key))
             {
                 this.memorySize -= this.brushPixels[key].Length * 4;
@@ -186,7 +186,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             {
                 this.brushPixels.Add(key, pixels);
                 this.memorySize += pixels.Length * 4;
-                this.entries.AddLast(new Tuple<DeviceTree, TextureType>(key, TextureType.PixelData));
+                this.entries.AddLast(new Tuple<SymbolAttribute, TextureType>(key, TextureType.PixelData));
                 this.Trim();
             }
         }
@@ -196,7 +196,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// </summary>
         public int[] bxq(Size size, Brush brush)
         {
-            var key = new DeviceTree(size, brush);
+            var key = new SymbolAttribute(size, brush);
             int[] result;
             if (!this.brushPixels.TryGetValue(key, out result))
             {

@@ -127,10 +127,10 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
 
             // Calc the new range min and max
-            var rangeMin = BuilderSettings.CopyBuilder(inputRange.Min) + deltaDataValue;
+            var rangeMin = BuilderSettings.ToDouble(inputRange.Min) + deltaDataValue;
             // Both ends move by the same delta, so the range width in data units is unchanged by
             // translation.
-            var rangeMax = BuilderSettings.CopyBuilder(inputRange.Max) + deltaDataValue;
+            var rangeMax = BuilderSettings.ToDouble(inputRange.Max) + deltaDataValue;
 
             // Return the result
             return new DoubleRange(rangeMin, rangeMax);
@@ -176,7 +176,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             // the first element so the search compares like with like.
             if (!EnumerableExtensions.CopyBuilder(BaseXValues))
             {
-                dataValue = PageEditor.CopyBuilder(BuilderSettings.bob(dataValue), BaseXValues[0].GetType());
+                dataValue = PageEditor.CopyBuilder(BuilderSettings.ToDouble(dataValue), BaseXValues[0].GetType());
             }
 
             // The sorted flag set at construction decides which search FindIndex uses, so it must

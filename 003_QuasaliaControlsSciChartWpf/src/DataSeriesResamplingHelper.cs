@@ -228,7 +228,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             var endLimit = endIndex - capacity % bucketSize;
             for (; i <= endLimit; i++)
             {
-                var p = DirectorySet.bpp((IComparable)values[i]);
+                var p = BuilderSettings.ToDouble((IComparable)values[i]);
 
                 min = Math.Min(min, p);
                 max = Math.Max(max, p);
@@ -252,7 +252,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             {
                 for (; i <= endIndex; i++)
                 {
-                    var p = DirectorySet.bpp((IComparable)values[i]);
+                    var p = BuilderSettings.ToDouble((IComparable)values[i]);
                     min = Math.Min(min, p);
                     max = Math.Max(max, p);
                 }
@@ -282,7 +282,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             var i = startIndex; var j = 0; var k = 0;
             for (; i <= endIndex; i++)
             {
-                var p = DirectorySet.bpp((IComparable)values[i]);
+                var p = BuilderSettings.ToDouble((IComparable)values[i]);
 
                 if (p > max)
                 {
@@ -318,7 +318,7 @@ namespace Quasalia.Controls.SciChart.Wpf
 
             for (; idx <= endIndex; idx++)
             {
-                var val = DirectorySet.bpp((IComparable)values[idx]);
+                var val = BuilderSettings.ToDouble((IComparable)values[idx]);
 
                 if (val < res)
                 {
@@ -353,7 +353,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             var cnt = 0; var pos = 0;
             for (; idx <= endIndex; idx++)
             {
-                var val = DirectorySet.bpp((IComparable)values[idx]);
+                var val = BuilderSettings.ToDouble((IComparable)values[idx]);
 
                 res = Math.Min(res, val);
                 mag = Math.Max(mag, val);

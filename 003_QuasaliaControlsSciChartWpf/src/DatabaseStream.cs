@@ -43,14 +43,14 @@ namespace Quasalia.Controls.SciChart.Wpf
         private static void CopyBuilder<TX>(IList<TX> xValues, IndexRange pointRange, IRange visibleXRange,
             out double xMin, out double xMax) where TX : IComparable
         {
-            xMin = BuilderSettings.bob(xValues[pointRange.Min]);
-            xMax = BuilderSettings.bob(xValues[pointRange.Max]);
+            xMin = BuilderSettings.ToDouble(xValues[pointRange.Min]);
+            xMax = BuilderSettings.ToDouble(xValues[pointRange.Max]);
             if (visibleXRange != null)
             {
                 if (!(visibleXRange is IndexRange))
                 {
-                    xMin = BuilderSettings.bob(visibleXRange.Min);
-                    xMax = BuilderSettings.bob(visibleXRange.Max);
+                    xMin = BuilderSettings.ToDouble(visibleXRange.Min);
+                    xMax = BuilderSettings.ToDouble(visibleXRange.Max);
                 }
             }
         }

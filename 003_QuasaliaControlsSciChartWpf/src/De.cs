@@ -52,17 +52,17 @@ namespace Quasalia.Controls.SciChart.Wpf
 
         public double Double_0
         {
-            get { return DirectorySet.bpp(xValues(xIndex)); }
+            get { return BuilderSettings.ToDouble(xValues(xIndex)); }
         }
 
         public double Double_1
         {
-            get { return DirectorySet.bpp(yValues(height)); }
+            get { return BuilderSettings.ToDouble(yValues(height)); }
         }
 
         public double ViewReference
         {
-            get { return DirectorySet.bpp(xValues(xIndex)); }
+            get { return BuilderSettings.ToDouble(xValues(xIndex)); }
         }
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// </summary>
         public double SelectClient
         {
-            get { return DirectorySet.bpp(xValues(xIndex + 1)); }
+            get { return BuilderSettings.ToDouble(xValues(xIndex + 1)); }
         }
 
         /// <summary>
@@ -80,12 +80,12 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// </summary>
         public double SearchOptions
         {
-            get { return DirectorySet.bpp(yValues(0)); }
+            get { return BuilderSettings.ToDouble(yValues(0)); }
         }
 
         public double HideDialog
         {
-            get { return DirectorySet.bpp(yValues(height)); }
+            get { return BuilderSettings.ToDouble(yValues(height)); }
         }
 
         #endregion

@@ -17,7 +17,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             bool? dataIsDisplayedAs2d, IRange visibleXRange)
         {
             if (!DatabaseStream.CopyBuilder(resamplingMode, pointRange, viewportWidth))
-                return new ResourceSet<firstFont>(pointRange, (IList<firstFont>)xColumn, (IList<double>)yColumn, isFifo, isCategoryAxis);
+                return new XyPointSeries<firstFont>(pointRange, (IList<firstFont>)xColumn, (IList<double>)yColumn, isFifo, isCategoryAxis);
 
             IList<double> xList = LineSite.CopyBuilder<firstFont>((IList<firstFont>)xColumn);
             switch (resamplingMode)
@@ -67,7 +67,7 @@ namespace Quasalia.Controls.SciChart.Wpf
                         }
 
 
-                        return new ResourceSet<double>(pointRange, xList, (IList<double>)yColumn, isFifo, isCategoryAxis);
+                        return new XyPointSeries<double>(pointRange, xList, (IList<double>)yColumn, isFifo, isCategoryAxis);
                     }
 
                 default:

@@ -555,8 +555,8 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
             if (DirectorySet.ViewReference(min) && DirectorySet.ViewReference(max))
             {
-                var dblMin = DirectorySet.bpp(min);
-                var dblMax = DirectorySet.bpp(max);
+                var dblMin = BuilderSettings.ToDouble(min);
+                var dblMax = BuilderSettings.ToDouble(max);
                 return new DoubleRange(dblMin, dblMax);
             }
             else
@@ -586,8 +586,8 @@ namespace Quasalia.Controls.SciChart.Wpf
                     };
 
                     // The selector reads the captured index rather than its own int parameter, and
-                    // converts each Y to double through DirectorySet.bpp.
-                    Func<IDataSeries, int, double> selectorToUse = (ds, i) => DirectorySet.bpp((IComparable)ds.YValues[index]);
+                    // converts each Y to double through BuilderSettings.ToDouble.
+                    Func<IDataSeries, int, double> selectorToUse = (ds, i) => BuilderSettings.ToDouble((IComparable)ds.YValues[index]);
                     double displayValue = selectorToUse(UnderlyingDataSeries, index);
                     // YValue is the stacked top and Y1Value the member's own value. Example:
                     // previous Ys 2 and 3 with this member's 4 give YValue 9 and Y1Value 4.

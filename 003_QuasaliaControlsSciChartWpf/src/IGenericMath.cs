@@ -157,7 +157,7 @@ namespace Quasalia.Controls.SciChart.Wpf
 
         /// <summary>
         /// HideDialog and DeployToolbar, and through them HideStore, rely on this test to skip
-        /// missing values; it delegates to Component.SelectClient.
+        /// missing values; it delegates to DoubleHelper.IsNotANumber.
         /// </summary>
         public bool EnableStream(double value)
         {

@@ -944,16 +944,16 @@ namespace Quasalia.Controls.SciChart.Wpf
         public bool bve(double tolerance)
         {
             // True only if every entry is within tolerance of the identity. The per-value
-            // comparison is done by RegistryStack.ViewReference(value, target, tolerance).
-            return (RegistryStack.ViewReference(windowCache, 1, tolerance) &&
-                    RegistryStack.ViewReference(lastKeywords, 0, tolerance) &&
-                    RegistryStack.ViewReference(categoryDisposed, 0, tolerance) &&
-                    RegistryStack.ViewReference(fontSet, 0, tolerance) &&
-                    RegistryStack.ViewReference(addressHandle, 1, tolerance) &&
-                    RegistryStack.ViewReference(filterCache, 0, tolerance) &&
-                    RegistryStack.ViewReference(timerPosition, 0, tolerance) &&
-                    RegistryStack.ViewReference(childPath, 0, tolerance) &&
-                    RegistryStack.ViewReference(keywordsMap, 1, tolerance));
+            // comparison is done by PcitureScope.AreClose(value, target, tolerance).
+            return (PcitureScope.AreClose(windowCache, 1, tolerance) &&
+                    PcitureScope.AreClose(lastKeywords, 0, tolerance) &&
+                    PcitureScope.AreClose(categoryDisposed, 0, tolerance) &&
+                    PcitureScope.AreClose(fontSet, 0, tolerance) &&
+                    PcitureScope.AreClose(addressHandle, 1, tolerance) &&
+                    PcitureScope.AreClose(filterCache, 0, tolerance) &&
+                    PcitureScope.AreClose(timerPosition, 0, tolerance) &&
+                    PcitureScope.AreClose(childPath, 0, tolerance) &&
+                    PcitureScope.AreClose(keywordsMap, 1, tolerance));
         }
 
         public bool bva(ConditionDictionary m)
@@ -965,15 +965,15 @@ namespace Quasalia.Controls.SciChart.Wpf
         public bool SelectClient(ConditionDictionary m, double tolerance)
         {
             // Stops at the first entry that is out of tolerance, through && short-circuiting.
-            return (RegistryStack.ViewReference(windowCache, m.windowCache, tolerance) &&
-                    RegistryStack.ViewReference(lastKeywords, m.lastKeywords, tolerance) &&
-                    RegistryStack.ViewReference(categoryDisposed, m.categoryDisposed, tolerance) &&
-                    RegistryStack.ViewReference(fontSet, m.fontSet, tolerance) &&
-                    RegistryStack.ViewReference(addressHandle, m.addressHandle, tolerance) &&
-                    RegistryStack.ViewReference(filterCache, m.filterCache, tolerance) &&
-                    RegistryStack.ViewReference(timerPosition, m.timerPosition, tolerance) &&
-                    RegistryStack.ViewReference(childPath, m.childPath, tolerance) &&
-                    RegistryStack.ViewReference(keywordsMap, m.keywordsMap, tolerance));
+            return (PcitureScope.AreClose(windowCache, m.windowCache, tolerance) &&
+                    PcitureScope.AreClose(lastKeywords, m.lastKeywords, tolerance) &&
+                    PcitureScope.AreClose(categoryDisposed, m.categoryDisposed, tolerance) &&
+                    PcitureScope.AreClose(fontSet, m.fontSet, tolerance) &&
+                    PcitureScope.AreClose(addressHandle, m.addressHandle, tolerance) &&
+                    PcitureScope.AreClose(filterCache, m.filterCache, tolerance) &&
+                    PcitureScope.AreClose(timerPosition, m.timerPosition, tolerance) &&
+                    PcitureScope.AreClose(childPath, m.childPath, tolerance) &&
+                    PcitureScope.AreClose(keywordsMap, m.keywordsMap, tolerance));
         }
 
         public double HideDialog()

@@ -1,7 +1,7 @@
 /*
  * Draws chart primitives (sprites, rectangles, polygons, areas, lines and ellipses) straight into
  * one WriteableBitmap. It does so through a BitmapContext that is opened in the constructor and
- * held until Dispose. Brush and pen factories turn WPF colours and brushes into solid VectorLayout
+ * held until Dispose. Brush and pen factories turn WPF colours and brushes into solid ProjectTree
  * brushes, textured DatabaseToken brushes backed by the shared ConditionToken cache, and
  * ResourceSite pens. Each fill method turns its geometry into a flat array of integer x,y pairs,
  * then either fills it with one solid colour or calls back per pixel to sample the brush texture.
@@ -74,7 +74,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             var color = seriesColor;
             var colorCode = ComponentQueue.ViewReference(opacity, seriesColor);
             var blend = alphaBlend;
-            return new VectorLayout(
+            return new ProjectTree(
                 color, 
                 colorCode, 
                 blend ?? ((seriesColor.A * opacity) < 255d));
@@ -106,7 +106,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// </summary>
         public override ISprite2D CreateSprite(FrameworkElement fe)
         {
-            return new ProcessQueue(this.textureCache.ViewReference(fe));
+            return new NetworkSet(this.textureCache.ViewReference(fe));
         }
 
         public override void Clear()
@@ -115,12 +115,12 @@ namespace Quasalia.Controls.SciChart.Wpf
         }
 
         /// <summary>
-        /// sprite2D must be the ProcessQueue made by CreateSprite; any other implementation yields
+        /// sprite2D must be the NetworkSet made by CreateSprite; any other implementation yields
         /// null from the cast and the call throws.
         /// </summary>
         public override void DrawSprite(Point destPoint, ISprite2D sprite2D, Rect srcRect)
         {
-            ComponentQueue.ViewReference(this.bitmapContext.ViewReference, new Rect(destPoint.X, destPoint.Y, sprite2D.Width, sprite2D.Height), (sprite2D as ProcessQueue).ViewReference, srcRect);
+            ComponentQueue.ViewReference(this.bitmapContext.ViewReference, new Rect(destPoint.X, destPoint.Y, sprite2D.Width, sprite2D.Height), (sprite2D as NetworkSet).ViewReference, srcRect);
         }
 
         /// <summary>
@@ -130,7 +130,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         public override void DrawSprites(IEnumerable<Point> points, ISprite2D sprite2D, Rect srcRect)
         {
             var destRect = new Rect(0, 0, sprite2D.Width, sprite2D.Height);
-            var writeableBitmap = (sprite2D as ProcessQueue).ViewReference;
+            var writeableBitmap = (sprite2D as NetworkSet).ViewReference;
             foreach (Point destPoint in points)
             {
                 destRect.X = destPoint.X;
@@ -145,7 +145,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// </summary>
         public override void DrawSprites(IEnumerable<Rect> dstRects, ISprite2D sprite2D)
         {
-            WriteableBitmap writeableBitmap = (sprite2D as ProcessQueue).ViewReference;
+            WriteableBitmap writeableBitmap = (sprite2D as NetworkSet).ViewReference;
             foreach (var destRect in dstRects)
             {
                 ComponentQueue.ViewReference(this.bitmapContext.ViewReference, destRect, writeableBitmap, new Rect(0, 0, sprite2D.Width, sprite2D.Height));

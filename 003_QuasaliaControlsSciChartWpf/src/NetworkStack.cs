@@ -219,7 +219,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         protected override long ToTicks(IComparable value)
         {
             // Values must convert to a TimeSpan; ticks are taken from that TimeSpan.
-            return BuilderSettings.boc(value).Ticks;
+            return BuilderSettings.ToTimeSpan(value).Ticks;
         }
 
 #endregion

@@ -40,10 +40,10 @@ namespace Quasalia.Controls.SciChart.Wpf {
             return item;
         }
         public T0 CopyBuilder() {
-            return WindowHelper.CopyBuilder<T0>(buffer, 0, count);
+            return WindowHelper.Maximum<T0>(buffer, 0, count);
         }
         public T0 JoinControl() {
-            return WindowHelper.JoinControl<T0>(buffer, 0, count);
+            return WindowHelper.Minimum<T0>(buffer, 0, count);
         }
         public void ShowOptions(int index, IEnumerable<T0> items) {
             throw new NotSupportedException(PageScope.CopyBuilder(13039));

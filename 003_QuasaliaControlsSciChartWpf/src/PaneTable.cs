@@ -10,14 +10,14 @@ namespace Quasalia.Controls.SciChart.Wpf
     /// </summary>
     internal interface PaneTable
     {
-        int CopyBuilder { get; }
-        ResamplingMode JoinControl { get; }
-        bool BuildMenuItem(IndexRange range, int count);
+        int ResamplingFactor { get; }
+        ResamplingMode ResamplingMode { get; }
+        bool RequiresResampling(IndexRange range, int count);
         /// <summary>
         /// Returns a PaneTable for the given mode.
         /// </summary>
-        PaneTable ShowOptions(ResamplingMode mode);
-        IList ResolveGroup(IList values, int count);
-        IList ResolveGroup(IList values, IndexRange range, int count);
+        PaneTable WithMode(ResamplingMode mode);
+        IList Resample(IList values, int count);
+        IList Resample(IList values, IndexRange range, int count);
     }
 }

@@ -39,7 +39,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             get
             {
                 // Builds a new array on every read by converting each reference X value with
-                // DirectorySet.bpp, whatever the X type.
+                // BuilderSettings.ToDouble, whatever the X type.
                 return ((IDataSeries)this).XValues.Cast<IComparable>().Select(ToDouble).ToArray();
             }
         }
@@ -49,10 +49,10 @@ namespace Quasalia.Controls.SciChart.Wpf
             double value = 0.0;
             foreach (var series in previous)
             {
-                value += DirectorySet.bpp((IComparable)series.YValues[index]);
+                value += BuilderSettings.ToDouble((IComparable)series.YValues[index]);
             }
 
-            value += DirectorySet.bpp((IComparable)underlying.YValues[index]);
+            value += BuilderSettings.ToDouble((IComparable)underlying.YValues[index]);
 
             // A NaN in any member makes the sum NaN, so that index leaves currentMax unchanged.
             // Example: previous 2 and 3 with underlying 4 against currentMax 7 gives 9.
@@ -61,7 +61,7 @@ namespace Quasalia.Controls.SciChart.Wpf
 
         private static double ToDouble(IComparable value)
         {
-            return DirectorySet.bpp(value);
+            return BuilderSettings.ToDouble(value);
         }
     }
 }

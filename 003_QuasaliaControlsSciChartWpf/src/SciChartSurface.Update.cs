@@ -27,7 +27,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             if (maxFrameRate.HasValue)
             {
                 timer = new DispatcherTimer();
-                // maxFrameRate passes through Method.SearchOptions with 0 and 100 before 1000 is
+                // maxFrameRate passes through MathUtil.Clamp with 0 and 100 before 1000 is
                 // divided by it. A result of 50 gives a 20 ms interval.
                 timer.Interval = TimeSpan.FromMilliseconds(1000 / MathUtil.Clamp(maxFrameRate.Value, 0d, 100d));
                 timer.Tick += OnTimerTick;
@@ -47,7 +47,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
 
             isRendering = true;
-            // Render is handed to IconProvider instead of being called here, and isRendering stays
+            // Render is handed to NextRenderInvoker instead of being called here, and isRendering stays
             // true until Render's finally block runs.
             new NextRenderInvoker(Render);
         }

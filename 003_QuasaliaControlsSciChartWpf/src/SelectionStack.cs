@@ -61,7 +61,7 @@ namespace Quasalia.Controls.SciChart.Wpf
 
             public double ToData(int index)
             {
-                return BuilderSettings.bob(Calculator.TransformIndexToData(index));
+                return BuilderSettings.ToDouble(Calculator.TransformIndexToData(index));
             }
 
             public float IndexToCoordinate(int index)
@@ -119,7 +119,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             };
 
             ////// create major ticks
-            var values = BuilderSettings.CopyBuilder<IComparable>(tickProvider.GetMajorTicks(scope));
+            var values = BuilderSettings.ToDouble<IComparable>(tickProvider.GetMajorTicks(scope));
             // Each value is resolved to an index twice, once here for minor spacing and once for
             // its coordinate.
             var indices = values.Select(context.ToIndex).ToArray();

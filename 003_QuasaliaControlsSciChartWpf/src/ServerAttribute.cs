@@ -25,7 +25,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             for (i = 0; i < n; i++)
             {
                 x += i;
-                y += DirectorySet.bpp((IComparable)yValues[i]);
+                y += BuilderSettings.ToDouble((IComparable)yValues[i]);
             }
 
             x /= yValues.Count;
@@ -36,7 +36,7 @@ namespace Quasalia.Controls.SciChart.Wpf
 
             for (int j = 0; j < n; j++)
             {
-                SSxy += ((j - x) * (DirectorySet.bpp((IComparable)yValues[j]) - y));
+                SSxy += ((j - x) * (BuilderSettings.ToDouble((IComparable)yValues[j]) - y));
                 SSxx += Math.Pow(j - x, 2);
             }
 

@@ -491,12 +491,12 @@ namespace Quasalia.Controls.SciChart.Wpf
         public T CopyBuilder()
         {
             // Passes only the live range, starting at 0 with length Count.
-            return WindowHelper.CopyBuilder<T>(items, 0, Count);
+            return WindowHelper.Maximum<T>(items, 0, Count);
         }
 
         public T JoinControl()
         {
-            return WindowHelper.JoinControl<T>(items, 0, Count);
+            return WindowHelper.Minimum<T>(items, 0, Count);
         }
 
         public void BuildMenuItem(IEnumerable<T> collection)

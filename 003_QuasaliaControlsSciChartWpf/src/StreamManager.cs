@@ -72,13 +72,13 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// </summary>
         private static void GetInitialMinMax<T>(IList<T> xValues, IndexRange pointRange, IRange visibleXRange, out double minX, out double maxX) where T : IComparable
         {
-            minX = DirectorySet.bpp( xValues[pointRange.Min]);
-            maxX = DirectorySet.bpp( xValues[pointRange.Max]);
+            minX = BuilderSettings.ToDouble( xValues[pointRange.Min]);
+            maxX = BuilderSettings.ToDouble( xValues[pointRange.Max]);
 
             if (visibleXRange != null && !(visibleXRange is IndexRange))
             {
-                minX = DirectorySet.bpp(visibleXRange.Min);
-                maxX = DirectorySet.bpp(visibleXRange.Max);
+                minX = BuilderSettings.ToDouble(visibleXRange.Min);
+                maxX = BuilderSettings.ToDouble(visibleXRange.Max);
             }
         }
 

@@ -37,7 +37,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return BuilderSettings.bob(xValueAt.Invoke(xIndex));
+                return BuilderSettings.ToDouble(xValueAt.Invoke(xIndex));
             }
         }
 
@@ -47,7 +47,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             {
                 // yValueAt is called with arrayHeight, one past the last row, so yValueAt must
                 // accept indices 0 to arrayHeight inclusive.
-                return BuilderSettings.bob(yValueAt.Invoke(arrayHeight));
+                return BuilderSettings.ToDouble(yValueAt.Invoke(arrayHeight));
             }
         }
 
@@ -55,7 +55,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return BuilderSettings.bob(xValueAt.Invoke(xIndex));
+                return BuilderSettings.ToDouble(xValueAt.Invoke(xIndex));
             }
         }
 
@@ -65,7 +65,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             {
                 // Reads the next x position, so xValueAt must accept xIndex + 1. For the last
                 // column that is one past the last column index.
-                return BuilderSettings.bob(xValueAt.Invoke(xIndex + 1));
+                return BuilderSettings.ToDouble(xValueAt.Invoke(xIndex + 1));
             }
         }
 
@@ -73,7 +73,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return BuilderSettings.bob(yValueAt.Invoke(0));
+                return BuilderSettings.ToDouble(yValueAt.Invoke(0));
             }
         }
 
@@ -81,7 +81,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return BuilderSettings.bob(yValueAt.Invoke(arrayHeight));
+                return BuilderSettings.ToDouble(yValueAt.Invoke(arrayHeight));
             }
         }
 

@@ -29,7 +29,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             {
                 meanX += i;
                 // Each element must implement IComparable or the cast throws.
-                meanY += BuilderSettings.bob((IComparable) yValues[i]);
+                meanY += BuilderSettings.ToDouble((IComparable) yValues[i]);
             }
             // mean
             meanX /= yValues.Count;
@@ -41,7 +41,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             {
                 // Despite the names, SSxx collects the cross products and SSxy the squared X
                 // deviations. Their ratio on the next line is therefore the usual slope SSxy/SSxx.
-                SSxx += (i - meanX)*(BuilderSettings.bob((IComparable) yValues[i]) - meanY);
+                SSxx += (i - meanX)*(BuilderSettings.ToDouble((IComparable) yValues[i]) - meanY);
                 SSxy += Math.Pow(i - meanX, 2);
             }
 
@@ -75,7 +75,7 @@ namespace Quasalia.Controls.SciChart.Wpf
     }
 
     /// <summary>
-    /// Arithmetic for double values. Invalid values are those for which PackageContext.JoinControl
+    /// Arithmetic for double values. Invalid values are those for which DoubleHelper.IsNotANumber
     /// returns true, and Max and Min skip them.
     /// </summary>
     internal sealed class DoubleMath : ComponentEventArgs<double>
@@ -108,9 +108,9 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             // If one argument is invalid the other is returned, so it never wins the comparison.
             // If both are invalid, y comes back.
-            if (PackageContext.JoinControl(x)) return y;
+            if (DoubleHelper.IsNotANumber(x)) return y;
 
-            if (PackageContext.JoinControl(y))
+            if (DoubleHelper.IsNotANumber(y))
                 return x;
 
             if (x > y)
@@ -122,9 +122,9 @@ namespace Quasalia.Controls.SciChart.Wpf
 
         public double Min(double x, double y)
         {
-            if (PackageContext.JoinControl(x)) return y;
+            if (DoubleHelper.IsNotANumber(x)) return y;
 
-            if (PackageContext.JoinControl(y))
+            if (DoubleHelper.IsNotANumber(y))
                 return x;
 
             if (x < y)
@@ -147,7 +147,7 @@ namespace Quasalia.Controls.SciChart.Wpf
 
         public bool IsInvalid(double x)
         {
-            return PackageContext.JoinControl(x);
+            return DoubleHelper.IsNotANumber(x);
         }
 
         public double Subtract(double x, double y)
@@ -324,7 +324,7 @@ namespace Quasalia.Controls.SciChart.Wpf
 
         /// <summary>
         /// Each instance must implement ComponentEventArgs&lt;T&gt; for the type it is keyed by, or
-        /// the cast in FindMath throws InvalidCastException.
+        /// the cast in JoinControl throws InvalidCastException.
         /// </summary>
         private static readonly IDictionary<Type, object> _mathByType = new Dictionary<Type, object>
         { 
@@ -349,7 +349,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             if (ops != null)
                 return ops;
 
-            // Unlike FindMath, an unsupported type is an error here rather than null.
+            // Unlike JoinControl, an unsupported type is an error here rather than null.
             throw new NotSupportedException("Type: " + typeof(T));
         }
 
@@ -572,8 +572,8 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// </summary>
         public IAxisDelta<double> CalculateDelta(double minValue, double maxValue, int pixelsPerMajor, uint minorsPerMajor = DefaultMinorsPerMajor)
         {
-            BuilderInfo.CopyBuilder(minValue);
-            BuilderInfo.CopyBuilder(maxValue);
+            BuilderInfo.IsValidNumber(minValue);
+            BuilderInfo.IsValidNumber(maxValue);
             var result = GetAxisDeltaCalculator(minValue, maxValue, pixelsPerMajor, minorsPerMajor);
             return result.AxisDelta;
         }
@@ -589,7 +589,7 @@ namespace Quasalia.Controls.SciChart.Wpf
 
         IAxisDelta IDeltaCalculator.GetDeltaFromRange(IComparable minValue, IComparable maxValue, int pixelsPerMajor, uint minorsPerMajor)
         {
-            return CalculateDelta(BuilderSettings.bob(minValue), BuilderSettings.bob(maxValue), pixelsPerMajor, minorsPerMajor);
+            return CalculateDelta(BuilderSettings.ToDouble(minValue), BuilderSettings.ToDouble(maxValue), pixelsPerMajor, minorsPerMajor);
         }
     }
 
