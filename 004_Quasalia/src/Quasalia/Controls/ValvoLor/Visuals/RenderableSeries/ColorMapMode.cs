@@ -1,5 +1,3 @@
-using Quasalia.Controls.SciChart.Common;
-
 namespace Quasalia.Controls.ValvoLor.Visuals.RenderableSeries
 {
     /// <summary>
