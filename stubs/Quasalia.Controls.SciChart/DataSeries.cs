@@ -1,0 +1,91 @@
+// Plain stand-in for the chart engine (a renderer is not rebuilt): data series that store what is appended.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Quasalia.Controls.SciChart.Model.DataSeries
+{
+    public interface IDataSeries
+    {
+        string SeriesName { get; set; }
+
+        int Count { get; }
+
+        IList XValues { get; }
+
+        IList YValues { get; }
+
+        void Clear();
+    }
+
+    public interface IDataSeries<TX, TY> : IDataSeries
+    {
+        new IList<TX> XValues { get; }
+
+        new IList<TY> YValues { get; }
+    }
+
+    public interface IXyDataSeries<TX, TY> : IDataSeries<TX, TY>
+    {
+        void Append(TX x, TY y);
+
+        void Append(IEnumerable<TX> x, IEnumerable<TY> y);
+    }
+
+    public interface IOhlcDataSeries : IDataSeries
+    {
+        IList OpenValues { get; }
+
+        IList HighValues { get; }
+
+        IList LowValues { get; }
+
+        IList CloseValues { get; }
+    }
+
+    public interface IOhlcDataSeries<TX, TY> : IDataSeries<TX, TY>, IOhlcDataSeries
+    {
+        new IList<TY> OpenValues { get; }
+
+        new IList<TY> HighValues { get; }
+
+        new IList<TY> LowValues { get; }
+
+        new IList<TY> CloseValues { get; }
+    }
+
+    public class XyDataSeries<TX, TY> : IXyDataSeries<TX, TY>
+    {
+        private readonly List<TX> xValues = new List<TX>();
+        private readonly List<TY> yValues = new List<TY>();
+
+        public string SeriesName { get; set; }
+
+        public int Count => xValues.Count;
+
+        public IList<TX> XValues => xValues;
+
+        public IList<TY> YValues => yValues;
+
+        IList IDataSeries.XValues => xValues;
+
+        IList IDataSeries.YValues => yValues;
+
+        public void Append(TX x, TY y)
+        {
+            xValues.Add(x);
+            yValues.Add(y);
+        }
+
+        public void Append(IEnumerable<TX> x, IEnumerable<TY> y)
+        {
+            xValues.AddRange(x);
+            yValues.AddRange(y);
+        }
+
+        public void Clear()
+        {
+            xValues.Clear();
+            yValues.Clear();
+        }
+    }
+}
