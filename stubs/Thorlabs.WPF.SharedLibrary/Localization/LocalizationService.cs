@@ -35,7 +35,28 @@ namespace Thorlabs.WPF.SharedLibrary.Localization
 
         string GetString(string key);
 
-        BindingBase GetBindingExpress(string key);
+        LocalizationBinding GetBindingExpress(string key);
+    }
+
+    /// <summary>
+    /// Converts to a one-way binding to the key's text that follows language changes. Kept apart
+    /// from BindingBase so that the service loads where WPF does not.
+    /// </summary>
+    public class LocalizationBinding
+    {
+        private readonly object source;
+        private readonly string key;
+
+        internal LocalizationBinding(object source, string key)
+        {
+            this.source = source;
+            this.key = key;
+        }
+
+        public static implicit operator BindingBase(LocalizationBinding binding)
+        {
+            return new Binding("[" + binding.key + "]") { Source = binding.source, Mode = BindingMode.OneWay };
+        }
     }
 
     public class LocalizationService : ILocalizationService, INotifyPropertyChanged
@@ -144,10 +165,9 @@ namespace Thorlabs.WPF.SharedLibrary.Localization
             return key;
         }
 
-        /// <summary>A one-way binding to the key's text that follows language changes.</summary>
-        public BindingBase GetBindingExpress(string key)
+        public LocalizationBinding GetBindingExpress(string key)
         {
-            return new Binding("[" + key + "]") { Source = this, Mode = BindingMode.OneWay };
+            return new LocalizationBinding(this, key);
         }
 
         /// <summary>Switches to English or to a language file; an unknown name changes nothing.</summary>
