@@ -83,7 +83,8 @@ namespace Thorlabs.WPF.SharedLibrary
                 {
                     if (appConfig == null)
                     {
-                        var config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+                        var map = new ExeConfigurationFileMap { ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile };
+                        var config = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
                         if (config.AppSettings.Settings["Version"] == null)
                             config.AppSettings.Settings.Add("Version", RunningVersion);
                         appConfig = config;

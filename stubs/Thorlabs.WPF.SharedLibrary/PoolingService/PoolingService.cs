@@ -26,7 +26,8 @@ namespace Thorlabs.WPF.SharedLibrary.PoolingService
         private CancellationTokenSource cts;
         private int interval;
 
-        public PoolingService(IMessenger messenger) : this(messenger, 500)
+        /// <summary>Polls at the saved PollingInterval (ms), 500 when none is saved.</summary>
+        public PoolingService(IMessenger messenger) : this(messenger, SavedInterval())
         {
         }
 
@@ -73,6 +74,13 @@ namespace Thorlabs.WPF.SharedLibrary.PoolingService
         public void Dispose()
         {
             StopPooling();
+        }
+
+        private static int SavedInterval()
+        {
+            int ms;
+            var saved = ThorlabsProduct.PersonalizationConfig.AppSettings.Settings["PollingInterval"];
+            return saved != null && int.TryParse(saved.Value, out ms) && ms > 0 ? ms : 500;
         }
 
         private void Poll(CancellationToken token)

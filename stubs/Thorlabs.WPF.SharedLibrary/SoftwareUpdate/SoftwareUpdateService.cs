@@ -36,7 +36,9 @@ namespace Thorlabs.WPF.SharedLibrary.SoftwareUpdate
         /// <summary>Downloads the installer to the temp folder and starts it.</summary>
         public void DownloadUpdate()
         {
-            if (downloadUri == null && !IsUpdateAvailable() || downloadUri == null)
+            if (downloadUri == null)
+                IsUpdateAvailable();
+            if (downloadUri == null)
                 return;
             var file = Path.Combine(Path.GetTempPath(), Path.GetFileName(downloadUri.LocalPath));
             using (var client = new WebClient())
