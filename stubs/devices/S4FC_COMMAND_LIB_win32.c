@@ -1,7 +1,8 @@
 /* Stand-in for the S4FC instrument driver S4FC_COMMAND_LIB_win32.dll: the common_* and s4fc_*
  * exports that 006_ThorlabsWPFS4FC/src/DataServices/CommandProvider.cs imports (cdecl; a C# bool is
  * a 4-byte int, ref is a pointer, strings are char*). No hardware: one unit, listed as
- * "M00401001,S4FC", whose settings live in memory; it reaches every set point at once.
+ * "M00401001,S4FC" (or the list in S4FC_PORTS), whose settings live in memory; it reaches every set
+ * point at once.
  *
  * Reports are REPORT_LEN bytes, byte 0 the report id (Pack=1, little-endian; offset type name).
  * s4fc_SetReport stores any report under its id and s4fc_GetReport returns it. The unit starts with
@@ -20,6 +21,7 @@
  *   0x40 reading and controls: 1 the 0x01 report (4 bytes), 5 the 0x0D report (26 bytes).
  * common_Read with a negative limit returns the input reports 0x01, 0x02, 0x40 in turn; after
  * common_Write of "*idn?" it returns the id text. */
+#include <stdlib.h>
 #include <string.h>
 
 #define REPORT_LEN 64
@@ -116,7 +118,7 @@ static int make_report(int id, unsigned char *r)
 
 static int text(char *b, const char *s) { strcpy(b, s); return (int)strlen(s); }
 
-int common_List(char *b) { init(); text(b, SERIAL ",S4FC"); return 1; }
+int common_List(char *b) { const char *ports = getenv("S4FC_PORTS"); init(); text(b, ports ? ports : SERIAL ",S4FC"); return 1; }
 int common_Open(const char *sn, int nBaud, int timeout) { init(); if (strcmp(sn, SERIAL)) return -4; is_open = 1; return HANDLE; }
 int common_IsOpen(const char *sn) { return is_open && !strcmp(sn, SERIAL) ? HANDLE : 0; }
 int common_Close(int hdl) { if (!ok(hdl)) return -1; is_open = 0; return 1; }

@@ -45,7 +45,7 @@ namespace Thorlabs.WPF.S4FC.Plugin
             catch { }
 
             if (ports == null || ports.Length == 0) return resList;
-            var arr = ports.Where((result) => !result.StartsWith("\0")).ToList();
+            var arr = ports.Where((result) => !result.StartsWith("\0", StringComparison.Ordinal)).ToList();
 
             if (arr == null) return resList;
             // Keeps the entries at indexes 0, 2, 4…; for example "A,x,B,y" yields A and B.
