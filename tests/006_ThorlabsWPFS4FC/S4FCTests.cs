@@ -9,7 +9,9 @@ using Thorlabs.WPF.S4FC.Common;
 using Thorlabs.WPF.S4FC.DataServices;
 using Thorlabs.WPF.S4FC.Model;
 using Thorlabs.WPF.S4FC.Plugin;
+using Thorlabs.WPF.S4FC.ViewModel;
 using Thorlabs.WPF.SharedLibrary.DataServices;
+using Thorlabs.WPF.SharedLibrary.PoolingService;
 using Xunit;
 
 namespace Tests.S4FC
@@ -37,8 +39,22 @@ namespace Tests.S4FC
 
         public void Dispose()
         {
-            dataService.TryCloseDevice();
             dataService.Dispose();
+        }
+
+        UnityServiceLocator Services()
+        {
+            var container = new UnityContainer();
+            container.RegisterInstance<DataService>(dataService);
+            var messenger = new Messenger();
+            container.RegisterInstance<IMessenger>(messenger);
+            container.RegisterInstance<IPoolingService>(new HIDPoolingService(messenger));
+            return new UnityServiceLocator(container);
+        }
+
+        void WriteCalibration()
+        {
+            dataService.SetReport(new System_Calibration_Specs_Data { ReportID = 38, Max_Current = 150, Max_Output_mW = 40, Threshold_Current = 20, Threshold_Output_mW = 2 });
         }
 
         static string FirstPort()
@@ -73,6 +89,69 @@ namespace Tests.S4FC
             }
         }
 
+        /// <summary>
+        /// ToolBarViewModel.Connect (whose Dispatcher Mono's WindowsBase lacks) accepts the port when
+        /// the device id names an S4FC.
+        /// </summary>
+        [Fact]
+        public void Connect_DeviceIdNamesTheS4FC()
+        {
+            Assert.Contains("S4FC", dataService.GetID().ToUpper());
+            string error;
+            Assert.False(dataService.TryOpenDevice("M00409999", out error));
+            Assert.False(dataService.IsConnected);
+        }
+
+        /// <summary>
+        /// Each poll reads the next input report; the readings-and-controls report brings the laser
+        /// state that the laser button wrote.
+        /// </summary>
+        [Fact]
+        public void Polling_ReadsEachInputReport_AndTakesTheLaserStateFromIt()
+        {
+            var controls = dataService.ControlsData.Clone();
+            controls.AdjustCurrent = true;
+            controls.LD_Output_SetPoint = 30;
+            controls.IsLaserEnabled = true;
+            dataService.SetReport(controls);
+            Assert.True(dataService.GetEnable());
+
+            var reports = Enumerable.Range(0, 3).Select(i => dataService.GetReport()).ToList();
+
+            Assert.Single(reports.OfType<Reading_Data>());
+            Assert.Single(reports.OfType<Reading_Controls_Data>());
+            Assert.Equal(30f, reports.OfType<ConvertedValues_Data>().Single().LDMON_mA);
+            Assert.True(dataService.ControlsData.IsLaserEnabled);
+        }
+
+        /// <summary>
+        /// Switching the settings from current to power converts the set point along the
+        /// calibration; restore brings the device defaults back.
+        /// </summary>
+        [Fact]
+        public void Settings_AdjustModeConvertsTheSetPoint_AndRestoreResets()
+        {
+            WriteCalibration();
+            var controls = dataService.ControlsData.Clone();
+            controls.AdjustCurrent = true;
+            controls.LD_Output_SetPoint = 85;
+            dataService.SetReport(controls);
+            var settings = new SettingsViewModel(Services());
+            settings.Initialization();
+            Assert.True(settings.IsAdjustCurrent);
+
+            settings.IsAdjustCurrent = false;
+
+            var read = dataService.GetControlsData();
+            Assert.False(read.AdjustCurrent);
+            Assert.Equal(21f, read.LD_Output_SetPoint);
+            Assert.False(S4FCSpecs.AdjustCurrentNotMW);
+
+            settings.RestoreCommand.Execute(null);
+            Assert.True(settings.IsAdjustCurrent);
+            Assert.Equal(0f, dataService.ControlsData.LD_Output_SetPoint);
+        }
+
         [Fact]
         public void Reports_WrittenByIdAreReadBack()
         {
@@ -99,11 +178,8 @@ namespace Tests.S4FC
         [Fact]
         public void SDK_ActionsCarryTheCalibrationLimits_AndRunOnTheDevice()
         {
-            dataService.SetReport(new System_Calibration_Specs_Data { ReportID = 38, Max_Current = 150, Max_Output_mW = 40, Threshold_Current = 20, Threshold_Output_mW = 2 });
-            var container = new UnityContainer();
-            container.RegisterInstance<DataService>(dataService);
-            container.RegisterInstance<IMessenger>(new Messenger());
-            var sdk = new S4FCSDK(new UnityServiceLocator(container));
+            WriteCalibration();
+            var sdk = new S4FCSDK(Services());
 
             var actions = JArray.Parse(sdk.GetActions());
             Assert.Equal(150, (double)actions.Single(a => (string)a["Name"] == "SetCurrent")["Parameters"][0]["Max"]);
