@@ -310,7 +310,6 @@ namespace Thorlabs.WPF.S5FC.Model
                     {
                         throw new Exception("SequenceCancelled");
                     }
-                    stopwatch.Restart();
                     double temper = _dataService.GetActualTemperature();
                     reached = Math.Abs(temper - _temperature) < 0.1;
                     // true marks a temperature poll, while the other loops publish false.
