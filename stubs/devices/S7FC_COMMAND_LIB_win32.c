@@ -2,7 +2,8 @@
  * 007_ThorlabsWPFS5FC/src/DataServices/CommandProvider.cs imports (cdecl; a C# bool is a 4-byte int,
  * ref is a pointer, strings are char*). No hardware: one unit, listed as "COM3,S5FC SLD", whose
  * settings live in memory. It answers "*idn?" (through Get, or Write then Read) with a text holding
- * "SLD", which the S5FC connect check looks for. The getters return the set points: the actual
+ * "SLD", which the S5FC connect check looks for; a second port, "COM4", is another device, whose
+ * answer lacks it. The getters return the set points: the actual
  * temperature is the target; the power follows the current along the specs' line from the
  * threshold current ITh (0 mW) to the operating current IOp (POut), and is 0 while disabled. */
 #include <string.h>
@@ -10,22 +11,25 @@
 #define HANDLE 1
 #define PORT "COM3"
 #define ID_TEXT "S5FC SLD stand-in"
+#define OTHER_PORT "COM4"
+#define OTHER_ID_TEXT "Other device"
 #define WAVELENGTH 1550.0
 #define P_OUT 20.0
 #define I_OP 500.0
 #define I_MON 1.0
 #define I_TH 50.0
 
-static int is_open, enabled;
+static int is_open, other, enabled;
 static double target_temperature = 25.0, current, step = 1.0;
 static char reply[64];
 
 static int ok(int hdl) { return is_open && hdl == HANDLE; }
+static const char *id_text(void) { return other ? OTHER_ID_TEXT : ID_TEXT; }
 static int text(char *b, const char *s) { strcpy(b, s); return (int)strlen(s); }
 static int get_double(int hdl, double value, double *v) { if (!ok(hdl)) return -1; *v = value; return 1; }
 
-int List(char *b) { text(b, PORT ",S5FC SLD"); return 1; }
-int Open(const char *b, int nBaud, int timeout) { if (strcmp(b, PORT)) return -4; is_open = 1; return HANDLE; }
+int List(char *b) { text(b, PORT ",S5FC SLD," OTHER_PORT ",Other device"); return 1; }
+int Open(const char *b, int nBaud, int timeout) { if (strcmp(b, PORT) && strcmp(b, OTHER_PORT)) return -4; other = !strcmp(b, OTHER_PORT); is_open = 1; return HANDLE; }
 int IsOpen(const char *serialNo) { return is_open && !strcmp(serialNo, PORT) ? HANDLE : 0; }
 int Close(int hdl) { if (!ok(hdl)) return -1; is_open = 0; return 1; }
 int SetTimeout(int hdl, int time) { return ok(hdl) ? 0 : -1; }
@@ -35,13 +39,13 @@ int Set(int hdl, const char *b, int var) { return -1; }
 int Get(int hdl, const char *str, char *b)
 {
     if (!ok(hdl) || strncmp(str, "*idn?", 5)) return -1;
-    return text(b, ID_TEXT);
+    return text(b, id_text());
 }
 
 int Write(int hdl, const char *b, int size)
 {
     if (!ok(hdl)) return -1;
-    strcpy(reply, size >= 5 && !strncmp(b, "*idn?", 5) ? ID_TEXT : "");
+    strcpy(reply, size >= 5 && !strncmp(b, "*idn?", 5) ? id_text() : "");
     return size;
 }
 
@@ -67,7 +71,7 @@ int GetActualTemperature(int hdl, double *temp) { return get_double(hdl, target_
 int GetCurrent(int hdl, double *value) { return get_double(hdl, current, value); }
 int GetPower(int hdl, double *power) { return get_double(hdl, enabled && current > I_TH ? P_OUT * (current - I_TH) / (I_OP - I_TH) : 0, power); }
 int GetEnable(int hdl, int *isEnable) { if (!ok(hdl)) return -1; *isEnable = enabled; return 1; }
-int GetId(int hdl, char *b) { if (!ok(hdl)) return -1; text(b, ID_TEXT); return 1; }
+int GetId(int hdl, char *b) { if (!ok(hdl)) return -1; text(b, id_text()); return 1; }
 int GetStatus(int hdl, char *b) { if (!ok(hdl)) return -1; text(b, enabled ? "ON" : "OFF"); return 1; }
 
 int GetSpecs(int hdl, double *WaveLength, double *POut, double *IOp, double *IMon, double *ITh, char *SerialNumber, char *Product)

@@ -9,28 +9,14 @@ using Thorlabs.WPF.S5FC.Common;
 using Thorlabs.WPF.S5FC.DataServices;
 using Thorlabs.WPF.S5FC.Model;
 using Thorlabs.WPF.S5FC.Plugin;
-using Thorlabs.WPF.S5FC.ViewModel;
 using Thorlabs.WPF.SharedLibrary.DataServices;
+using Thorlabs.WPF.SharedLibrary.Localization;
 using Thorlabs.WPF.SharedLibrary.Option;
 using Thorlabs.WPF.SharedLibrary.PoolingService;
 using Xunit;
 
 namespace Tests.S5FC
 {
-    /// <summary>A global locator that holds no services.</summary>
-    internal class NoServices : ServiceLocatorImplBase
-    {
-        protected override object DoGetInstance(Type serviceType, string key)
-        {
-            return null;
-        }
-
-        protected override IEnumerable<object> DoGetAllInstances(Type serviceType)
-        {
-            return new object[0];
-        }
-    }
-
     /// <summary>
     /// The S5FC plug-in's jobs from their first non-WPF class, against the S7FC driver stand-in.
     /// </summary>
@@ -42,9 +28,10 @@ namespace Tests.S5FC
         /// <summary>The services as S5FCPlugin.InitializeService registers them.</summary>
         public S5FCTests()
         {
-            // The global locator holds the localization service, whose WPF bindings do not load
-            // under Mono: here it holds nothing.
-            ServiceLocator.SetLocatorProvider(() => new NoServices());
+            var global = new UnityContainer();
+            var globalLocator = new UnityServiceLocator(global);
+            ServiceLocator.SetLocatorProvider(() => globalLocator);
+            global.RegisterInstance<ILocalizationService>(LocalizationService.GetInstance());
             var local = new UnityContainer();
             var messenger = new Messenger();
             local.RegisterInstance<IMessenger>(messenger);
@@ -65,29 +52,33 @@ namespace Tests.S5FC
             dataService.Dispose();
         }
 
-        private string FirstPort()
-        {
-            return dataService.GetPorts()[0];
-        }
-
         private void Open()
         {
             string error;
-            Assert.True(dataService.TryOpenDevice(FirstPort(), out error), error);
+            Assert.True(dataService.TryOpenDevice(dataService.GetPorts()[0], out error), error);
         }
 
+        /// <summary>
+        /// ToolBarViewModel.Connect (whose Dispatcher calls Mono's WindowsBase lacks) opens the
+        /// port through the data service and accepts the device when its "*idn?" answer names an
+        /// SLD or SOA.
+        /// </summary>
         [Fact]
-        public void Connect_ChecksTheIdnReply()
+        public void Connect_IdnAnswerTellsTheDevice()
         {
-            var toolBar = new ToolBarViewModel(services);
             string error;
-            Assert.True(toolBar.Connect(FirstPort(), out error), error);
-            Assert.True(toolBar.IsConnected);
-            toolBar.Disconnect();
-            Assert.False(dataService.IsConnected);
+            Assert.True(dataService.TryOpenDevice("COM3", out error), error);
+            var answer = dataService.TryGetDeviceValue("*idn?\r");
+            Assert.Contains("sld", answer.ToLower());
+            Assert.Equal(answer, dataService.GetId().TrimEnd('\0'));
 
-            Assert.False(toolBar.Connect(null, out error));
-            Assert.Equal("PortNumber not found", error);
+            // COM4 is another device: it opens, but its answer names neither.
+            Assert.True(dataService.TryOpenDevice("COM4", out error), error);
+            answer = dataService.TryGetDeviceValue("*idn?\r").ToLower();
+            Assert.False(answer.Contains("sld") || answer.Contains("soa"));
+
+            Assert.False(dataService.TryOpenDevice("COM9", out error));
+            Assert.False(dataService.IsConnected);
         }
 
         [Fact]

@@ -832,13 +832,17 @@ namespace Thorlabs.WPF.S5FC.ViewModel
         }
 
         /// <summary>
-        /// On connect and on clearing the chart: restarts the chart time and reads the device.
+        /// On connect and on clearing the chart: reads the current range, restarts the chart time
+        /// and reads the device.
         /// </summary>
         private void Initialize()
         {
             try
             {
                 this.poolingService.StopPooling();
+                // The device's operating current bounds the current.
+                S5FCSpecs.CurrentRange = new Range<double>(0, dataService.GetSpecs().IOp);
+                RaisePropertyChanged("CurrentRange");
                 _globalSW.Reset();
                 LineChart.Clear();
                 _globalSW.Start();
