@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.ServiceLocation;
 using Microsoft.Practices.Unity;
 using Newtonsoft.Json.Linq;
 using Thorlabs.WPF.S5FC.Common;
@@ -10,9 +9,6 @@ using Thorlabs.WPF.S5FC.DataServices;
 using Thorlabs.WPF.S5FC.Model;
 using Thorlabs.WPF.S5FC.Plugin;
 using Thorlabs.WPF.SharedLibrary.DataServices;
-using Thorlabs.WPF.SharedLibrary.Localization;
-using Thorlabs.WPF.SharedLibrary.Option;
-using Thorlabs.WPF.SharedLibrary.PoolingService;
 using Xunit;
 
 namespace Tests.S5FC
@@ -25,20 +21,13 @@ namespace Tests.S5FC
         private readonly UnityServiceLocator services;
         private readonly S5FCDataService dataService;
 
-        /// <summary>The services as S5FCPlugin.InitializeService registers them.</summary>
+        /// <summary>The local services S5FCSDK takes, as S5FCPlugin.InitializeService registers them.</summary>
         public S5FCTests()
         {
-            var global = new UnityContainer();
-            var globalLocator = new UnityServiceLocator(global);
-            ServiceLocator.SetLocatorProvider(() => globalLocator);
-            global.RegisterInstance<ILocalizationService>(LocalizationService.GetInstance());
             var local = new UnityContainer();
-            var messenger = new Messenger();
-            local.RegisterInstance<IMessenger>(messenger);
-            local.RegisterInstance<IPoolingService>(new PoolingService(messenger));
+            local.RegisterInstance<IMessenger>(new Messenger());
             dataService = new S5FCDataService(GenericDeviceCommandProvider.Instance);
             local.RegisterInstance<DataService>(dataService);
-            local.RegisterInstance<OptionService>(new OptionService());
             services = new UnityServiceLocator(local);
 
             S5FCSpecs.TemperatureRange = new Range<double>(20, 30);
@@ -48,7 +37,6 @@ namespace Tests.S5FC
 
         public void Dispose()
         {
-            services.GetInstance<IPoolingService>().Dispose();
             dataService.Dispose();
         }
 
