@@ -350,20 +350,6 @@ namespace Thorlabs.WPF.S5FC.ViewModel
 
         public bool IsStandAlone { get; set; }
 
-        /// <summary>
-        /// True once a sequence has drawn its prediction curve.
-        /// </summary>
-        private bool _predictionCBEnable;
-        public bool PredictionCBEnable
-        {
-            get { return _predictionCBEnable; }
-            set
-            {
-                _predictionCBEnable = value;
-                RaisePropertyChanged("PredictionCBEnable");
-            }
-        }
-
         public bool IsAutoScale
         {
             get { return this._isAutoScale; }
@@ -489,7 +475,6 @@ namespace Thorlabs.WPF.S5FC.ViewModel
                 LineChart.AppendPredictionData(dataState);
                 dataState = this.AppendPredicionData(dataState);
 
-                PredictionCBEnable = true;
                 double currentNumber = _current;
                 int cyclesCounter = 0;
                 currentIndex = 0;
@@ -847,7 +832,6 @@ namespace Thorlabs.WPF.S5FC.ViewModel
                 LineChart.Clear();
                 _globalSW.Start();
                 UpdateValues();
-                PredictionCBEnable = false;
                 this.poolingService.StartPooling();
             }
             catch (Exception ex)
