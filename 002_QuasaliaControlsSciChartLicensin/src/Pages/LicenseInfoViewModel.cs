@@ -1,5 +1,5 @@
 using Quasalia.Framework.Core.Observability;
-using Quasalia.Licensing.Core.Decoder;
+using static Quasalia.Licensing.Core.Decoder;
 using System;
 
 namespace Quasalia.Controls.SciChart.LicensingWizard.Pages

@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows.Data;
 using System.Windows.Media;
-using Quasalia.Licensing.Core.Decoder;
+using static Quasalia.Licensing.Core.Decoder;
 
 namespace Quasalia.Controls.SciChart.LicensingWizard.Pages
 {

@@ -1,3 +1,5 @@
+using Quasalia.Framework.Core.Observability;
+
 namespace Quasalia.Controls.SciChart.LicensingWizard.Pages
 {
     /// <summary>

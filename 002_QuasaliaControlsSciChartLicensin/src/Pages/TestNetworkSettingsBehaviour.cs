@@ -1,3 +1,4 @@
+using System;
 using System.Reactive.Linq;
 using Quasalia.Controls.SciChart.LicensingWizard.Services;
 using Quasalia.Framework.Core;

@@ -1,7 +1,6 @@
 // Stand-in for the maker's application framework (Quasalia.Framework): task continuations that
 // pass a fault on untouched, and the bridge from a task to an observable that never errors.
 using System;
-using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using System.Threading.Tasks;
 

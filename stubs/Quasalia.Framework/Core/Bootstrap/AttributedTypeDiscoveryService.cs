@@ -1,5 +1,6 @@
 // Stand-in for the maker's application framework (Quasalia.Framework): finds the classes carrying
-// an attribute in the loaded assemblies whose names contain none of the excludes.
+// an attribute in the loaded assemblies whose names contain none of the excludes (only those that
+// can use the attribute: its own assembly and the ones referencing it).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,7 +24,9 @@ namespace Quasalia.Framework.Core.Bootstrap
 
         public IEnumerable<Type> DiscoverAttributedTypes<TAttribute>() where TAttribute : Attribute
         {
+            var attributeAssembly = typeof(TAttribute).Assembly;
             return _assemblyDiscovery.GetAssemblies()
+                .Where(a => a == attributeAssembly || a.GetReferencedAssemblies().Any(r => r.FullName == attributeAssembly.FullName))
                 .SelectMany(GetTypes)
                 .Where(t => t.IsClass && t.IsDefined(typeof(TAttribute), false));
         }
