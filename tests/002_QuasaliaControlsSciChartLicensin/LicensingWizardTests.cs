@@ -40,11 +40,11 @@ namespace Tests.LicensingWizard
 
             Container = new UnityContainer();
             var bootstrapper = new Bootstrapper(Container, new AttributedTypeDiscoveryService(new AssemblyDiscovery(new[] { "NUnit", ".Tests.", "vshost", "Common.Logging" })));
-            // Initialize registers the exported services, then stops where it needs the UI
-            // thread's dispatcher, which the test host has not. The test registers what its last
-            // two steps would: the thread pool in place of the UI thread, and the test's server
-            // address in place of the App.config section.
-            Assert.Throws<InvalidOperationException>(() => bootstrapper.Initialize());
+            // Initialize registers the exported services; its last two steps need the UI thread's
+            // dispatcher and the App.config section, which the test host has neither of. The test
+            // registers what they would: the thread pool in place of the UI thread, and the test's
+            // server address in place of the section.
+            Assert.ThrowsAny<Exception>(() => bootstrapper.Initialize());
             var pool = new SharedScheduler(TaskScheduler.Default, Scheduler.Default);
             Container.RegisterInstance<ISchedulerContext>(new SchedulerContext(pool, pool));
             Container.RegisterInstance<IActivationClientConfiguration>(new ServerAddress { Address = Address });
@@ -99,16 +99,16 @@ namespace Tests.LicensingWizard
         private const string Serial = "5e0cbd6c-61d9-4c4c-9b2e-2b8a3c1f7d10";
 
         [Fact]
-        public void ServerCheckOnlineAndWithNothingListening()
+        public async Task ServerCheckOnlineAndWithNothingListening()
         {
             using (var wizard = new Wizard())
             {
-                Assert.NotNull(wizard.Client.HelloAsync().Result);
+                Assert.NotNull(await wizard.Client.HelloAsync());
             }
             using (var wizard = new Wizard(serverRunning: false))
             {
-                var error = Assert.Throws<AggregateException>(() => wizard.Client.HelloAsync().Wait());
-                Assert.StartsWith("We were unable to reach the Activation Server", error.InnerException.Message);
+                var error = await Assert.ThrowsAsync<Exception>(() => wizard.Client.HelloAsync());
+                Assert.StartsWith("We were unable to reach the Activation Server", error.Message);
             }
         }
 
@@ -130,11 +130,11 @@ namespace Tests.LicensingWizard
         }
 
         [Fact]
-        public void OnlineActivationIsRefusedWithTheServersMessage()
+        public async Task OnlineActivationIsRefusedWithTheServersMessage()
         {
             using (var wizard = new Wizard())
             {
-                var response = wizard.Client.ActivateAsync(Serial, "someone", "secret").Result;
+                var response = await wizard.Client.ActivateAsync(Serial, "someone", "secret");
 
                 Assert.False(response.Success);
                 Assert.Equal("No activation is granted for serial key " + Serial + ".", response.ActivationErrorMessage);
@@ -142,11 +142,11 @@ namespace Tests.LicensingWizard
         }
 
         [Fact]
-        public void OnlineDeactivationIsRefusedWithoutASerialKey()
+        public async Task OnlineDeactivationIsRefusedWithoutASerialKey()
         {
             using (var wizard = new Wizard())
             {
-                var response = wizard.Client.DeactivateAsync("someone", "secret").Result;
+                var response = await wizard.Client.DeactivateAsync("someone", "secret");
 
                 Assert.False(response.Success);
                 Assert.Equal("Your current license has no serial key so cannot be deactivated", response.ActivationErrorMessage);

@@ -25,8 +25,9 @@ namespace Quasalia.Framework.Core.Bootstrap
         public IEnumerable<Type> DiscoverAttributedTypes<TAttribute>() where TAttribute : Attribute
         {
             var attributeAssembly = typeof(TAttribute).Assembly;
+            var attributeAssemblyName = attributeAssembly.GetName().Name;
             return _assemblyDiscovery.GetAssemblies()
-                .Where(a => a == attributeAssembly || a.GetReferencedAssemblies().Any(r => r.FullName == attributeAssembly.FullName))
+                .Where(a => a == attributeAssembly || a.GetReferencedAssemblies().Any(r => r.Name == attributeAssemblyName))
                 .SelectMany(GetTypes)
                 .Where(t => t.IsClass && t.IsDefined(typeof(TAttribute), false));
         }

@@ -20,7 +20,19 @@ namespace Quasalia.Framework.Core.Observability
             SupportEmailUri = DefaultSupportEmailUri;
             IsOpen = true;
             CloseCommand = new ActionCommand(() => IsOpen = false);
-            SupportCommand = new ActionCommand(() => Process.Start(SupportEmailUri), () => !string.IsNullOrEmpty(SupportEmailUri));
+            SupportCommand = new ActionCommand(OpenSupportEmail, () => !string.IsNullOrEmpty(SupportEmailUri));
+        }
+
+        private void OpenSupportEmail()
+        {
+            try
+            {
+                Process.Start(SupportEmailUri);
+            }
+            catch
+            {
+                // No mail client: the address stays shown in the popup.
+            }
         }
 
         public string Message { get; private set; }
