@@ -13,7 +13,6 @@ using Quasalia.Controls.SciChart.LicensingWizard.Pages;
 using Quasalia.Controls.SciChart.LicensingWizard.Services;
 using Quasalia.Framework.Core.Async;
 using Quasalia.Framework.Core.Bootstrap;
-using Quasalia.Licensing.Core;
 using Xunit;
 
 namespace Tests.LicensingWizard
@@ -48,7 +47,6 @@ namespace Tests.LicensingWizard
             var pool = new SharedScheduler(TaskScheduler.Default, Scheduler.Default);
             Container.RegisterInstance<ISchedulerContext>(new SchedulerContext(pool, pool));
             Container.RegisterInstance<IActivationClientConfiguration>(new ServerAddress { Address = Address });
-
         }
 
         public string Address { get; private set; }
