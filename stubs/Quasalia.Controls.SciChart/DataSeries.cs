@@ -51,6 +51,8 @@ namespace Quasalia.Controls.SciChart.Model.DataSeries
         new IList<TY> LowValues { get; }
 
         new IList<TY> CloseValues { get; }
+
+        void Append(TX x, TY open, TY high, TY low, TY close);
     }
 
     public class XyDataSeries<TX, TY> : IXyDataSeries<TX, TY>
@@ -86,6 +88,64 @@ namespace Quasalia.Controls.SciChart.Model.DataSeries
         {
             xValues.Clear();
             yValues.Clear();
+        }
+    }
+
+    public class OhlcDataSeries<TX, TY> : IOhlcDataSeries<TX, TY>
+    {
+        private readonly List<TX> xValues = new List<TX>();
+        private readonly List<TY> openValues = new List<TY>();
+        private readonly List<TY> highValues = new List<TY>();
+        private readonly List<TY> lowValues = new List<TY>();
+        private readonly List<TY> closeValues = new List<TY>();
+
+        public string SeriesName { get; set; }
+
+        public int Count => xValues.Count;
+
+        public IList<TX> XValues => xValues;
+
+        /// <summary>
+        /// The close values.
+        /// </summary>
+        public IList<TY> YValues => closeValues;
+
+        public IList<TY> OpenValues => openValues;
+
+        public IList<TY> HighValues => highValues;
+
+        public IList<TY> LowValues => lowValues;
+
+        public IList<TY> CloseValues => closeValues;
+
+        IList IDataSeries.XValues => xValues;
+
+        IList IDataSeries.YValues => closeValues;
+
+        IList IOhlcDataSeries.OpenValues => openValues;
+
+        IList IOhlcDataSeries.HighValues => highValues;
+
+        IList IOhlcDataSeries.LowValues => lowValues;
+
+        IList IOhlcDataSeries.CloseValues => closeValues;
+
+        public void Append(TX x, TY open, TY high, TY low, TY close)
+        {
+            xValues.Add(x);
+            openValues.Add(open);
+            highValues.Add(high);
+            lowValues.Add(low);
+            closeValues.Add(close);
+        }
+
+        public void Clear()
+        {
+            xValues.Clear();
+            openValues.Clear();
+            highValues.Clear();
+            lowValues.Clear();
+            closeValues.Clear();
         }
     }
 }
