@@ -80,7 +80,7 @@ namespace Quasalia.Controls.SciChart.Wpf
     /// </summary>
     internal sealed class DoubleMath : ComponentEventArgs<double>
     {
-        public double MaxValue
+        public double JoinControl
         {
             get
             {
@@ -88,7 +88,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public double MinValue
+        public double CopyBuilder
         {
             get
             {
@@ -96,7 +96,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public double Zero
+        public double BuildMenuItem
         {
             get
             {
@@ -104,7 +104,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public double Max(double x, double y)
+        public double ShowOptions(double x, double y)
         {
             // If one argument is invalid the other is returned, so it never wins the comparison.
             // If both are invalid, y comes back.
@@ -120,7 +120,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             return y;
         }
 
-        public double Min(double x, double y)
+        public double ResolveGroup(double x, double y)
         {
             if (DoubleHelper.IsNotANumber(x)) return y;
 
@@ -134,10 +134,10 @@ namespace Quasalia.Controls.SciChart.Wpf
             return y;
         }
 
-        public double MinMax(double x, double y, double value)
+        public double TestSelection(double x, double y, double value)
         {
-            var min = Min(y, value);
-            var max = Max(y, value);
+            var min = ResolveGroup(y, value);
+            var max = ShowOptions(y, value);
 
             if (min.CompareTo(x) <= 0)
                 return max;
@@ -145,42 +145,42 @@ namespace Quasalia.Controls.SciChart.Wpf
             return min;
         }
 
-        public bool IsInvalid(double x)
+        public bool PublishStub(double x)
         {
             return DoubleHelper.IsNotANumber(x);
         }
 
-        public double Subtract(double x, double y)
+        public double ResolveImage(double x, double y)
         {
             return x - y;
         }
 
-        public double Abs(double x)
+        public double OpenComponent(double x)
         {
             return Math.Abs(x);
         }
 
-        public double ToDouble(double x)
+        public double AttachXmlFile(double x)
         {
             return x;
         }
 
-        public double Multiply(double x, double y)
+        public double AllocateToolbox(double x, double y)
         {
             return x*y;
         }
 
-        public double Add(double x, double y)
+        public double InsertDeployment(double x, double y)
         {
             return x + y;
         }
 
-        public double Increment(ref double x)
+        public double ExitReference(ref double x)
         {
             return x = x + 1;
         }
 
-        public double Decrement(ref double x)
+        public double CopyPane(ref double x)
         {
             return x = x - 1;
         }
@@ -191,7 +191,7 @@ namespace Quasalia.Controls.SciChart.Wpf
     /// </summary>
     internal sealed class SingleMath : ComponentEventArgs<float>
     {
-        public float MaxValue
+        public float JoinControl
         {
             get
             {
@@ -199,7 +199,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public float MinValue
+        public float CopyBuilder
         {
             get
             {
@@ -207,7 +207,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public float Zero
+        public float BuildMenuItem
         {
             get
             {
@@ -215,11 +215,11 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public float Max(float x, float y)
+        public float ShowOptions(float x, float y)
         {
-            if (IsInvalid(x)) return y;
+            if (PublishStub(x)) return y;
 
-            if (IsInvalid(y))
+            if (PublishStub(y))
                 return x;
 
             if (x > y)
@@ -229,11 +229,11 @@ namespace Quasalia.Controls.SciChart.Wpf
             return y;
         }
 
-        public float Min(float x, float y)
+        public float ResolveGroup(float x, float y)
         {
-            if (IsInvalid(x)) return y;
+            if (PublishStub(x)) return y;
 
-            if (IsInvalid(y))
+            if (PublishStub(y))
                 return x;
 
             if (x < y)
@@ -243,10 +243,10 @@ namespace Quasalia.Controls.SciChart.Wpf
             return y;
         }
 
-        public float MinMax(float x, float y, float value)
+        public float TestSelection(float x, float y, float value)
         {
-            var min = Min(y, value);
-            var max = Max(y, value);
+            var min = ResolveGroup(y, value);
+            var max = ShowOptions(y, value);
 
             if (min.CompareTo(x) <= 0)
                 return max;
@@ -254,50 +254,50 @@ namespace Quasalia.Controls.SciChart.Wpf
             return min;
         }
 
-        public bool IsInvalid(float x)
+        public bool PublishStub(float x)
         {
             // Only NaN compares unequal to itself.
             return !(x == x);
         }
 
-        public float Subtract(float x, float y)
+        public float ResolveImage(float x, float y)
         {
             return x - y;
         }
 
-        public float Abs(float x)
+        public float OpenComponent(float x)
         {
             return Math.Abs(x);
         }
 
-        public double ToDouble(float x)
+        public double AttachXmlFile(float x)
         {
             return x;
         }
 
-        public float Multiply(float x, float y)
+        public float AllocateToolbox(float x, float y)
         {
             return x*y;
         }
 
-        public float Multiply(float x, double y)
+        public float AllocateToolbox(float x, double y)
         {
             // The product is done in double and rounded back to float, which can yield infinity
             // for large results.
             return (float)(x*y);
         }
 
-        public float Add(float x, float y)
+        public float InsertDeployment(float x, float y)
         {
             return x + y;
         }
 
-        public float Increment(ref float x)
+        public float ExitReference(ref float x)
         {
             return x = x + 1;
         }
 
-        public float Decrement(ref float x)
+        public float CopyPane(ref float x)
         {
             return x = x - 1;
         }
@@ -366,7 +366,7 @@ namespace Quasalia.Controls.SciChart.Wpf
 
     internal sealed class Int32Math : ComponentEventArgs<int>
     {
-        public int MaxValue
+        public int JoinControl
         {
             get
             {
@@ -374,7 +374,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public int MinValue
+        public int CopyBuilder
         {
             get
             {
@@ -382,7 +382,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public int Zero
+        public int BuildMenuItem
         {
             get
             {
@@ -390,24 +390,24 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public int Max(int x, int y)
+        public int ShowOptions(int x, int y)
         {
             if (x > y)
                 return x;
             return y;
         }
 
-        public int Min(int x, int y)
+        public int ResolveGroup(int x, int y)
         {
             if (x < y)
                 return x;
             return y;
         }
 
-        public int MinMax(int x, int y, int value)
+        public int TestSelection(int x, int y, int value)
         {
-            var min = Min(y, value);
-            var max = Max(y, value);
+            var min = ResolveGroup(y, value);
+            var max = ShowOptions(y, value);
 
             if (min.CompareTo(x) <= 0)
                 return max;
@@ -415,47 +415,47 @@ namespace Quasalia.Controls.SciChart.Wpf
             return min;
         }
 
-        public bool IsInvalid(int x)
+        public bool PublishStub(int x)
         {
             return false;
         }
 
-        public int Subtract(int x, int y)
+        public int ResolveImage(int x, int y)
         {
             return x - y;
         }
 
-        public int Abs(int x)
+        public int OpenComponent(int x)
         {
             return Math.Abs(x);
         }
 
-        public double ToDouble(int x)
+        public double AttachXmlFile(int x)
         {
             return x;
         }
 
-        public int Multiply(int x, int y)
+        public int AllocateToolbox(int x, int y)
         {
             return x * y;
         }
 
-        public int Multiply(int x, double y)
+        public int AllocateToolbox(int x, double y)
         {
             return (int)(x * y);
         }
 
-        public int Add(int x, int y)
+        public int InsertDeployment(int x, int y)
         {
             return x + y;
         }
 
-        public int Increment(ref int x)
+        public int ExitReference(ref int x)
         {
             return x = x + 1;
         }
 
-        public int Decrement(ref int x)
+        public int CopyPane(ref int x)
         {
             return x = x - 1;
         }
@@ -463,7 +463,7 @@ namespace Quasalia.Controls.SciChart.Wpf
 
     internal sealed class Int64Math : ComponentEventArgs<long>
     {
-        public long MaxValue
+        public long JoinControl
         {
             get
             {
@@ -471,7 +471,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public long MinValue
+        public long CopyBuilder
         {
             get
             {
@@ -479,7 +479,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public long Zero
+        public long BuildMenuItem
         {
             get
             {
@@ -487,24 +487,24 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public long Max(long x, long y)
+        public long ShowOptions(long x, long y)
         {
             if (x > y)
                 return x;
             return y;
         }
 
-        public long Min(long x, long y)
+        public long ResolveGroup(long x, long y)
         {
             if (x < y)
                 return x;
             return y;
         }
 
-        public long MinMax(long x, long y, long value)
+        public long TestSelection(long x, long y, long value)
         {
-            var min = Min(y, value);
-            var max = Max(y, value);
+            var min = ResolveGroup(y, value);
+            var max = ShowOptions(y, value);
 
             if (min.CompareTo(x) <= 0)
                 return max;
@@ -512,47 +512,47 @@ namespace Quasalia.Controls.SciChart.Wpf
             return min;
         }
 
-        public bool IsInvalid(long x)
+        public bool PublishStub(long x)
         {
             return false;
         }
 
-        public long Subtract(long x, long y)
+        public long ResolveImage(long x, long y)
         {
             return x - y;
         }
 
-        public long Abs(long x)
+        public long OpenComponent(long x)
         {
             return Math.Abs(x);
         }
 
-        public double ToDouble(long x)
+        public double AttachXmlFile(long x)
         {
             return x;
         }
 
-        public long Multiply(long x, long y)
+        public long AllocateToolbox(long x, long y)
         {
             return x * y;
         }
 
-        public long Multiply(long x, double y)
+        public long AllocateToolbox(long x, double y)
         {
             return (long)(x * y);
         }
 
-        public long Add(long x, long y)
+        public long InsertDeployment(long x, long y)
         {
             return x + y;
         }
 
-        public long Increment(ref long x)
+        public long ExitReference(ref long x)
         {
             return x = x + 1;
         }
 
-        public long Decrement(ref long x)
+        public long CopyPane(ref long x)
         {
             return x = x - 1;
         }
