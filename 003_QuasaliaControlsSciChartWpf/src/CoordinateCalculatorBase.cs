@@ -159,7 +159,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             // The index is clamped to the first and last element, so out-of-range indices return
             // an end value instead of throwing; an empty BaseXValues gives a bound of -1 and this
             // indexing then fails.
-            index = SolutionResolver.CopyBuilder(index, 0, BaseXValues.Count - 1);
+            index = MathUtil.Clamp(index, 0, BaseXValues.Count - 1);
             return (IComparable) BaseXValues[index];
         }
 
