@@ -96,7 +96,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// Each call makes a new wrapper over the int array that EnableStream produces for the
         /// given colour map.
         /// </summary>
-        public System.Collections.Generic.IList<int> DeployToolbar(PathList colorMap)
+        public System.Collections.Generic.IList<int> DeployToolbar(PaneEventArgs colorMap)
         {
             return new ControlSet<TX, TY>.IntColumn(this.height, this.series.EnableStream(colorMap), this.xIndex);
         }

@@ -1,6 +1,6 @@
 /*
  * Extends IHeatmap2DArrayDataSeries with one method producing a two-dimensional int array from a
- * PathList.
+ * PaneEventArgs.
  */
 using Quasalia.Controls.SciChart.Model.DataSeries;
 
@@ -8,6 +8,6 @@ namespace Quasalia.Controls.SciChart.Wpf
 {
 	internal interface EmulatorTree : IHeatmap2DArrayDataSeries
 	{
-		int[,] EnableStream(PathList uriInstance);
+		int[,] EnableStream(PaneEventArgs uriInstance);
 	}
 }
