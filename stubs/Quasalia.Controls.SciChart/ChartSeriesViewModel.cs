@@ -8,8 +8,6 @@ namespace Quasalia.Controls.SciChart
     public interface IChartSeriesViewModel : INotifyPropertyChanged
     {
         IDataSeries DataSeries { get; set; }
-
-        IRenderableSeries RenderSeries { get; set; }
     }
 
     public class ChartSeriesViewModel : IChartSeriesViewModel
@@ -17,13 +15,10 @@ namespace Quasalia.Controls.SciChart
         public ChartSeriesViewModel(IDataSeries dataSeries, IRenderableSeries renderSeries)
         {
             DataSeries = dataSeries;
-            RenderSeries = renderSeries;
             renderSeries.DataSeries = dataSeries;
         }
 
         public IDataSeries DataSeries { get; set; }
-
-        public IRenderableSeries RenderSeries { get; set; }
 
         public event PropertyChangedEventHandler PropertyChanged;
 

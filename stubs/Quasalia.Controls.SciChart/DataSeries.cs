@@ -6,15 +6,9 @@ namespace Quasalia.Controls.SciChart.Model.DataSeries
 {
     public interface IDataSeries
     {
-        string SeriesName { get; set; }
-
-        int Count { get; }
-
         IList XValues { get; }
 
         IList YValues { get; }
-
-        void Clear();
     }
 
     public interface IDataSeries<TX, TY> : IDataSeries
@@ -44,12 +38,6 @@ namespace Quasalia.Controls.SciChart.Model.DataSeries
 
     public interface IOhlcDataSeries<TX, TY> : IDataSeries<TX, TY>, IOhlcDataSeries
     {
-        new IList<TY> OpenValues { get; }
-
-        new IList<TY> HighValues { get; }
-
-        new IList<TY> LowValues { get; }
-
         new IList<TY> CloseValues { get; }
 
         void Append(TX x, TY open, TY high, TY low, TY close);
@@ -99,22 +87,12 @@ namespace Quasalia.Controls.SciChart.Model.DataSeries
         private readonly List<TY> lowValues = new List<TY>();
         private readonly List<TY> closeValues = new List<TY>();
 
-        public string SeriesName { get; set; }
-
-        public int Count => xValues.Count;
-
         public IList<TX> XValues => xValues;
 
         /// <summary>
         /// The close values.
         /// </summary>
         public IList<TY> YValues => closeValues;
-
-        public IList<TY> OpenValues => openValues;
-
-        public IList<TY> HighValues => highValues;
-
-        public IList<TY> LowValues => lowValues;
 
         public IList<TY> CloseValues => closeValues;
 
@@ -137,15 +115,6 @@ namespace Quasalia.Controls.SciChart.Model.DataSeries
             highValues.Add(high);
             lowValues.Add(low);
             closeValues.Add(close);
-        }
-
-        public void Clear()
-        {
-            xValues.Clear();
-            openValues.Clear();
-            highValues.Clear();
-            lowValues.Clear();
-            closeValues.Clear();
         }
     }
 }

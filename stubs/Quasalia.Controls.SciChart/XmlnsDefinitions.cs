@@ -1,7 +1,6 @@
 // Plain stand-in for the chart engine (a renderer is not rebuilt): maps the XAML namespace the chart views use.
 using System.Windows.Markup;
 
-[assembly: XmlnsDefinition("http://schemas.abtsoftware.co.uk/scichart", "Quasalia.Controls.SciChart")]
 [assembly: XmlnsDefinition("http://schemas.abtsoftware.co.uk/scichart", "Quasalia.Controls.SciChart.Visuals")]
 [assembly: XmlnsDefinition("http://schemas.abtsoftware.co.uk/scichart", "Quasalia.Controls.SciChart.Visuals.Axes")]
 [assembly: XmlnsDefinition("http://schemas.abtsoftware.co.uk/scichart", "Quasalia.Controls.SciChart.Visuals.RenderableSeries")]

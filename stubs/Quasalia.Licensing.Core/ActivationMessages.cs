@@ -74,6 +74,5 @@ namespace Quasalia.Licensing.Core
 
     public class HelloResponse
     {
-        public string Message { get; set; }
     }
 }

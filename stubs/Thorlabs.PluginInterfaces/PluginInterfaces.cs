@@ -66,9 +66,7 @@ namespace Thorlabs.PluginInterfaces
     {
         Void,
         Bool,
-        Int,
         Double,
-        String,
         EnumType
     }
 

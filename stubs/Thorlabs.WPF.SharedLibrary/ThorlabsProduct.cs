@@ -59,13 +59,13 @@ namespace Thorlabs.WPF.SharedLibrary
         }
 
         /// <summary>The version of the running program.</summary>
-        public static string RunningVersion
+        internal static string RunningVersion
         {
             get { return (Assembly.GetEntryAssembly() ?? typeof(ThorlabsProduct).Assembly).GetName().Version.ToString(); }
         }
 
         /// <summary>Per-user folder for settings and the log.</summary>
-        public static string AppDataDirectory
+        internal static string AppDataDirectory
         {
             get
             {

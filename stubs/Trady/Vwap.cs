@@ -11,7 +11,7 @@ namespace Trady.Analysis
     /// </summary>
     public class AnalyzableTick<TTick>
     {
-        public AnalyzableTick(TTick tick)
+        internal AnalyzableTick(TTick tick)
         {
             Tick = tick;
         }

@@ -1,8 +1,8 @@
 /* Stand-in for the S4FC instrument driver S4FC_COMMAND_LIB_win32.dll: the common_* and s4fc_*
- * exports that 006_ThorlabsWPFS4FC/src/DataServices/CommandProvider.cs imports (cdecl; a C# bool is
- * a 4-byte int, ref is a pointer, strings are char*). No hardware: one unit, listed as
- * "M00401001,S4FC" (or the list in S4FC_PORTS), whose settings live in memory; it reaches every set
- * point at once.
+ * exports imported in 006_ThorlabsWPFS4FC/src/DataServices/CommandProvider.cs that the plug-in calls
+ * (cdecl; a C# bool is a 4-byte int, ref is a pointer, strings are char*). No hardware: one unit,
+ * listed as "M00401001,S4FC" (or the list in S4FC_PORTS), whose settings live in memory; it reaches
+ * every set point at once.
  *
  * Reports are REPORT_LEN bytes, byte 0 the report id (Pack=1, little-endian; offset type name).
  * s4fc_SetReport stores any report under its id and s4fc_GetReport returns it. The unit starts with
@@ -19,8 +19,7 @@
  *   0x02 converted values: 1 float LDMON_mA, 5 float PDMON_mW, 9 float TEC_TEMP; the set point and
  *        its conversion while the laser is enabled, else 0 and 0; TEC_TEMP is TEC_SetTemp.
  *   0x40 reading and controls: 1 the 0x01 report (4 bytes), 5 the 0x0D report (26 bytes).
- * common_Read with a negative limit returns the input reports 0x01, 0x02, 0x40 in turn; after
- * common_Write of "*idn?" it returns the id text. */
+ * common_Read with a negative limit returns the input reports 0x01, 0x02, 0x40 in turn. */
 #include <stdlib.h>
 #include <string.h>
 
@@ -36,7 +35,7 @@ enum { TEC_SET = 1, LD_SET = 5, USER_LIMIT = 9, INTENSITY = 13, ADJUST_CURRENT =
 
 static unsigned char reports[256][REPORT_LEN];
 static int stored[256], is_open, echo, next_input;
-static char reply[64], password[32];
+static char password[32];
 
 static float getf(int id, int at) { float v; memcpy(&v, reports[id] + at, 4); return v; }
 static void setf(int id, int at, float v) { memcpy(reports[id] + at, &v, 4); }
@@ -120,24 +119,8 @@ static int text(char *b, const char *s) { strcpy(b, s); return (int)strlen(s); }
 
 int common_List(char *b) { const char *ports = getenv("S4FC_PORTS"); init(); text(b, ports ? ports : SERIAL ",S4FC"); return 1; }
 int common_Open(const char *sn, int nBaud, int timeout) { init(); if (strcmp(sn, SERIAL)) return -4; is_open = 1; return HANDLE; }
-int common_IsOpen(const char *sn) { return is_open && !strcmp(sn, SERIAL) ? HANDLE : 0; }
 int common_Close(int hdl) { if (!ok(hdl)) return -1; is_open = 0; return 1; }
-int common_SetTimeout(int hdl, int time) { return ok(hdl) ? 0 : -1; }
-int common_Purge(int hdl, int flag) { if (!ok(hdl)) return -1; reply[0] = 0; return 0; }
-int common_Set(int hdl, const char *b, int var) { return -1; }
-
-int common_Get(int hdl, const char *str, char *b)
-{
-    if (!ok(hdl) || strncmp(str, "*idn?", 5)) return -1;
-    return text(b, ID_TEXT);
-}
-
-int common_Write(int hdl, const char *b, int size)
-{
-    if (!ok(hdl)) return -1;
-    strcpy(reply, size >= 5 && !strncmp(b, "*idn?", 5) ? ID_TEXT : "");
-    return size;
-}
+int common_Purge(int hdl, int flag) { return ok(hdl) ? 0 : -1; }
 
 int common_Read(int hdl, unsigned char *b, int limit)
 {
@@ -145,12 +128,6 @@ int common_Read(int hdl, unsigned char *b, int limit)
     unsigned char r[REPORT_LEN];
     int n = limit < 0 ? -limit : limit;
     if (!ok(hdl)) return -1;
-    if (reply[0]) {
-        n = (int)strlen(reply) < n ? (int)strlen(reply) : n;
-        memcpy(b, reply, n);
-        reply[0] = 0;
-        return n;
-    }
     if (limit >= 0) return 0;
     make_report(inputs[next_input], r);
     next_input = (next_input + 1) % 3;

@@ -1,11 +1,11 @@
-/* Stand-in for the S5FC instrument driver S7FC_COMMAND_LIB_win32.dll: the exports that
- * 007_ThorlabsWPFS5FC/src/DataServices/CommandProvider.cs imports (cdecl; a C# bool is a 4-byte int,
- * ref is a pointer, strings are char*). No hardware: one unit, listed as "COM3,S5FC SLD", whose
- * settings live in memory. It answers "*idn?" (through Get, or Write then Read) with a text holding
- * "SLD", which the S5FC connect check looks for; a second port, "COM4", is another device, whose
- * answer lacks it. The getters return the set points: the actual
- * temperature is the target; the power follows the current along the specs' line from the
- * threshold current ITh (0 mW) to the operating current IOp (POut), and is 0 while disabled. */
+/* Stand-in for the S5FC instrument driver S7FC_COMMAND_LIB_win32.dll: the exports imported in
+ * 007_ThorlabsWPFS5FC/src/DataServices/CommandProvider.cs that the plug-in calls (cdecl; a C# bool
+ * is a 4-byte int, ref is a pointer, strings are char*). No hardware: one unit, listed as
+ * "COM3,S5FC SLD", whose settings live in memory. It answers "*idn?" (through Get, or Write then
+ * Read) with a text holding "SLD", which the S5FC connect check looks for; a second port, "COM4",
+ * is another device, whose answer lacks it. The getters return the set points: the actual
+ * temperature is the target; the power follows the current along the specs' line from the threshold
+ * current ITh (0 mW) to the operating current IOp (POut), and is 0 while disabled. */
 #include <string.h>
 
 #define HANDLE 1
@@ -30,11 +30,7 @@ static int get_double(int hdl, double value, double *v) { if (!ok(hdl)) return -
 
 int List(char *b) { text(b, PORT ",S5FC SLD," OTHER_PORT ",Other device"); return 1; }
 int Open(const char *b, int nBaud, int timeout) { if (strcmp(b, PORT) && strcmp(b, OTHER_PORT)) return -4; other = !strcmp(b, OTHER_PORT); is_open = 1; return HANDLE; }
-int IsOpen(const char *serialNo) { return is_open && !strcmp(serialNo, PORT) ? HANDLE : 0; }
 int Close(int hdl) { if (!ok(hdl)) return -1; is_open = 0; return 1; }
-int SetTimeout(int hdl, int time) { return ok(hdl) ? 0 : -1; }
-int Purge(int hdl, int flag) { if (!ok(hdl)) return -1; reply[0] = 0; return 0; }
-int Set(int hdl, const char *b, int var) { return -1; }
 
 int Get(int hdl, const char *str, char *b)
 {
@@ -71,7 +67,6 @@ int GetActualTemperature(int hdl, double *temp) { return get_double(hdl, target_
 int GetCurrent(int hdl, double *value) { return get_double(hdl, current, value); }
 int GetPower(int hdl, double *power) { return get_double(hdl, enabled && current > I_TH ? P_OUT * (current - I_TH) / (I_OP - I_TH) : 0, power); }
 int GetEnable(int hdl, int *isEnable) { if (!ok(hdl)) return -1; *isEnable = enabled; return 1; }
-int GetId(int hdl, char *b) { if (!ok(hdl)) return -1; text(b, id_text()); return 1; }
 int GetStatus(int hdl, char *b) { if (!ok(hdl)) return -1; text(b, enabled ? "ON" : "OFF"); return 1; }
 
 int GetSpecs(int hdl, double *WaveLength, double *POut, double *IOp, double *IMon, double *ITh, char *SerialNumber, char *Product)

@@ -21,17 +21,11 @@ namespace Thorlabs.WPF.SharedLibrary.DataServices
 
         int Close(int hdl);
 
-        int IsOpen(string serialNo);
-
         int Read(int hdl, byte[] b, int limit);
 
         int Write(int hdl, byte[] b, int size);
 
-        int Set(int hdl, string b, int var);
-
         int Get(int hdl, string str, byte[] b);
-
-        int Timeout(int hdl, int time);
 
         int Purge(int hdl, int flag);
     }
@@ -56,7 +50,7 @@ namespace Thorlabs.WPF.SharedLibrary.DataServices
             this.func = func;
         }
 
-        public void Execute()
+        internal void Execute()
         {
             try
             {

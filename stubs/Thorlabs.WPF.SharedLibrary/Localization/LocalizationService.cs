@@ -14,7 +14,7 @@ namespace Thorlabs.WPF.SharedLibrary.Localization
 
     public class Language
     {
-        public Language(string languageName, IDictionary<string, string> strings)
+        internal Language(string languageName, IDictionary<string, string> strings)
         {
             LanguageName = languageName;
             Strings = strings;
@@ -61,7 +61,7 @@ namespace Thorlabs.WPF.SharedLibrary.Localization
 
     public class LocalizationService : ILocalizationService, INotifyPropertyChanged
     {
-        public const string English = "English";
+        private const string English = "English";
 
         private static LocalizationService instance;
 
@@ -137,7 +137,7 @@ namespace Thorlabs.WPF.SharedLibrary.Localization
         }
 
         /// <summary>English and each language file found.</summary>
-        public IList<string> Languages
+        internal IList<string> Languages
         {
             get
             {

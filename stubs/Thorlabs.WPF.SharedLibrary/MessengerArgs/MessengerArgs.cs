@@ -34,10 +34,6 @@ namespace Thorlabs.WPF.SharedLibrary.MessengerArgs
     {
         private readonly CancellationToken token;
 
-        public GetDeviceValueArgs() : this(CancellationToken.None)
-        {
-        }
-
         public GetDeviceValueArgs(CancellationToken token)
         {
             this.token = token;

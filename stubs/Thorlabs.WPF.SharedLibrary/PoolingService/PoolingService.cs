@@ -10,8 +10,6 @@ namespace Thorlabs.WPF.SharedLibrary.PoolingService
 {
     public interface IPoolingService : IDisposable
     {
-        bool IsPooling { get; }
-
         void StartPooling();
 
         void StopPooling();

@@ -26,15 +26,14 @@ namespace Quasalia.Framework.Core.Async
 
     public class SharedScheduler : IScheduler
     {
+        private readonly TaskScheduler _taskScheduler;
         private readonly IScheduler _scheduler;
 
         public SharedScheduler(TaskScheduler taskScheduler, IScheduler scheduler)
         {
-            TaskScheduler = taskScheduler;
+            _taskScheduler = taskScheduler;
             _scheduler = scheduler;
         }
-
-        public TaskScheduler TaskScheduler { get; private set; }
 
         public DateTimeOffset Now
         {
@@ -58,7 +57,7 @@ namespace Quasalia.Framework.Core.Async
 
         public static implicit operator TaskScheduler(SharedScheduler scheduler)
         {
-            return scheduler.TaskScheduler;
+            return scheduler._taskScheduler;
         }
     }
 }

@@ -8,12 +8,12 @@ namespace Quasalia.Framework.Core.Async
 {
     public class ExceptionOrResult<T>
     {
-        public ExceptionOrResult(T result)
+        internal ExceptionOrResult(T result)
         {
             Result = result;
         }
 
-        public ExceptionOrResult(Exception exception)
+        internal ExceptionOrResult(Exception exception)
         {
             Exception = exception;
         }
