@@ -24,7 +24,7 @@ namespace Thorlabs.WPF.SharedLibrary.Option
     {
         private readonly List<OptionModel> options = new List<OptionModel>();
 
-        public IList<OptionModel> Options
+        internal IList<OptionModel> Options
         {
             get { return options; }
         }
