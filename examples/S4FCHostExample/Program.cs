@@ -1,15 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
+using Newtonsoft.Json;
 using Thorlabs.PluginInterfaces;
 
 namespace S4FCHostExample
 {
     /// <summary>
     /// Finds the plug-in entry in the plug-in assembly, lists the devices, creates the plug-in,
-    /// shows its views, connects to the first device and disposes the plug-in on exit.
+    /// shows its views and the SDK's actions, connects to the first device, and on exit disconnects
+    /// and disposes the plug-in.
     /// </summary>
     public static class Program
     {
@@ -32,6 +35,7 @@ namespace S4FCHostExample
             var top = ui.GetTopView();
             DockPanel.SetDock(top, Dock.Top);
             panel.Children.Add(top);
+            panel.Children.Add(SdkBar(window, plugin.GetDeviceSDK()));
             panel.Children.Add(ui.GetMainView());
             window.Content = panel;
 
@@ -51,8 +55,56 @@ namespace S4FCHostExample
                     MessageBox.Show(window, "Connect failed: " + ex.Message);
                 }
             };
-            app.Exit += (s, e) => plugin.Dispose();
+            app.Exit += (s, e) =>
+            {
+                if (plugin.GetControler().IsConnected())
+                    plugin.GetControler().Disconnect();
+                plugin.Dispose();
+            };
             app.Run(window);
+        }
+
+        /// <summary>
+        /// The device SDK as a host uses it: the action list (read when opened, with the device's
+        /// limits) and one action run by name, a query showing its result in the value box.
+        /// </summary>
+        static StackPanel SdkBar(Window window, DeviceSDK sdk)
+        {
+            var actions = new ComboBox { Width = 180, DisplayMemberPath = "Name" };
+            var value = new TextBox { Width = 80 };
+            var run = new Button { Content = "Run action" };
+            actions.DropDownOpened += (s, e) => Try(window, () => actions.ItemsSource = JsonConvert.DeserializeObject<List<DeviceAction>>(sdk.GetActions()));
+            actions.SelectionChanged += (s, e) => value.ToolTip = (actions.SelectedItem as DeviceAction)?.Parameters?.Select(p => p.Min + " to " + p.Max + " " + p.Unit).FirstOrDefault();
+            run.Click += (s, e) => Try(window, () =>
+            {
+                var action = (DeviceAction)actions.SelectedItem;
+                double result;
+                if (action.ReturnType == BaseType.Void)
+                    sdk.InvokeNonQueryAction(action.Name, double.Parse(value.Text));
+                else
+                {
+                    sdk.InvokeQueryAction(action.Name, out result);
+                    value.Text = result.ToString();
+                }
+            });
+            var bar = new StackPanel { Orientation = Orientation.Horizontal };
+            DockPanel.SetDock(bar, Dock.Bottom);
+            bar.Children.Add(actions);
+            bar.Children.Add(value);
+            bar.Children.Add(run);
+            return bar;
+        }
+
+        static void Try(Window window, Action action)
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(window, "Action failed: " + ex.Message);
+            }
         }
     }
 }
