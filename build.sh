@@ -4,4 +4,6 @@ set -euo pipefail
 cd "$(dirname "$0")"
 make -C stubs/devices
 dotnet build Parts.slnx -nologo -v minimal
-dotnet test tests/Tests.csproj --no-build -nologo -v minimal
+log=$(mktemp)
+dotnet test tests/Tests.csproj --no-build -nologo -v minimal | tee "$log"
+sed -n 's/.*Failed: *\([0-9]*\), Passed: *\([0-9]*\),.*/tests: \2 passed, \1 failed/p' "$log"
