@@ -1,7 +1,6 @@
 // Plain stand-in for the chart engine (a renderer is not rebuilt): axes hold their visible range and draw nothing.
 using System;
 using System.Windows;
-using Quasalia.Controls.SciChart.Visuals;
 
 namespace Quasalia.Controls.SciChart.Visuals.Axes
 {

@@ -1,7 +1,6 @@
 // Stand-in for the market-analysis package (not served here): the volume-weighted average price.
 using System.Collections.Generic;
 using System.Linq;
-using Trady.Analysis;
 using Trady.Core.Infrastructure;
 
 namespace Trady.Analysis

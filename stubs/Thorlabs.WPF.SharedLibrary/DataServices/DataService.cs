@@ -110,7 +110,7 @@ namespace Thorlabs.WPF.SharedLibrary.DataServices
             var buffer = new byte[256];
             if (commandProvider.List(buffer, buffer.Length) < 0)
                 return new List<string>();
-            var text = Decode(buffer, buffer.Length);
+            var text = Decode(buffer);
             return text.Length == 0 ? new List<string>() : text.Split(',').ToList();
         }
 
@@ -154,10 +154,9 @@ namespace Thorlabs.WPF.SharedLibrary.DataServices
                     if (commandProvider.Write(handle, bytes, bytes.Length) < 0)
                         return null;
                     var buffer = new byte[256];
-                    var count = commandProvider.Read(handle, buffer, buffer.Length);
-                    if (count < 0)
+                    if (commandProvider.Read(handle, buffer, buffer.Length) < 0)
                         return null;
-                    var reply = Decode(buffer, buffer.Length).Trim();
+                    var reply = Decode(buffer).Trim();
                     return reply.Length == 0 ? null : reply;
                 });
             }
@@ -216,9 +215,9 @@ namespace Thorlabs.WPF.SharedLibrary.DataServices
             }
         }
 
-        private static string Decode(byte[] buffer, int length)
+        private static string Decode(byte[] buffer)
         {
-            var text = Encoding.UTF8.GetString(buffer, 0, length);
+            var text = Encoding.UTF8.GetString(buffer);
             var end = text.IndexOf('\0');
             return end < 0 ? text : text.Substring(0, end);
         }
