@@ -1,4 +1,3 @@
-using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Practices.Unity;
 using Newtonsoft.Json;
 using System;
@@ -8,7 +7,6 @@ using System.Xml.Linq;
 using Thorlabs.PluginInterfaces;
 using Thorlabs.WPF.S5FC.Common;
 using Thorlabs.WPF.S5FC.DataServices;
-using Thorlabs.WPF.SharedLibrary.Common;
 using Thorlabs.WPF.SharedLibrary.DataServices;
 
 namespace Thorlabs.WPF.S5FC.Plugin
@@ -19,13 +17,11 @@ namespace Thorlabs.WPF.S5FC.Plugin
     public class S5FCSDK : DeviceSDK
     {
         S5FCDataService dataService;
-        IMessenger messenger;
         List<DeviceAction> actions;
 
         public S5FCSDK(UnityServiceLocator LocalServiceLocator)
         {
             dataService = LocalServiceLocator.GetInstance<DataService>() as S5FCDataService;
-            messenger = LocalServiceLocator.GetInstance<IMessenger>();
         }
 
         /// <summary>
