@@ -19,7 +19,7 @@
  *   0x02 converted values: 1 float LDMON_mA, 5 float PDMON_mW, 9 float TEC_TEMP; the set point and
  *        its conversion while the laser is enabled, else 0 and 0; TEC_TEMP is TEC_SetTemp.
  *   0x40 reading and controls: 1 the 0x01 report (4 bytes), 5 the 0x0D report (26 bytes).
- * common_Read with a negative limit returns the input reports 0x01, 0x02, 0x40 in turn. */
+ * common_Read with a negative limit returns the input reports 0x01, 0x02, 0x0D, 0x40 in turn. */
 #include <stdlib.h>
 #include <string.h>
 
@@ -124,13 +124,13 @@ int common_Purge(int hdl, int flag) { return ok(hdl) ? 0 : -1; }
 
 int common_Read(int hdl, unsigned char *b, int limit)
 {
-    static const int inputs[] = { READING, CONVERTED, READING_CONTROLS };
+    static const int inputs[] = { READING, CONVERTED, CONTROLS, READING_CONTROLS };
     unsigned char r[REPORT_LEN];
     int n = limit < 0 ? -limit : limit;
     if (!ok(hdl)) return -1;
     if (limit >= 0) return 0;
     make_report(inputs[next_input], r);
-    next_input = (next_input + 1) % 3;
+    next_input = (next_input + 1) % 4;
     n = n < REPORT_LEN ? n : REPORT_LEN;
     memcpy(b, r, n);
     return n;

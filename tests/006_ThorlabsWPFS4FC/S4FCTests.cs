@@ -116,9 +116,10 @@ namespace Tests.S4FC
             dataService.SetReport(controls);
             Assert.True(dataService.GetEnable());
 
-            var reports = Enumerable.Range(0, 3).Select(i => dataService.GetReport()).ToList();
+            var reports = Enumerable.Range(0, 4).Select(i => dataService.GetReport()).ToList();
 
             Assert.Single(reports.OfType<Reading_Data>());
+            Assert.Single(reports.OfType<Controls_Data>());
             Assert.Single(reports.OfType<Reading_Controls_Data>());
             Assert.Equal(30f, reports.OfType<ConvertedValues_Data>().Single().LDMON_mA);
             Assert.True(dataService.ControlsData.IsLaserEnabled);
@@ -150,6 +151,35 @@ namespace Tests.S4FC
             settings.RestoreCommand.Execute(null);
             Assert.True(settings.IsAdjustCurrent);
             Assert.Equal(0f, dataService.ControlsData.LD_Output_SetPoint);
+        }
+
+        /// <summary>
+        /// Each setting is sent as a copy of the last polled controls, so a write holds only when the
+        /// poll brings the one before it back.
+        /// </summary>
+        [Fact]
+        public void Settings_WrittenOneAfterAnother_BothHoldAfterAPoll()
+        {
+            dataService.SetRestore();
+            dataService.GetControlsData();
+            var settings = new SettingsViewModel(Services());
+            settings.Initialization();
+
+            settings.IsEnableBlinking = true;
+            Poll();
+            settings.IsAutoLock = true;
+            Poll();
+
+            Assert.True(dataService.GetEnableBlinking());
+            Assert.True(dataService.GetAutoLock());
+        }
+
+        void Poll()
+        {
+            // A queued call waits for the write queued before it.
+            dataService.GetID();
+            for (int i = 0; i < 4; i++)
+                dataService.GetReport();
         }
 
         [Fact]
