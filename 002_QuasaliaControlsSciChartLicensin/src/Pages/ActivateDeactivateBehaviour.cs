@@ -155,11 +155,11 @@ namespace Quasalia.Controls.SciChart.LicensingWizard.Pages
                             OnQueryError("Deactivation failed", new Exception(response != null ? response.ActivationErrorMessage : ""));
                         }
                     }, _schedulerContext.Dispatcher)
-                    .Catch(ex => OnQueryError("An error occurred trying to Activate SciChart", ex));
+                    .Catch(ex => OnQueryError("An error occurred trying to Deactivate SciChart", ex));
             }
             catch (Exception ex)
             {
-                OnQueryError("An error occurred trying to Activate SciChart", ex);
+                OnQueryError("An error occurred trying to Deactivate SciChart", ex);
             }
         }
 

@@ -12,12 +12,11 @@ namespace Quasalia.Controls.SciChart.LicensingWizard.Pages
     {
         public HomePageFetchLicenseDetailsBehaviour(HomePageViewModel target, IActivationClientService activationClient) : base(target)
         {
-            // IsActivated is taken as the opposite of IsTrial, so a non-trial licence always shows
-            // as activated, even when IsLicenseValid is false.
+            // Activated means a valid licence that is not a trial.
             Target.LicenseInfo = new LicenseInfoViewModel()
             {
                 IsTrial = activationClient.IsTrial,
-                IsActivated = !activationClient.IsTrial,
+                IsActivated = activationClient.IsLicenseValid && !activationClient.IsTrial,
                 IsLicenseValid = activationClient.IsLicenseValid,
                 SupportExpires = activationClient.ExpiresOn,
                 LicenseType = activationClient.Type,
