@@ -6,6 +6,7 @@ using Thorlabs.PluginInterfaces;
 using Thorlabs.WPF.S5FC.MessengerArgs;
 using Thorlabs.WPF.S5FC.View;
 using Thorlabs.WPF.S5FC.ViewModel;
+using Thorlabs.WPF.SharedLibrary.DataServices;
 using Thorlabs.WPF.SharedLibrary.Localization;
 using Thorlabs.WPF.SharedLibrary.PoolingService;
 
@@ -19,6 +20,7 @@ namespace Thorlabs.WPF.S5FC.Plugin
         ILocalizationService locService;
         IPoolingService poolingService;
         IMessenger messenger;
+        DataService dataService;
         ToolBarViewModel _toolBarViewModel;
 
         public S5FCPluginControler(IPluginUI pluginUi, UnityServiceLocator LocalServiceLocator)
@@ -26,6 +28,7 @@ namespace Thorlabs.WPF.S5FC.Plugin
             locService = ServiceLocator.Current.GetInstance<ILocalizationService>();
             poolingService = LocalServiceLocator.GetInstance<IPoolingService>();
             messenger = LocalServiceLocator.GetInstance<IMessenger>();
+            dataService = LocalServiceLocator.GetInstance<DataService>();
 
             ToolBar toolBar = pluginUi.GetTopView() as ToolBar;
             _toolBarViewModel = toolBar.DataContext as ToolBarViewModel;
@@ -36,6 +39,8 @@ namespace Thorlabs.WPF.S5FC.Plugin
             string error;
             if (!_toolBarViewModel.Connect(id, out error))
             {
+                // As ToolBarViewModel.OnConnect's cleanup: a refused device is not left open.
+                dataService.TryCloseDevice();
                 throw new Exception(error);
             }
         }
