@@ -12,6 +12,7 @@ namespace Thorlabs.WPF.S5FC.ViewModel
     using Microsoft.Practices.ServiceLocation;
     using Microsoft.Practices.Unity;
     using Microsoft.Win32;
+    using Thorlabs.PluginInterfaces.MessengerArgs;
     using Thorlabs.WPF.S5FC.Common;
     using Thorlabs.WPF.S5FC.Control;
     using Thorlabs.WPF.S5FC.DataServices;
@@ -406,6 +407,8 @@ namespace Thorlabs.WPF.S5FC.ViewModel
             messenger.Register<DeviceConnectedArgs>(this, ApplyIsConnected);
             messenger.Register<StatusMessageArgs>(this, OnStatusMessageReceived);
             messenger.Register<PlatformSequenceArgs>(this, OnPlatformSequence);
+            messenger.Register<SaveProfileEventArgs>(this, OnSaveProfile);
+            messenger.Register<LoadProfileEventArgs>(this, OnLoadProfile);
 
             StartCommand = new RelayCommand(OnStart);
             SequenceSettingCommand = new RelayCommand(OnSequenceSetting);
@@ -781,6 +784,103 @@ namespace Thorlabs.WPF.S5FC.ViewModel
             {
                 StatusMessage = e.Message;
             });
+        }
+
+        /// <summary>
+        /// The toolbar's Save Profile: a csv whose header line holds the set points and the cycle
+        /// setting, then one Id,Target,Value,RampMode,RampValue row a step (Wait has no value,
+        /// Temperature no ramp).
+        /// </summary>
+        private void OnSaveProfile(SaveProfileEventArgs e)
+        {
+            SaveFileDialog s = new SaveFileDialog();
+            s.Filter = "csv files (*.csv)|*.csv;";
+            if (s.ShowDialog() != true)
+            {
+                return;
+            }
+
+            using (StreamWriter sw = new StreamWriter(s.FileName))
+            {
+                sw.WriteLine(string.Format("{0},{1},{2},{3}", _targetTemperature, _current, _isCycle, _cycles));
+                foreach (Step step in _sequence)
+                {
+                    sw.WriteLine(string.Format("{0},{1},{2},{3}", step.Id, step.StepTarget,
+                        step.StepTarget == StepTarget.Wait ? " " : step.TargetValue,
+                        step.StepTarget == StepTarget.Temperature ? " , " : step.RampMode + "," + step.RampValue));
+                }
+            }
+        }
+
+        /// <summary>
+        /// The toolbar's Load Profile: reads a file written by OnSaveProfile. The set points go
+        /// through their setters, which clamp them and send them when connected. The sequence is
+        /// cleared before the rows are read; a bad header or row ends in the message box, and the
+        /// steps read before it stay.
+        /// </summary>
+        private void OnLoadProfile(LoadProfileEventArgs e)
+        {
+            OpenFileDialog s = new OpenFileDialog();
+            s.Filter = "csv files (*.csv)|*.csv;";
+            if (s.ShowDialog() != true)
+            {
+                return;
+            }
+
+            try
+            {
+                using (StreamReader sr = new StreamReader(s.FileName))
+                {
+                    string[] arrstr = (sr.ReadLine() ?? "").Split(',');
+                    double targetTemperature, current;
+                    bool isCycle;
+                    int cycles;
+                    if (arrstr.Length < 4 ||
+                        !double.TryParse(arrstr[0], out targetTemperature) ||
+                        !double.TryParse(arrstr[1], out current) ||
+                        !bool.TryParse(arrstr[2], out isCycle) ||
+                        !int.TryParse(arrstr[3], out cycles))
+                    {
+                        throw new Exception("Load data failed.");
+                    }
+
+                    TargetTemperature = targetTemperature;
+                    Current = current;
+                    IsCycle = isCycle;
+                    Cycles = cycles;
+                    _sequence.Clear();
+
+                    string str;
+                    while ((str = sr.ReadLine()) != null)
+                    {
+                        // The Id column is ignored: ids are renumbered on every add.
+                        arrstr = str.Split(',');
+                        StepTarget targetState;
+                        double targetValue = 0;
+                        RampMode rampState = RampMode.Time;
+                        double rampValue = 5;
+                        if (!Enum.TryParse(arrstr[1], out targetState) ||
+                            (targetState != StepTarget.Wait && !double.TryParse(arrstr[2], out targetValue)) ||
+                            (targetState != StepTarget.Temperature && (!Enum.TryParse(arrstr[3], out rampState) || !double.TryParse(arrstr[4], out rampValue))))
+                        {
+                            throw new Exception("Load data failed.");
+                        }
+
+                        _sequence.Add(new Step(dataService)
+                        {
+                            StepTarget = targetState,
+                            TargetValue = targetValue.ToString(),
+                            RampMode = rampState,
+                            RampValue = rampValue.ToString()
+                        });
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Error("Failed to load profile. Error: " + ex);
+                MessageBox.Show(ex.Message);
+            }
         }
         #endregion
 
