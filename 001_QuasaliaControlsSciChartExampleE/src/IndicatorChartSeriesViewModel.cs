@@ -24,10 +24,11 @@ namespace Quasalia.Controls.SciChart.Example.Examples.IWantTo.SeeFeaturedApplica
             get => indicator;
             set
             {
+                if (indicator != null) indicator.OnChanged -= IndicatorUpdated;
                 indicator = value;
-                // Each assignment subscribes to OnChanged, so changes to the indicator re-raise
+                // Each assignment moves the OnChanged subscription to the new indicator, so changes to it re-raise
                 // PropertyChanged for Indicator.
-                indicator.OnChanged += IndicatorUpdated;
+                if (indicator != null) indicator.OnChanged += IndicatorUpdated;
             }
         }
 

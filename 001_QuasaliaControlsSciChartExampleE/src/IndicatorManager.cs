@@ -287,6 +287,7 @@ namespace Quasalia.Controls.SciChart.Example.Examples.IWantTo.SeeFeaturedApplica
                     if ((item as IndicatorChartSeriesViewModel).Indicator.ID == id)
                     {
                         indicatorChartSeries.Remove(item);
+                        (item as IndicatorChartSeriesViewModel).Indicator.OnChanged -= (item as IndicatorChartSeriesViewModel).IndicatorUpdated;
                         if (IndicatorsChangedEvent != null)
                             IndicatorsChangedEvent();
                     }
@@ -301,6 +302,7 @@ namespace Quasalia.Controls.SciChart.Example.Examples.IWantTo.SeeFeaturedApplica
                 if (item is IndicatorChartSeriesViewModel)
                 {
                     indicatorChartSeries.Remove(item);
+                    (item as IndicatorChartSeriesViewModel).Indicator.OnChanged -= (item as IndicatorChartSeriesViewModel).IndicatorUpdated;
                 }
             }
             // Raised once after the loop, even when there was nothing to remove.
