@@ -110,12 +110,13 @@ namespace Quasalia.Controls.SciChart.Example.Examples.IWantTo.SeeFeaturedApplica
             var result = new List<double>();
 
             var priceData = convertPriceSeriesToOhlcv(PriceSeries, VolumeSeries);
+            var firstDay = priceData.Select(p => p.DateTime).DefaultIfEmpty().Min().Date;
 
             List<double> calculateVwap(DateTime start, DateTime end)
             {
                 // Windows exclude their start and include their end, so a candle on a boundary
-                // belongs to the earlier window.
-                var ticks = priceData.Where(p => p.DateTime > start && p.DateTime <= end);
+                // belongs to the earlier window; a candle at midnight of the first day belongs to the first window.
+                var ticks = priceData.Where(p => (p.DateTime > start || p.DateTime == firstDay && start == firstDay) && p.DateTime <= end);
 
                 // A window holding zero or one candle contributes no values.
                 if (ticks.Count() > 1)
