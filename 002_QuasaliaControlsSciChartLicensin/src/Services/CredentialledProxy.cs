@@ -80,11 +80,11 @@ namespace Quasalia.Controls.SciChart.LicensingWizard.Services
         {
             get
             {
-                // Default credentials come from the system proxy. Otherwise a new credential is
+                // Default credentials are those of the current user. Otherwise a new credential is
                 // built from Username and Password on each read.
                 if (UseDefaultCredentials)
                 {
-                    return WebRequest.GetSystemWebProxy().Credentials;
+                    return CredentialCache.DefaultCredentials;
                 }
                 else
                 {
