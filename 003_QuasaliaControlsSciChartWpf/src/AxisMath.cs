@@ -36,10 +36,9 @@ namespace Quasalia.Controls.SciChart.Wpf
     {
         private readonly int minorsPerMajor;
         /// <summary>
-        /// This field is static, so each new DialogInfo overwrites the tick budget used by every
-        /// later delta calculation.
+        /// The tick budget used by this instance's delta calculation.
         /// </summary>
-        private static uint autoTickCount;
+        private readonly uint autoTickCount;
 
         private DoubleRange range;
         private double majorDelta;

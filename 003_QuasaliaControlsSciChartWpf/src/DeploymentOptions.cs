@@ -8,9 +8,9 @@ namespace Quasalia.Controls.SciChart.Wpf
     internal class DeploymentOptions
     {
         /// <summary>
-        /// Static, so every new instance overwrites the base used by all others.
+        /// The base used by this instance's tick calculation.
         /// </summary>
-        static uint _baseValue;
+        private readonly uint _baseValue;
         private readonly long _min;
         private readonly long _max;
         private readonly int _majorDelta;

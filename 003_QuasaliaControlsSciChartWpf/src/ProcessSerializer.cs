@@ -8,9 +8,9 @@ namespace Quasalia.Controls.SciChart.Wpf
     internal class ProcessSerializer : CommandStream
     {
         /// <summary>
-        /// Static, so each new instance changes the base for all.
+        /// The base used by this instance's tick calculation.
         /// </summary>
-        static uint _baseValue;
+        private readonly uint _baseValue;
         private readonly double _min;
         private readonly double _max;
         private readonly int _majorDelta;

@@ -616,9 +616,9 @@ namespace Quasalia.Controls.SciChart.Wpf
     {
         private readonly int _pixelsPerMajor;
         /// <summary>
-        /// This field is static, so each new calculator overwrites the value for all of them.
+        /// The minor count used by this calculator's delta calculation.
         /// </summary>
-        private static uint _minorsPerMajor;
+        private readonly uint _minorsPerMajor;
 
         private DoubleRange _majorDeltaRange;
 
