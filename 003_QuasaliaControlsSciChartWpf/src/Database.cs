@@ -31,6 +31,8 @@ namespace Quasalia.Controls.SciChart.Wpf
 			this.forwardTable = new byte[256];
 
 			this.inverseTable = new byte[256];
+
+			this.CopyBuilder(this.gamma);
 		}
 
 		public Database(double gamma)
