@@ -104,6 +104,7 @@ namespace Quasalia.Controls.SciChart.Wpf
 				isVisible = Function.BuildMenuItem(clipRect, ref x1, ref y1, ref x2, ref y2);
 				dx = x2 - x1;
 				dy = y2 - y1;
+				start = new System.Windows.Point(x1, y1);
 				// The float cast rounds the length before it is split into dashes.
 				length = (float)System.Math.Sqrt(dx * dx + dy * dy);
 				dashEnumerator.Initialize(length, context);
