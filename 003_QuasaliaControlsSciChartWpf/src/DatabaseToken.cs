@@ -95,7 +95,7 @@ namespace Quasalia.Controls.SciChart.Wpf
                 var x1 = nx * Math.Cos(angle) - ny * Math.Sin(angle);
                 var y1 = nx * Math.Sin(angle) + ny * Math.Cos(angle);
                 x = cx + (int)(x1 * sx);
-                y = cy + (int)(y1 * sx);
+                y = cy + (int)(y1 * sy);
             }
 
             if (x >= sx)
