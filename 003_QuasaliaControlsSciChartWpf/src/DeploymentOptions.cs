@@ -66,13 +66,15 @@ namespace Quasalia.Controls.SciChart.Wpf
             _niceSpan = GetNiceNumber(_max - _min, false);
             // With base 10 the nice span is split into 9 parts: span 100 gives 100 / 9 = 11,
             // rounded to a step of 10.
-            _majorStep = GetNiceNumber(_niceSpan/count, true);
+            _majorStep = GetNiceNumber(Math.Max(_niceSpan/count, 1L), true);
             
             // Get ticks as real new range
             var newMin = _min/_majorStep*_majorStep;
-            // Integer division truncates toward zero, so both ends round toward zero rather than
-            // outward.
+            // Integer division truncates toward zero, so each end is moved one step outward when
+            // needed.
+            if (newMin > _min) newMin -= _majorStep;
             var newMax = _max/_majorStep*_majorStep;
+            if (newMax < _max) newMax += _majorStep;
 
             _niceRange = Tuple.Create(newMin, newMax);
         }
