@@ -42,10 +42,16 @@ namespace Quasalia.Controls.SciChart.Wpf
         internal static bool IsMoreExcept(this TimeSpan source, TimeSpan what)
         {
             bool flag = false;
-            TimeSpan span = source + what;
-            if (span < TimeSpan.MaxValue)
+            try
             {
-                flag = true;
+                TimeSpan span = source + what;
+                if (span < TimeSpan.MaxValue)
+                {
+                    flag = true;
+                }
+            }
+            catch (OverflowException)
+            {
             }
             return flag;
         }
