@@ -213,7 +213,7 @@ namespace Quasalia.Controls.SciChart.Wpf
 
 			double number;
 
-			double.TryParse(value, NumberStyles.Number, null, out number);
+			double.TryParse(value, NumberStyles.Number, CultureInfo.InvariantCulture, out number);
 
 			return number;
 		}
@@ -742,7 +742,7 @@ namespace Quasalia.Controls.SciChart.Wpf
 					this.midline = (DockingPaneEditor.Classification.Midline)value;
 				}
 
-				if (int.TryParse(parts[0], out value))
+				if (parts.Length > 9 && int.TryParse(parts[9], out value))
 				{
 					this.xHeightKind = (DockingPaneEditor.Classification.XHeight)value;
 				}
