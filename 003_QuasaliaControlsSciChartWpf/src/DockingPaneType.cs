@@ -257,9 +257,8 @@ namespace Quasalia.Controls.SciChart.Wpf
                     }
                     num8++;
                 }
-                // The final bucket takes the last element of the whole x list rather than the x at
-                // Max; on a category axis it takes num8, which is Max + 1 after the loop.
-                double num14 = (double)((!isCategoryAxis) ? ((symbolLoader != null) ? symbolLoader[symbolLoader.Count - 1] : xValues[xValues.Count - 1]) : ((double)num8));
+                // The final bucket takes the x at Max; on a category axis it takes Max itself.
+                double num14 = (double)((!isCategoryAxis) ? ((symbolLoader != null) ? symbolLoader[num] : xValues[num]) : ((double)num));
                 xBuffer.Add(num14);
                 xBuffer.Add(num14);
                 yBuffer.Add(num6);
