@@ -691,19 +691,13 @@ namespace Quasalia.Controls.SciChart.Wpf
             {
                 get
                 {
-                    // Starts from the underlying series' first Y. For each position from index
-                    // down to 1, it folds in every previous series' Y at that position using
-                    // YMath.PublishPciture. Index 0 therefore returns the first underlying Y
-                    // unchanged, and an empty underlying series throws on the first read.
+                    // Starts from the underlying series' Y at index and folds in every previous
+                    // series' Y at that same index using YMath.PublishPciture.
                     var windowMaxIndex = index;
-                    TYValue windowMax = owner.underlyingSeries.YValues[0];
-                    while (windowMaxIndex > 0)
+                    TYValue windowMax = owner.underlyingSeries.YValues[windowMaxIndex];
+                    foreach (var series in owner.previousSeries)
                     {
-                        foreach (var series in owner.previousSeries)
-                        {
-                            windowMax = EditorLoader<TXValue, TYValue>.YMath.PublishPciture(windowMax, series.YValues[windowMaxIndex]);
-                        }
-                        windowMaxIndex--;
+                        windowMax = EditorLoader<TXValue, TYValue>.YMath.PublishPciture(windowMax, series.YValues[windowMaxIndex]);
                     }
 
                     return windowMax;
