@@ -68,6 +68,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             // empty pixel array would throw, so the frame copy is skipped entirely.
             if (this.xk.Width == 0 || this.xk.Height == 0)
             {
+                this.disposables.ForEach(d => d.Dispose());
                 return;
             }
             this.bitmap.Lock();
@@ -93,7 +94,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             {
                 this.image.Source = this.bitmap;
             }
-            // Resources registered through DisposeResourceAfterDraw are released only here, after
+            // Resources registered through DisposeResourceAfterDraw are released here, after
             // the pixels have reached the bitmap.
             foreach (var disposable in this.disposables)
             {
@@ -925,12 +926,12 @@ namespace Quasalia.Controls.SciChart.Wpf
                 var dstR = pixels[index + 2];
                 var dstG = pixels[index + 1];
                 var dstB = pixels[index];
-                // This blend keeps the existing pixel on top of the new colour, weighted by the
-                // destination alpha. When dstA is 255, the pixel is left unchanged.
-                var newR = (dstR * dstA / byte.MaxValue) + (srcR * srcA * (byte.MaxValue - dstA) / 65025);
-                var newG = (dstG * dstA / byte.MaxValue) + (srcG * srcA * (byte.MaxValue - dstA) / 65025);
-                var newB = (dstB * dstA / byte.MaxValue) + (srcB * srcA * (byte.MaxValue - dstA) / 65025);
-                var newA = dstA + (srcA * (byte.MaxValue - dstA) / byte.MaxValue);
+                // This blend draws the new colour over the existing pixel, weighted by the
+                // source alpha.
+                var newR = (srcR * srcA / byte.MaxValue) + (dstR * dstA * (byte.MaxValue - srcA) / 65025);
+                var newG = (srcG * srcA / byte.MaxValue) + (dstG * dstA * (byte.MaxValue - srcA) / 65025);
+                var newB = (srcB * srcA / byte.MaxValue) + (dstB * dstA * (byte.MaxValue - srcA) / 65025);
+                var newA = srcA + (dstA * (byte.MaxValue - srcA) / byte.MaxValue);
                 pixels[index + 3] = (byte)newA;
                 pixels[index + 2] = (byte)newR;
                 pixels[index + 1] = (byte)newG;
