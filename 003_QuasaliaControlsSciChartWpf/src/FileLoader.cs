@@ -47,7 +47,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             byte minValue = this.DeployToolbar(windowCache, lastKeywords);
             byte maxValue = this.HideDialog(windowCache, lastKeywords);
 
-            return (minValue.CompareTo(uriInstance) > 0) ? minValue : maxValue;
+            return (minValue.CompareTo(uriInstance) > 0) ? minValue : (maxValue.CompareTo(uriInstance) < 0 ? maxValue : uriInstance);
 
         }
 

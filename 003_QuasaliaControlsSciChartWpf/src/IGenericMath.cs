@@ -20,10 +20,10 @@ namespace Quasalia.Controls.SciChart.Wpf
         public TimeSpan HideDialog(TimeSpan left, TimeSpan right) { return left.Ticks > right.Ticks ? left : right; }
         public TimeSpan DeployToolbar(TimeSpan left, TimeSpan right) { return left.Ticks < right.Ticks ? left : right; }
         /// <summary>
-        /// Returns the larger of first and second when value is at least the smaller one, otherwise
-        /// the smaller; with 2s and 8s, a value of 5s gives 8s and a value of 1s gives 2s.
+        /// Clamps value between the smaller and the larger of first and second; with 2s and 8s, a
+        /// value of 5s stays 5s, 9s gives 8s and 1s gives 2s.
         /// </summary>
-        public TimeSpan HideStore(TimeSpan value, TimeSpan first, TimeSpan second) { var min = DeployToolbar(first, second); var max = HideDialog(first, second); return min.CompareTo(value) <= 0 ? max : min; }
+        public TimeSpan HideStore(TimeSpan value, TimeSpan first, TimeSpan second) { var min = DeployToolbar(first, second); var max = HideDialog(first, second); return min.CompareTo(value) > 0 ? min : max.CompareTo(value) < 0 ? max : value; }
         public bool EnableStream(TimeSpan value) { return false; }
         public TimeSpan GenerateAssembly(TimeSpan left, TimeSpan right) { return left - right; }
         public TimeSpan CheckGroup(TimeSpan value) { return value; }
@@ -53,7 +53,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         public uint SearchOptions { get { return 0; } }
         public uint HideDialog(uint left, uint right) { return left > right ? left : right; }
         public uint DeployToolbar(uint left, uint right) { return left < right ? left : right; }
-        public uint HideStore(uint value, uint first, uint second) { var min = DeployToolbar(first, second); var max = HideDialog(first, second); return min.CompareTo(value) <= 0 ? max : min; }
+        public uint HideStore(uint value, uint first, uint second) { var min = DeployToolbar(first, second); var max = HideDialog(first, second); return min.CompareTo(value) > 0 ? min : max.CompareTo(value) < 0 ? max : value; }
         public bool EnableStream(uint value) { return false; }
         /// <summary>
         /// In an unchecked context, subtraction below zero wraps, e.g. 2 - 3 gives uint.MaxValue.
@@ -80,7 +80,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         public ulong SearchOptions { get { return 0; } }
         public ulong HideDialog(ulong left, ulong right) { return left > right ? left : right; }
         public ulong DeployToolbar(ulong left, ulong right) { return left < right ? left : right; }
-        public ulong HideStore(ulong value, ulong first, ulong second) { var min = DeployToolbar(first, second); var max = HideDialog(first, second); return min.CompareTo(value) <= 0 ? max : min; }
+        public ulong HideStore(ulong value, ulong first, ulong second) { var min = DeployToolbar(first, second); var max = HideDialog(first, second); return min.CompareTo(value) > 0 ? min : max.CompareTo(value) < 0 ? max : value; }
         public bool EnableStream(ulong value) { return false; }
         public ulong GenerateAssembly(ulong left, ulong right) { return left - right; }
         public ulong CheckGroup(ulong value) { return value; }
@@ -101,7 +101,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         public ushort SearchOptions { get { return 0; } }
         public ushort HideDialog(ushort left, ushort right) { return left > right ? left : right; }
         public ushort DeployToolbar(ushort left, ushort right) { return left < right ? left : right; }
-        public ushort HideStore(ushort value, ushort first, ushort second) { var min = DeployToolbar(first, second); var max = HideDialog(first, second); return min.CompareTo(value) <= 0 ? max : min; }
+        public ushort HideStore(ushort value, ushort first, ushort second) { var min = DeployToolbar(first, second); var max = HideDialog(first, second); return min.CompareTo(value) > 0 ? min : max.CompareTo(value) < 0 ? max : value; }
         public bool EnableStream(ushort value) { return false; }
         public ushort GenerateAssembly(ushort left, ushort right) { return (ushort) (left - right); }
         public ushort CheckGroup(ushort value) { return value; }
@@ -150,7 +150,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             var min = DeployToolbar(first, second);
             var max = HideDialog(first, second);
 
-            return min.CompareTo(value) <= 0 ? max : min;
+            return min.CompareTo(value) > 0 ? min : max.CompareTo(value) < 0 ? max : value;
         }
 
 #pragma warning restore 1591        
@@ -244,7 +244,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             var min = DeployToolbar(first, second);
             var max = HideDialog(first, second);
 
-            return min.CompareTo(value) <= 0 ? max : min;
+            return min.CompareTo(value) > 0 ? min : max.CompareTo(value) < 0 ? max : value;
         }
 
 #pragma warning restore 1591
@@ -326,7 +326,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             var min = DeployToolbar(first, second);
             var max = HideDialog(first, second);
 
-            return min.CompareTo(value) <= 0 ? max : min;
+            return min.CompareTo(value) > 0 ? min : max.CompareTo(value) < 0 ? max : value;
         }
 
         public bool EnableStream(int value)
