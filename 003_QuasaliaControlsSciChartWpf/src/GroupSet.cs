@@ -50,7 +50,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             DateTime minValue = this.DeployToolbar(windowCache, lastKeywords);
             DateTime maxValue = this.HideDialog(windowCache, lastKeywords);
 
-            return (minValue.CompareTo(uriInstance) > 0) ? minValue : maxValue;
+            return (minValue.CompareTo(uriInstance) > 0) ? minValue : (maxValue.CompareTo(uriInstance) < 0) ? maxValue : uriInstance;
 
         }
 
