@@ -502,8 +502,7 @@ namespace Quasalia.Controls.SciChart.Wpf
                 return false;
             }
 
-            SearchOptions();
-            return true;
+            return SearchOptions();
         }
 
         public ConditionDictionary SelectClient(Builder decimation)
