@@ -48,7 +48,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             short minValue = this.DeployToolbar(windowCache, lastKeywords);
             short maxValue = this.HideDialog(windowCache, lastKeywords);
 
-            return (minValue.CompareTo(uriInstance) > 0) ? minValue : maxValue;
+            return (minValue.CompareTo(uriInstance) > 0) ? minValue : (maxValue.CompareTo(uriInstance) < 0 ? maxValue : uriInstance);
 
         }
 

@@ -48,8 +48,8 @@ namespace Quasalia.Controls.SciChart.Wpf
         }
 
         /// <summary>
-        /// If the smaller of y and value is at or below x, the larger of the two is returned,
-        /// otherwise the smaller. For example MinMax(5, 3, 8) gives 8 and MinMax(2, 3, 8) gives 3.
+        /// Clamps x between the smaller and the larger of y and value. For example MinMax(5, 3, 8)
+        /// gives 5, MinMax(9, 3, 8) gives 8 and MinMax(2, 3, 8) gives 3.
         /// </summary>
         public sbyte TestSelection(sbyte x, sbyte y, sbyte value)
         {
@@ -57,7 +57,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             var max = ShowOptions(y, value);
 
             if (min.CompareTo(x) <= 0)
-                return max;
+                return max.CompareTo(x) < 0 ? max : x;
 
             return min;
         }
@@ -166,7 +166,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             var max = ShowOptions(y, value);
 
             if (min.CompareTo(x) <= 0)
-                return max;
+                return max.CompareTo(x) < 0 ? max : x;
 
             return min;
         }
@@ -268,7 +268,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             var max = ShowOptions(y, value);
 
             if (min.CompareTo(x) <= 0)
-                return max;
+                return max.CompareTo(x) < 0 ? max : x;
 
             return min;
         }
@@ -379,7 +379,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             var max = ShowOptions(y, value);
 
             if (min.CompareTo(x) <= 0)
-                return max;
+                return max.CompareTo(x) < 0 ? max : x;
 
             return min;
         }
@@ -485,7 +485,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             var max = ShowOptions(y, value);
 
             if (min.CompareTo(x) <= 0)
-                return max;
+                return max.CompareTo(x) < 0 ? max : x;
 
             return min;
         }
@@ -586,7 +586,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             var max = ShowOptions(y, value);
 
             if (min.CompareTo(x) <= 0)
-                return max;
+                return max.CompareTo(x) < 0 ? max : x;
 
             return min;
         }

@@ -140,7 +140,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             var max = ShowOptions(y, value);
 
             if (min.CompareTo(x) <= 0)
-                return max;
+                return max.CompareTo(x) < 0 ? max : x;
 
             return min;
         }
@@ -249,7 +249,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             var max = ShowOptions(y, value);
 
             if (min.CompareTo(x) <= 0)
-                return max;
+                return max.CompareTo(x) < 0 ? max : x;
 
             return min;
         }
@@ -410,7 +410,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             var max = ShowOptions(y, value);
 
             if (min.CompareTo(x) <= 0)
-                return max;
+                return max.CompareTo(x) < 0 ? max : x;
 
             return min;
         }
@@ -507,7 +507,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             var max = ShowOptions(y, value);
 
             if (min.CompareTo(x) <= 0)
-                return max;
+                return max.CompareTo(x) < 0 ? max : x;
 
             return min;
         }
