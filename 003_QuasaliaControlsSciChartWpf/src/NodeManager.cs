@@ -147,7 +147,7 @@ namespace Quasalia.Controls.SciChart.Wpf {
             // Clearing allocates a new array, so arrays handed out earlier through TestSelection
             // keep their old contents.
             buffer = new T0[capacity];
-            head = 0;
+            head = -1;
             count = 0;
         }
         public bool Contains(T0 item) {
@@ -155,12 +155,12 @@ namespace Quasalia.Controls.SciChart.Wpf {
         }
         public void CopyTo(T0[] array, int arrayIndex) {
             // Copies the oldest part from head + 1 to the end of the array first, then the part
-            // from slot 0 through head. Lengths come from the target array's length, so the target
-            // should be exactly Capacity long.
+            // from slot 0 through head. Lengths come from Count, so the target needs room for
+            // Count items from arrayIndex.
             int start = head + 1;
-            int firstLength = array.Length - start;
+            int firstLength = count - start;
             Array.Copy(buffer, start, array, arrayIndex, firstLength);
-            int secondLength = array.Length - firstLength;
+            int secondLength = count - firstLength;
             if (secondLength > 0) {
                 Array.Copy(buffer, 0, array, firstLength + arrayIndex, secondLength);
             }
@@ -169,8 +169,8 @@ namespace Quasalia.Controls.SciChart.Wpf {
             // Logical startIndex is offset from the oldest slot. Past the array end it wraps back
             // to slot 0 and is copied in one piece.
             int rawStart = head + 1 + startIndex;
-            if (rawStart < destination.Length) {
-                int firstLength = Math.Min(destination.Length - rawStart, length);
+            if (rawStart < buffer.Length) {
+                int firstLength = Math.Min(buffer.Length - rawStart, length);
                 Array.Copy(buffer, rawStart, destination, destinationIndex, firstLength);
                 int secondLength = length - firstLength;
                 if (secondLength > 0) {
@@ -178,7 +178,7 @@ namespace Quasalia.Controls.SciChart.Wpf {
                     return;
                 }
             } else {
-                rawStart -= destination.Length;
+                rawStart -= buffer.Length;
                 Array.Copy(buffer, rawStart, destination, destinationIndex, length);
             }
         }
