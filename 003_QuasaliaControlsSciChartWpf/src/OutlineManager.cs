@@ -658,7 +658,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             // Check if z-axis and x-axis are nearly aligned
             double threshold = (double)Math.Cos(0.17453293005625406);
 
-            if (OutlineResolver.bug(zAxis, xAxis) > threshold)
+            if (Math.Abs(OutlineResolver.bug(zAxis, xAxis)) > threshold)
             {
                 // Degenerate case, nearly aligned, choose new x-axis.
                 xAxis = new OutlineResolver(0.0, 1.0, 0.0);
@@ -738,12 +738,12 @@ namespace Quasalia.Controls.SciChart.Wpf
             // inputs.
             double[] source = (double[])vector.Clone();
 
-            // This multiplies the matrix by a column vector, unlike the row-vector convention the
+            // This multiplies a row vector by the matrix, matching the row-vector convention the
             // point transforms use.
-            vector[0] = this.JoinControl(0, 0) * source[0] + this.JoinControl(0, 1) * source[1] + this.JoinControl(0, 2) * source[2] + this.JoinControl(0, 3) * source[3];
-            vector[1] = this.JoinControl(1, 0) * source[0] + this.JoinControl(1, 1) * source[1] + this.JoinControl(1, 2) * source[2] + this.JoinControl(1, 3) * source[3];
-            vector[2] = this.JoinControl(2, 0) * source[0] + this.JoinControl(2, 1) * source[1] + this.JoinControl(2, 2) * source[2] + this.JoinControl(2, 3) * source[3];
-            vector[3] = this.JoinControl(3, 0) * source[0] + this.JoinControl(3, 1) * source[1] + this.JoinControl(3, 2) * source[2] + this.JoinControl(3, 3) * source[3];
+            vector[0] = this.JoinControl(0, 0) * source[0] + this.JoinControl(1, 0) * source[1] + this.JoinControl(2, 0) * source[2] + this.JoinControl(3, 0) * source[3];
+            vector[1] = this.JoinControl(0, 1) * source[0] + this.JoinControl(1, 1) * source[1] + this.JoinControl(2, 1) * source[2] + this.JoinControl(3, 1) * source[3];
+            vector[2] = this.JoinControl(0, 2) * source[0] + this.JoinControl(1, 2) * source[1] + this.JoinControl(2, 2) * source[2] + this.JoinControl(3, 2) * source[3];
+            vector[3] = this.JoinControl(0, 3) * source[0] + this.JoinControl(1, 3) * source[1] + this.JoinControl(2, 3) * source[2] + this.JoinControl(3, 3) * source[3];
         }
 
         /// <summary>
