@@ -99,7 +99,7 @@ namespace Quasalia.Controls.SciChart.Wpf {
 				int separator = text.IndexOf('`', position);
 				
 				if ((separator == -1)) {
-					string rest = text.Substring(position, (text.Length - position));
+					string rest = text.Substring(start, (text.Length - start));
 					rest = ServerSite.AttachXmlFile(rest);
 					items.Add(rest);
 					break;
