@@ -355,7 +355,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// <returns> true if the value is within the range. </returns>
         private static bool IsInULongRange(double value)
         {
-            return IsDefined(value) && value >= ulong.MinValue && value <= ulong.MaxValue;
+            return IsDefined(value) && value >= ulong.MinValue && value < ulong.MaxValue;
         }
 
         /// <summary>
@@ -459,8 +459,9 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// <returns> true if the value is within the range. </returns>
         private static bool IsInTickRange(double value)
         {
-            // uint.MinValue is 0, so this only adds a rejection of negative tick counts.
-            return IsInLongRange(value) && value >= uint.MinValue;
+            // uint.MinValue is 0, so this adds a rejection of negative tick counts and of counts
+            // above the largest DateTime tick count.
+            return IsInLongRange(value) && value >= uint.MinValue && (long)value <= DateTime.MaxValue.Ticks;
         }
 
         /// <summary>
@@ -472,7 +473,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             // NaN, infinity and the double extremes map to DateTime.MaxValue, which
             // IsDefined(DateTime) treats as undefined, so the sentinel survives a round trip.
-            if (IsDefined(value))
+            if (IsInTickRange(value))
             {
                 // The cast truncates toward zero: 1.9 ticks becomes 1 tick.
                 return new DateTime((long)value);
