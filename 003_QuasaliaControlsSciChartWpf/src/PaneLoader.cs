@@ -52,7 +52,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             decimal minValue = this.DeployToolbar(windowCache, lastKeywords);
             decimal maxValue = this.HideDialog(windowCache, lastKeywords);
 
-            return (minValue.CompareTo(uriInstance) > 0) ? minValue : maxValue;
+            return (minValue.CompareTo(uriInstance) > 0) ? minValue : (maxValue.CompareTo(uriInstance) < 0 ? maxValue : uriInstance);
 
         }
 
