@@ -294,7 +294,6 @@ namespace Quasalia.Controls.SciChart.Wpf
                 default:
                     throw new InvalidOperationException("A label must have an alignment value set.");
             }
-            LabelRect = new Rect(left, top, width, height);
         }
 
         /// <summary>
