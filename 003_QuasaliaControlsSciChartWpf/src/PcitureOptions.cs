@@ -43,15 +43,15 @@ namespace Quasalia.Controls.SciChart.Wpf
             var x1 = GetDataValue(pixels);
             // The shift is measured in decades so panning moves the range by a constant ratio
             // rather than a constant amount.
-            var xIncrement = Math.Log10(x1) - Math.Log10(x0);
+            var xIncrement = Math.Log10(_sign * x1) - Math.Log10(_sign * x0);
 
             // Reversed for X-axes so the range moves opposite to the mouse direction.
             if (IsXAxisCalculator) xIncrement = -xIncrement;
 
             // Both ends shift by the same log amount, so the range keeps its ratio: 1 to 100
             // shifted by 1 decade becomes 10 to 1000.
-            var min = Math.Pow(10, _logMin + xIncrement);
-            var max = Math.Pow(10, _logMax + xIncrement);
+            var min = _sign * Math.Pow(10, _logMin + xIncrement);
+            var max = _sign * Math.Pow(10, _logMax + xIncrement);
 
             return new DoubleRange(min, max);
         }
@@ -63,8 +63,8 @@ namespace Quasalia.Controls.SciChart.Wpf
             // 10^1 = 10.
             var pow = (_logMax - _logMin)*coordinate*_inverseDimension + _logMin;
 
-            // _sign is not reapplied, so a negative range comes back as positive magnitudes.
-            return Math.Pow(10, pow);
+            // _sign is reapplied so a negative range comes back as negative values.
+            return _sign * Math.Pow(10, pow);
         }
 
         /// <summary>
