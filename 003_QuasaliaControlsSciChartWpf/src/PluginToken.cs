@@ -126,7 +126,7 @@ namespace Quasalia.Controls.SciChart.Wpf
                     if (y < yMin) yMin = y;
                     if (y > yMax) yMax = y;
                 }
-                double lastX = isCategoryAxis ? index : xSite != null ? xSite[xSite.Count - 1] : xValues[xValues.Count - 1];
+                double lastX = isCategoryAxis ? maxIndex : xSite != null ? xSite[maxIndex] : xValues[maxIndex];
                 xOut.Add(lastX);
                 xOut.Add(lastX);
                 yOut.Add(yMin);
