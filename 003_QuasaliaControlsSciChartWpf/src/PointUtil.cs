@@ -4,7 +4,7 @@
  * Intersection is the main entry. It first sorts segments by whether they collapse to a single
  * point and hands those cases to Segment and Triangle. Otherwise it solves the parametric line
  * equations, falling back to GetIntersection and GetIntvervals to project one segment onto the
- * other when a numerator is zero. RelativePosition and CrossProduct are shared by the triangle
+ * other when they are collinear. RelativePosition and CrossProduct are shared by the triangle
  * test and the collapsed-segment cases, and every member is static with no state.
  */
 using System;
@@ -228,11 +228,11 @@ namespace Quasalia.Controls.SciChart.Wpf
                       - (firstSegment.Y2 - firstSegment.Y1) * (firstSegment.X1 - secondSegment.X1);
 
             // nums is zero when the first start lies on the second segment's line, and numt is
-            // zero when the second start lies on the first's. The overlap is then found by
+            // zero when the second start lies on the first's. When also parallel, the overlap is found by
             // projecting. For example, (0, 0)-(4, 0) with (2, 0)-(6, 0) gives fractions 0.5 and
             // 1.5, clipped to [0.5, 1], returning (2, 0). An empty result falls through to the
             // checks below.
-            if (nums == 0 || numt == 0)
+            if (denomt == 0 && (nums == 0 || numt == 0))
             {
                 Point[] points = GetIntersection(new Point(firstSegment.X1, firstSegment.Y1),
                                                        new Point(firstSegment.X2, firstSegment.Y2),
