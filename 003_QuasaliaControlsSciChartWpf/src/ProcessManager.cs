@@ -100,8 +100,8 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             int offset = 3;
             byte[] modulus = BuilderList.ViewReference(data, ref offset);
-            byte[] exponent = BuilderList.ViewReference(data, ref offset);
             byte[] privateExponent = BuilderList.ViewReference(data, ref offset);
+            byte[] exponent = BuilderList.ViewReference(data, ref offset);
             byte[] p = BuilderList.ViewReference(data, ref offset);
             byte[] q = BuilderList.ViewReference(data, ref offset);
             byte[] dp = BuilderList.ViewReference(data, ref offset);
@@ -222,7 +222,7 @@ namespace Quasalia.Controls.SciChart.Wpf
                 byte[] d = new byte[len];
                 // The private exponent is read only if this bounds check passes; otherwise d stays
                 // len zero bytes and the key is still returned.
-                if ((offset + len + startIndex) <= blob.Length)
+                if ((offset + len) <= blob.Length)
                 {
                     Buffer.BlockCopy(blob, offset, d, 0, len);
                     Array.Reverse(d);
