@@ -225,18 +225,23 @@ namespace Quasalia.Controls.SciChart.Wpf
                 return;
             }
 
-            // With two or fewer elements nothing is checked at the front. Otherwise spacing
+            // With fewer than two elements nothing is checked at the front. Otherwise spacing
             // restarts from list[1] - list[0], and the loop compares pairs up to index
-            // insertedCount - 1.
+            // insertedCount + 1, where it exists.
             if (index == 0) {
-                if (count > 2) {
+                if (count > 1) {
                     T previous = list[1];
                     T difference = TemplateQueue<T>.arithmetic.GenerateAssembly(previous, list[0]);
+                    if (difference.CompareTo(TemplateQueue<T>.arithmetic.SearchOptions) < 0) {
+                        this.pm = false;
+                        this.pn = false;
+                        return;
+                    }
 
                     this.spacing = difference;
                     this.hasSpacing = true;
 
-                    for (int i = 2; i < insertedCount; i++) {
+                    for (int i = 2; i <= insertedCount + 1 && i < count; i++) {
                         T current = list[i];
                         T currentDifference = TemplateQueue<T>.arithmetic.GenerateAssembly(current, previous);
                         previous = current;
@@ -284,6 +289,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         public void GenerateAssembly() {
             this.pm = true;
             this.pn = true;
+            this.hasSpacing = false;
         }
 
         #endregion
