@@ -12,7 +12,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             // An empty start token means index 0; with the tokens "[" and "]", the text "a[bc]d"
             // yields "bc".
             int startIndex = string.IsNullOrEmpty(startToken) ? 0 : text.IndexOf(startToken) + startToken.Length;
-            int count = string.IsNullOrEmpty(endToken) ? text.Length : text.IndexOf(endToken) - startIndex;
+            int count = string.IsNullOrEmpty(endToken) ? text.Length - startIndex : text.IndexOf(endToken) - startIndex;
 
             return text.Substring(startIndex, count);
         }
