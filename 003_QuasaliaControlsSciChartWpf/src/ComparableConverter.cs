@@ -29,11 +29,12 @@ namespace Quasalia.Controls.SciChart.Wpf
         
         public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
         {
-            // A value that is not a string throws InvalidCastException. Both TryParse calls use
-            // the current thread culture, not the culture argument.
+            // A value that is not a string throws InvalidCastException. The number is parsed with
+            // the culture argument (the current culture when none is given), the date with the
+            // current thread culture.
             string text = ((string)(value));
             double number;
-            if ((double.TryParse(text, out number) == true))
+            if ((double.TryParse(text, NumberStyles.Float | NumberStyles.AllowThousands, culture ?? CultureInfo.CurrentCulture, out number) == true))
             {
                 return number;
             }

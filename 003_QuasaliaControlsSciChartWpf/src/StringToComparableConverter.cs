@@ -42,10 +42,10 @@ namespace Quasalia.Controls.SciChart.Wpf
 
             // Try converting to double
             double doubleResult;
-            // Current-culture parsing is tried first, so a string valid in both cultures takes the
-            // current culture's meaning; with a comma decimal culture "3,5" parses locally before
-            // the invariant attempt.
-            if (Double.TryParse(strValue, out doubleResult))
+            // Parsing with the supplied culture (or the current culture when none is given) is tried
+            // first, so a string valid in both cultures takes that culture's meaning; with a comma
+            // decimal culture "3,5" parses locally before the invariant attempt.
+            if (Double.TryParse(strValue, NumberStyles.Float | NumberStyles.AllowThousands, culture ?? CultureInfo.CurrentCulture, out doubleResult))
             {
                 return doubleResult;
             }
