@@ -6,12 +6,12 @@ namespace Quasalia.Controls.SciChart.Wpf
     {
         /// <summary>
         /// With an empty left marker the result starts at 0. With an empty right marker the length
-        /// is the whole string, which overruns unless the start is 0.
+        /// runs to the end of the string.
         /// </summary>
         internal static string Substring(this string value, string left, string right)
         {
             int startIndex = string.IsNullOrEmpty(left) ? 0 : (value.IndexOf(left) + left.Length);
-            int length = string.IsNullOrEmpty(right) ? value.Length : (value.IndexOf(right) - startIndex);
+            int length = string.IsNullOrEmpty(right) ? (value.Length - startIndex) : (value.IndexOf(right) - startIndex);
             return value.Substring(startIndex, length);
         }
 
