@@ -202,9 +202,9 @@ namespace Quasalia.Controls.SciChart.Wpf
                     }
                     num8++;
                 }
-                // The tail pair uses the last element of the whole x list; on a category axis it
-                // uses Max + 1, since num8 has passed Max.
-                double num14 = isCategoryAxis ? ((double)num8) : ((symbolLoader != null) ? symbolLoader[symbolLoader.Count - 1] : xList[xList.Count - 1]);
+                // The tail pair uses the x at the range's Max index, or Max itself on a category
+                // axis.
+                double num14 = isCategoryAxis ? ((double)num) : ((symbolLoader != null) ? symbolLoader[num] : xList[num]);
                 xBuffer.Add(num14);
                 xBuffer.Add(num14);
                 yBuffer.Add((double)num6);
