@@ -158,8 +158,8 @@ namespace Quasalia.Controls.SciChart.Wpf
         }
 
         /// <summary>
-        /// Handles one value at index. Position 0 is checked against the elements after it, an
-        /// index equal to Count is treated as an append, and any middle position clears pn and
+        /// Handles one value at index. Position 0 is checked against the elements after it, the
+        /// last index is treated as an append, and any middle position clears pn and
         /// checks only the neighbours for order. Nothing is done when both flags are already false.
         /// </summary>
         public virtual void DeployToolbar(ISeriesColumn<T> values, int index, T value)
@@ -184,7 +184,7 @@ namespace Quasalia.Controls.SciChart.Wpf
                             return;
                         }
                     }
-                } else if (index == count) {
+                } else if (index >= count - 1) {
                     this.SearchOptions(values, value);
                     return;
                 } else {

@@ -171,7 +171,7 @@ namespace Quasalia.Controls.SciChart.Wpf
                         }
                     }
                 }
-                else if (index == count)
+                else if (index >= count - 1)
                 {
                     BuildMenuItem(values, newValue);
                     return;
@@ -222,7 +222,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             if (startIndex == 0)
             {
                 // replace first item
-                if (listCount > 2)
+                if (listCount > 1)
                 {
                     // Reseeds firstDiff from the current list, which is expected to already
                     // contain the replacement values.
@@ -230,9 +230,15 @@ namespace Quasalia.Controls.SciChart.Wpf
                     TX diff = math.ResolveImage(previous, list[0]);
                     firstDiff = diff;
                     hasFirstDiff = true;
-                    // Only gaps up to index count - 1 are rechecked; values beyond the replaced
-                    // range are not read.
-                    for (int i = 2; i < count; i++)
+                    if (diff.CompareTo(math.BuildMenuItem) < 0)
+                    {
+                        ny = false;
+                        nz = false;
+                        return;
+                    }
+                    // Gaps are rechecked through the replaced range and up to two following
+                    // values, where they exist.
+                    for (int i = 2; i <= count + 1 && i < listCount; i++)
                     {
                         TX current = list[i];
                         TX nextDiff = math.ResolveImage(current, previous);
@@ -285,6 +291,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             ny = true;
             nz = true;
+            hasFirstDiff = false;
         }
     }
 }
