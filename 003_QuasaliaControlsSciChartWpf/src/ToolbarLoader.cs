@@ -200,10 +200,10 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             var binding = new Binding(dataContextPropertyName) { Source = element };
 
-            // Each call registers a new attached property named after the path and owned by the
-            // element's type. Calling twice with the same path and type makes the registration
-            // throw.
-            var propDesc = DependencyProperty.RegisterAttached("__DataContextProperty" + dataContextPropertyName, typeof(object),
+            // Each call registers a new attached property named after the path plus a unique suffix
+            // and owned by the element's type, so calling twice with the same path and type gives
+            // two distinct properties.
+            var propDesc = DependencyProperty.RegisterAttached("__DataContextProperty" + dataContextPropertyName + Guid.NewGuid().ToString("N"), typeof(object),
                                                                element.GetType(), new PropertyMetadata(changedCallback));
 
             element.SetBinding(propDesc, binding);
