@@ -57,7 +57,7 @@ namespace Quasalia.Controls.SciChart.Wpf
 		{
 			if (isDashed)
 			{
-				if (dashEnumerator.MoveNext())
+				if (length > 0 && dashEnumerator.MoveNext())
 				{
 					DatabaseInvoker.StreamDictionary segment = dashEnumerator.Current;
 					double x1 = start.X + segment.From / length * dx;

@@ -105,7 +105,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             if (isDashed)
             {
-                if (dashSegments.MoveNext())
+                if (lineLength > 0 && dashSegments.MoveNext())
                 {
                     TextFileOptions segment = dashSegments.Current;
                     
@@ -155,9 +155,10 @@ namespace Quasalia.Controls.SciChart.Wpf
                 double originY = start.Y;
                 double targetX = end.X;
                 double targetY = end.Y;
-                // The clip call updates these copies through ref, leaving startPoint and endPoint
-                // as given; deltaX, deltaY and lineLength come from the clipped copies.
+                // The clip call updates these copies through ref; startPoint, deltaX, deltaY and
+                // lineLength then come from the clipped copies.
                 this.isLineVisible = ComponentQueue.SearchOptions(dataRect, ref originX, ref originY, ref targetX, ref targetY);
+                this.startPoint = new Point(originX, originY);
 
                 deltaX = targetX - originX;
                 deltaY = targetY - originY;
