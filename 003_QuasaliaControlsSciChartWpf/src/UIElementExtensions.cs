@@ -171,7 +171,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             // targets carries the callback in its metadata, so the callback runs whenever the
             // bound value changes.
             var binding = new System.Windows.Data.Binding(propertyPath) { Source = element };
-            var fakeProperty = DependencyProperty.RegisterAttached("ListenAttached" + propertyPath, typeof(object), element.GetType(), new PropertyMetadata(callback));
+            var fakeProperty = DependencyProperty.RegisterAttached("ListenAttached" + propertyPath + Guid.NewGuid().ToString("N"), typeof(object), element.GetType(), new PropertyMetadata(callback));
             element.SetBinding(fakeProperty, binding);
         }
 
