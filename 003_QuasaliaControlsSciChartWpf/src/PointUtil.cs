@@ -140,15 +140,15 @@ namespace Quasalia.Controls.SciChart.Wpf
                 {
                     return (RelativePosition(point, firstLineStart, firstLineEnd, true) < double.Epsilon);
                 }
-                // Each flag records whether the point is on the non-positive side of one edge, and
-                // the point is inside when all three agree, for either winding order. A zero cross
-                // product counts with the non-positive side, so whether a point exactly on an edge
-                // is accepted depends on the winding order.
-                bool fpe = (CrossProduct(point, firstLineStart, firstLineEnd) < double.Epsilon);
-                bool spe = (CrossProduct(point, firstLineEnd, secondLineEnd) < double.Epsilon);
-                bool third = (CrossProduct(point, secondLineEnd, firstLineStart) < double.Epsilon);
+                // The point is inside unless the three edge cross products take both signs, for
+                // either winding order. A zero cross product fits either side, so a point exactly
+                // on an edge is accepted.
+                double fpe = CrossProduct(point, firstLineStart, firstLineEnd);
+                double spe = CrossProduct(point, firstLineEnd, secondLineEnd);
+                double third = CrossProduct(point, secondLineEnd, firstLineStart);
 
-                return (fpe == spe && spe == third);
+                return !((fpe < -double.Epsilon || spe < -double.Epsilon || third < -double.Epsilon) &&
+                         (fpe > double.Epsilon || spe > double.Epsilon || third > double.Epsilon));
             }
             // One side has collapsed, leaving a segment from the first to the last vertex. For
             // example, vertices (0, 0), (0, 0), (4, 0) test the point against the segment from (0,

@@ -100,11 +100,14 @@ namespace Quasalia.Controls.SciChart.Wpf
 
             // The point is inside when all three edge cross products share a sign, which works for
             // either winding order. Points on an edge count as inside.
-            var foz1 = CrossProduct(point, first, second) < double.Epsilon;
-            var foz2 = CrossProduct(point, second, third) < double.Epsilon;
-            var foz3 = CrossProduct(point, third, first) < double.Epsilon;
+            var foz1 = CrossProduct(point, first, second);
+            var foz2 = CrossProduct(point, second, third);
+            var foz3 = CrossProduct(point, third, first);
 
-            return foz1 == foz2 && foz2 == foz3;
+            var hasNegative = foz1 < -double.Epsilon || foz2 < -double.Epsilon || foz3 < -double.Epsilon;
+            var hasPositive = foz1 > double.Epsilon || foz2 > double.Epsilon || foz3 > double.Epsilon;
+
+            return !(hasNegative && hasPositive);
         }
 
         /// <summary>
