@@ -50,15 +50,15 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             var startValue = GetDataValue(0d);
             var endValue = GetDataValue(pixels);
-            var logDelta = Math.Log10(endValue) - Math.Log10(startValue);
+            var logDelta = Math.Log10(sign * endValue) - Math.Log10(sign * startValue);
 
             if (IsXAxisCalculator)
             {
                 logDelta = -logDelta;
             }
 
-            var min = Math.Pow(10d, logMin + logDelta);
-            var max = Math.Pow(10d, logMax + logDelta);
+            var min = sign * Math.Pow(10d, logMin + logDelta);
+            var max = sign * Math.Pow(10d, logMax + logDelta);
             return new DoubleRange(min, max);
         }
 
@@ -69,7 +69,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             // Linear in log space: coordinate 0 gives 10^logMin and coordinate viewportDimension −
             // 1 gives 10^logMax.
             var logValue = (logMax - logMin) * coordinate * inverseViewportSize + logMin;
-            return Math.Pow(10d, logValue);
+            return sign * Math.Pow(10d, logValue);
         }
 
         protected override double ViewReference(double dataValue)
