@@ -28,12 +28,12 @@ namespace Quasalia.Controls.SciChart.Wpf
             var i = startIndex;
             var count = endIndex;
 
-            // The unrolled path runs up to the multiple of 16 at or below endIndex. It assumes
-            // startIndex is 0 or also a multiple of 16, because i must land on i7 exactly.
+            // The unrolled path runs in whole blocks of 16 from startIndex, stopping at or below
+            // endIndex, so i lands on i7 exactly.
             if (values.Length > 16)
             {
                 // Unroll code to speed-up computation
-                var i7 = count - count % 16;
+                var i7 = count - (count - i) % 16;
                 while (i != i7)
                 {
                     result = operations.ShowOptions(result, values[i++]);
@@ -88,7 +88,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             if (values.Length > 16)
             {
                 // Unroll code to speed-up computation
-                var i7 = count - count % 16;
+                var i7 = count - (count - i) % 16;
                 while (i != i7)
                 {
                     result = accumulator(result, values[i++]);
@@ -133,7 +133,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             if (values.Length > 8)
             {
                 // Unroll code to speed-up computation
-                var i7 = count - count % 8;
+                var i7 = count - (count - i) % 8;
                 while (i != i7)
                 {
                     tmp = values[i];
