@@ -627,7 +627,7 @@ namespace Quasalia.Controls.SciChart.Wpf
 
         internal DoubleAxisDeltaCalculator(double minValue, double maxValue, int pixelWidth, uint minorsPerMajor = 10)
         {
-            // A width below one pixel would make the minor delta divide by zero or turn negative.
+            // A width below one pixel is refused, though the deltas below do not use the width.
             if (pixelWidth < 1)
             {
                 throw new ArgumentException("Axis width in device units can't be less than 1px");
@@ -663,9 +663,8 @@ namespace Quasalia.Controls.SciChart.Wpf
             _majorDeltaRange = new DoubleRange(minDelta, maxPowerOf10);
 
             _delta = AutoDelta(minLog10, maxLog10, _minorsPerMajor);
-            // The minor delta is the major delta divided by the pixel width passed in, not by the
-            // minor count.
-            _minorDelta = _delta/_pixelsPerMajor;
+            // The minor delta is the major delta divided by the minor count.
+            _minorDelta = _delta/_minorsPerMajor;
         }
 
         private static double AutoDelta(double min, double max, uint minorsPerMajor)
