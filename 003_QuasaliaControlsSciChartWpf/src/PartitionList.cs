@@ -69,9 +69,9 @@ namespace Quasalia.Controls.SciChart.Wpf {
                     if (!double.IsNaN(low)) {
                         min = min < low ? min : low;
                         max = max > high ? max : high;
-                        // Once a valid point is seen, the loop bound becomes highSeries.Count, so
-                        // iteration then follows the high series length.
-                        pointCount = highSeries.Count;
+                        // Once a valid point is seen, the loop bound is cut to highSeries.Count
+                        // where that is shorter, so iteration stays within the close and high series.
+                        pointCount = System.Math.Min(pointCount, highSeries.Count);
                     }
                 }
             }

@@ -351,7 +351,7 @@ namespace Quasalia.Controls.SciChart.Wpf
                 {
                     num1 = num1 < num4 ? num1 : num4;
                     num2 = num2 > num3 ? num2 : num3;
-                    count = highSeries.Count;
+                    count = Math.Min(count, highSeries.Count);
                 }
             }
             return new DoubleRange(num1, num2);
