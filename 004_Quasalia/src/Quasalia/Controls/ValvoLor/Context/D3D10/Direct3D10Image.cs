@@ -98,7 +98,7 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10
                 Direct3D10Renderer.Instance._dx9Device.TestCooperativeLevel();
 
                 // Take a lock the prevent another thread from destroying the DX9 resource 
-                lock (_dx9Texture)
+                lock (_syncRoot)
                 {
                     Direct3D10Renderer.Instance._dx9Device.BeginScene();
 
@@ -140,7 +140,7 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10
                 Direct3D10Renderer.Instance._dx9Device.TestCooperativeLevel();
 
                 // Take a lock the prevent another thread from destroying the DX9 resource 
-                lock (_dx9Texture)
+                lock (_syncRoot)
                 {
                     Direct3D10Renderer.Instance._dx9Device.BeginScene();
 
@@ -336,6 +336,7 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10
                 }
             }
 
+            lock (_syncRoot)
             using (var resource = _colorTexture.QueryInterface<Resource>())
             {
                 // Each alias gets a fresh shared handle, so the DX9 view of the old texture is
@@ -356,11 +357,15 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10
                     SharpDX.Direct3D9.Format.A8R8G8B8, Pool.Default,
                     ref handle);
 
-                Direct3D10Renderer.Instance._dx9Device.SetRenderTarget(0, _dx9Texture.GetSurfaceLevel(0));
+                using (var dx9Surface = _dx9Texture.GetSurfaceLevel(0))
+                {
+                    Direct3D10Renderer.Instance._dx9Device.SetRenderTarget(0, dx9Surface);
+                }
 
                 // This buffer is for remote desktop only. 
                 // Create an offscreen-plain surface to which we will be writing the contents 
                 // of the render target. 
+                Disposer.RemoveAndDispose(_dx9BackBufferCopySurface);
                 _dx9BackBufferCopySurface = Surface.CreateOffscreenPlain(device,
                     _colorTexture.Description.Width,
                     _colorTexture.Description.Height,
