@@ -136,10 +136,9 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10
 
             // Only the first caller creates the renderer. Later callers return before
             // incrementing, so the count stays at 1 while an instance exists.
-            ActiveClientsCount++;
-
             // Create the renderer
             Instance = new Direct3D10Renderer(width, height, initializationFailedHandler, initializationFailedHandler); 
+            ActiveClientsCount++;
         }
 
         /// <summary>
@@ -147,8 +146,10 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10
         /// </summary>
         public static void EndD3D()
         {
-            ActiveClientsCount--;
             if (ActiveClientsCount <= 0) return;
+            ActiveClientsCount--;
+            if (ActiveClientsCount > 0) return;
+            if (Instance != null) Instance.Dispose();
             Instance = null;
         }
 
@@ -259,9 +260,11 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10
         /// <param name="bDepthEnabled"></param>
         public void SetDepthTestEnabled (bool bDepthEnabled)
         {
-            // Passing false leaves whatever depth state is currently bound.
+            // Passing false binds the depth-disabled state.
             if (bDepthEnabled)
                 _d3d10Device.OutputMerger.SetDepthStencilState(_depthEnabledState, 0);
+            else
+                _d3d10Device.OutputMerger.SetDepthStencilState(_depthDisabledStencilState, 0);
         }
         /// <summary>
         /// Creates the DirectX9 device for use by the sprite and line renderer.
@@ -315,8 +318,8 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10
             desc.ModeDescription.Format = Format.R8G8B8A8_UNorm;
             desc.ModeDescription.Width = 1024;
             desc.ModeDescription.Height = 768;
-            desc.ModeDescription.RefreshRate.Denominator = 60;
-            desc.ModeDescription.RefreshRate.Numerator = 1;
+            desc.ModeDescription.RefreshRate.Denominator = 1;
+            desc.ModeDescription.RefreshRate.Numerator = 60;
             // A single sample with quality 0 turns multisampling off, which matches
             // IsMultisampleEnabled = false in the rasterizer state.
             desc.SampleDescription.Count = 1;
@@ -464,10 +467,10 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10
             _dx9Texture.RemoveAndDispose();
 
 
-            if (!_dx9Device.IsDisposed)
+            if (_dx9Device != null && !_dx9Device.IsDisposed)
                 _dx9Device.Dispose();
 
-            if (!_dx9Device.IsDisposed)            
+            if (_dx9Device != null && !_dx9Device.IsDisposed)            
                 _dx9Device.Dispose();
 
             // The window goes last because the swap chain above used it as its output handle.
