@@ -141,7 +141,7 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10
             if (brush is SolidColorBrush)
             {
                 var solidColorBrush = brush as SolidColorBrush;
-                return CreateBrush(solidColorBrush.Color);
+                return CreateBrush(solidColorBrush.Color, opacity);
             }
             
             return new TextureBrush(this, brush, _direct3D10Image, mappingMode);
@@ -562,6 +562,10 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10
                     // Begin resets _vertexCount to 1 and re-reads the start index, which is now at
                     // the beginning of the reopened buffer.
                     Begin(_pen, x, y);
+                    if (_useAdjancy)
+                    {
+                        LineTo(x, y);
+                    }
                 }
             }
 
