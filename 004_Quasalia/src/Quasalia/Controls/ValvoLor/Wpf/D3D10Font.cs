@@ -72,8 +72,8 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         }
 
         /// <summary>
-        /// Reports false when no font exists, including after Dispose has nulled it. True appears
-        /// only when the font object itself was disposed elsewhere.
+        /// Reports true when no font exists, including after Dispose has nulled it, or when the
+        /// font object itself was disposed elsewhere.
         /// </summary>
         public bool Disposed
         {
@@ -82,7 +82,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 if (font != null)
                     return font.IsDisposed;
                 else
-                    return false;
+                    return true;
             }
         }
 

@@ -47,8 +47,10 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10
             try
             {
                 Device dxDevice = Direct3D10Renderer.Instance._dx9Device;
-                System.Drawing.Font gdiFont = new System.Drawing.Font(_fontName, _iSize);
-                _font = new Font(dxDevice, gdiFont);
+                using (System.Drawing.Font gdiFont = new System.Drawing.Font(_fontName, _iSize))
+                {
+                    _font = new Font(dxDevice, gdiFont);
+                }
 
             }
             catch (Exception)
@@ -63,8 +65,8 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10
         {
             get
             {
-                // False when no font is held, the state after Dispose or a failed Load.
-                return ((_font != null) && _font.IsDisposed);
+                // True when no font is held, the state after Dispose or a failed Load.
+                return ((_font == null) || _font.IsDisposed);
             }
         }
 
