@@ -72,12 +72,13 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10.RenderBuffers
             // Two triangles per segment. For example, 5 points give 4 segments and 24 vertices.
             // Fewer than 2 points gives a zero or negative count.
             int vertexCount = (inputPoints.Count - 1)*6;
-            // A full buffer is flushed and remapped, but startVertex was already taken before
-            // this, so the recorded primitive points at the old offset.
+            // A full buffer is flushed and remapped, and startVertex is then taken again so
+            // the recorded primitive points at the new offset.
             if (VertexCountRemainingInBuffer < vertexCount)
             {
                 End();
                 Begin();
+                startVertex = _currentVertexIndex;
             }
 
             var line = new PointUtil.Line();
@@ -133,6 +134,7 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10.RenderBuffers
             {
                 End();
                 Begin();
+                startVertex = _currentVertexIndex;
             }
 
             var line = new PointUtil.Line();
@@ -201,6 +203,20 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10.RenderBuffers
                 prevInter = inter;
             }
 
+            if (inputPoints.Count == 2)
+            {
+                line = new PointUtil.Line(inputPoints[0], inputPoints[1]);
+                adjacentLine = AdjacentLine(line, heights[0], heights[1]);
+
+                AddColoredVertex(adjacentLine.X1, adjacentLine.Y1, inputColors[0]);
+                AddColoredVertex(line.X1, line.Y1, inputColors[0]);
+                AddColoredVertex(line.X2, line.Y2, inputColors[0]);
+
+                AddColoredVertex(adjacentLine.X1, adjacentLine.Y1, inputColors[0]);
+                AddColoredVertex(adjacentLine.X2, adjacentLine.Y2, inputColors[0]);
+                AddColoredVertex(line.X2, line.Y2, inputColors[0]);
+            }
+
             _primitives.Add(new PrimitiveInfo
             {
                 // defines which render technique from Effect to use
@@ -245,11 +261,10 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10.RenderBuffers
             double det = A1 * B2 - A2 * B1;
 
             point = new Point();
-            // A segment whose A*B product is below 1 is rejected. This includes any horizontal or
-            // vertical segment, and any segment whose rise and run have opposite signs.
-            if (A1 * B1 < 1)
+            // A segment of zero length has no direction and is rejected.
+            if (A1 == 0 && B1 == 0)
                 return false;
-            if (A2 * B2 < 1)
+            if (A2 == 0 && B2 == 0)
                 return false;
             if(det == 0)
             {
