@@ -130,8 +130,8 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10.RenderBuffers
                 drawingConstants.Color = new Vector4(color.R / 255f, color.G / 255f, color.B / 255f, Math.Min(color.A / 255f, (float)((Brush2D)brush).Opacity));
             }
             List<Point> pointList = points.ToList();
-            // Input with three points or fewer draws nothing and returns early.
-            if (pointList.Count <= 3)
+            // Input with fewer than three points draws nothing and returns early.
+            if (pointList.Count < 3)
             {
                 return;
             } 
@@ -147,7 +147,6 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10.RenderBuffers
             }
             tess.AddContour(vertices);
             tess.Tessellate(WindingRule.NonZero, ElementType.Polygons, 3);
-            int vertexBufferOffset = _currentVertexIndex;
             // ElementType.Polygons with a size of 3 yields triangles, so each element holds three
             // vertex indices; for example 4 elements give 12 vertices.
             int vertexCount = tess.ElementCount * 3;
@@ -158,6 +157,7 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10.RenderBuffers
                 End();
                 Begin();
             }
+            int vertexBufferOffset = _currentVertexIndex;
             for (int i = 0; i < vertexCount; i++)
             {
                 int index = tess.Elements[i];
@@ -204,20 +204,23 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10.RenderBuffers
             // segment continues from the last point already drawn.
             IEnumerator<Point> enumerator = points.GetEnumerator();
             Point? lastPoint = null;
+            Point? pendingPoint = null;
             while (true)
             {
                 bool flush = false;
                 int vertexBufferOffset = _currentVertexIndex;
                 int vertexCount = 0;
-                while (enumerator.MoveNext())
+                while (pendingPoint != null || enumerator.MoveNext())
                 {
-                    Point item = enumerator.Current;
+                    Point item = pendingPoint ?? enumerator.Current;
+                    pendingPoint = null;
                     if (lastPoint != null)
                     {
                         // Checked before any vertex of the segment is added, so a segment is never
                         // split across two buffers.
                         if (VertexCountRemainingInBuffer <= 6)
                         {
+                            pendingPoint = item;
                             flush = true;
                             break;
                         }
@@ -332,23 +335,26 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10.RenderBuffers
                 drawingConstants.Color = new Vector4(color.R / 255f, color.G / 255f, color.B / 255f, Math.Min(color.A / 255f, (float)((Brush2D)brush).Opacity));
             }
             IEnumerator<Tuple<Point, Point>> enumerator = points.GetEnumerator();
-            // Current before the first MoveNext is expected to be null for a tuple sequence, so
-            // the first pair only seeds lastPoint and produces no vertices.
-            Tuple<Point, Point> lastPoint = enumerator.Current;
+            // lastPoint starts as null, so the first pair only seeds lastPoint and produces no
+            // vertices.
+            Tuple<Point, Point> lastPoint = null;
+            Tuple<Point, Point> pendingPoint = null;
             while (true)
             {
                 bool flush = false;
                 int vertexBufferOffset = _currentVertexIndex;
                 int vertexCount = 0;
-                while (enumerator.MoveNext())
+                while (pendingPoint != null || enumerator.MoveNext())
                 {
-                    Tuple<Point, Point> item = enumerator.Current;
+                    Tuple<Point, Point> item = pendingPoint ?? enumerator.Current;
+                    pendingPoint = null;
                     if (lastPoint != null)
                     {
                         // Six free slots are required before a quad is written, so a quad never
                         // straddles two buffers.
                         if (VertexCountRemainingInBuffer <= 6)
                         {
+                            pendingPoint = item;
                             flush = true;
                             break;
                         }
