@@ -175,6 +175,7 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10.RenderBuffers
         public void Dispose()
         {
             if (_constantBuffer != null) _constantBuffer.Dispose();
+            if (_inputLayout != null) _inputLayout.Dispose();
             _vertexBuffer.Dispose();
         }
 
@@ -303,6 +304,7 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10.RenderBuffers
         private void Render2DPrimitives()
         {
             var previousDrawingConstants = new DrawingConstantsForShaders();
+            bool constantsUploaded = false;
             EffectPass previousPass = null;
             // 2D primitives are drawn with culling and depth testing off, so their triangle
             // winding and draw order decide visibility.
@@ -325,13 +327,13 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10.RenderBuffers
                     previousPass = pass;
                 }
 
-                // The constant buffer is uploaded only when the constants change. It starts from
-                // default values, so a first primitive with all-default constants is never
-                // uploaded.
-                if (!primitiveInfo.DrawingConstantsForShaders.Equals(previousDrawingConstants))
+                // The constant buffer is uploaded for the first primitive and afterwards only
+                // when the constants change.
+                if (!constantsUploaded || !primitiveInfo.DrawingConstantsForShaders.Equals(previousDrawingConstants))
                 {
                     _constantBuffer.UpdateValue(primitiveInfo.DrawingConstantsForShaders);
                     previousDrawingConstants = primitiveInfo.DrawingConstantsForShaders;
+                    constantsUploaded = true;
                 }
 
                 _device.GeometryShader.SetConstantBuffer(0, _constantBuffer.Buffer);
@@ -352,11 +354,14 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10.RenderBuffers
             // Culling is switched on for 3D geometry and switched off again at the end, so 2D
             // drawing that follows still sees culling disabled.
             Direct3D10Renderer.Instance.SetCullingEnabled(true);
+            Direct3D10Renderer.Instance.SetDepthTestEnabled(true);
             _device.InputAssembler.InputLayout = _inputLayout;
             _device.InputAssembler.SetVertexBuffers(0, new VertexBufferBinding(_vertexBuffer, GetVertexByteSize(),0));
 
             foreach (PrimitiveInfo3D primitiveInfo in _primitives3D)
             {
+                if (primitiveInfo.ShaderResourceView != null)
+                    _spriteTextureVariableResourceInShader.SetResource(primitiveInfo.ShaderResourceView);
                 _device.InputAssembler.PrimitiveTopology = primitiveInfo.PrimitiveType;
 
                 EffectTechnique technique = _effect.GetTechniqueByIndex((int)primitiveInfo.RenderingTechniqueIndex);
@@ -378,6 +383,7 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10.RenderBuffers
                 _device.VertexShader.SetConstantBuffer(0, Direct3D10Renderer.Instance._globalConstantsBuffer.Buffer);
 
                 _device.Draw(primitiveInfo.VertexCount, primitiveInfo.StartVertex);
+                _spriteTextureVariableResourceInShader.SetResource(null);
             }
 
             _primitives3D.Clear();
