@@ -117,12 +117,27 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10.RenderBuffers
                 drawingConstants.SpriteOrPrimitiveHeight = (float)dstRect.Height;
 
                 vertexCount++;
-                // Stops with no primitive added when this vertex fills the buffer.
+                // Flushes the batch when this vertex fills the buffer.
                 if (VertexCountRemainingInBuffer <= 0)
                 {
-                    return;
+                    _primitives.Add(new PrimitiveInfo
+                    {
+                        RenderingTechniqueIndex = RenderingTechniqueIndex2D.Render_Sprites,
+                        PrimitiveType = PrimitiveTopology.PointList,
+                        StartVertex = vertextBufferOffset,
+                        VertexCount = vertexCount,
+                        DrawingConstantsForShaders = drawingConstants,
+                        ShaderResourceView = sprite.GetTexture()
+                    });
+                    End();
+                    Begin();
+                    vertextBufferOffset = _currentVertexIndex;
+                    vertexCount = 0;
                 }
+            }
 
+            if (vertexCount != 0)
+            {
                 _primitives.Add(new PrimitiveInfo
                 {
                     RenderingTechniqueIndex = RenderingTechniqueIndex2D.Render_Sprites,
@@ -132,8 +147,6 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10.RenderBuffers
                     DrawingConstantsForShaders = drawingConstants,
                     ShaderResourceView = sprite.GetTexture()
                 });
-                // Returns after queuing one primitive.
-                return;
             }
         }
     }
