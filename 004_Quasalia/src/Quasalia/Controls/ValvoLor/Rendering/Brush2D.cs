@@ -20,6 +20,7 @@ namespace Quasalia.Controls.ValvoLor.Rendering
         {
             _isTransparent = color.A == 0;
             _alphaBlend = alphaBlend;
+            AlphaBlend = alphaBlend;
             _color = color;
             _opacity = opacity;
             // Each channel is scaled to 0..1. For example, ARGB (64, 255, 128, 0) gives (1, 0.502,
