@@ -111,6 +111,10 @@ namespace Quasalia.Controls.ValvoLor.Rendering
                     _direct3D10Image.TextureCache.AddTextureForBrush(viewportSize, _brush, texture, bmp.PixelHeight*bmp.PixelWidth*4, frameIndex);
                 }
 
+                if (_cachedTexture != null)
+                {
+                    _cachedTexture.Dispose();
+                }
                 _cachedTexture = new ShaderResourceView(_direct3D10Image.D3D10Device, texture);
                 _cachedTextureSize = viewportSize;
 
