@@ -134,13 +134,18 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         public System.Windows.Size ViewportSize { get { return this.em.ViewportSize; } }
 
         /// <summary>
-        /// Only the constant buffer and the vertex buffer are released here.
+        /// Only the constant buffer, the input layout and the vertex buffer are released here.
         /// </summary>
         public void Dispose()
         {
             if (this.shaderConstants != null)
             {
                 this.shaderConstants.Dispose();
+            }
+
+            if (this.eq != null)
+            {
+                this.eq.Dispose();
             }
 
             this.eg.Dispose();
@@ -245,6 +250,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         private void DrawPrimaryBatches()
         {
             ToolbarDesigner currentConstants = new ToolbarDesigner();
+            bool constantsUploaded = false;
             EffectPass lastPass = null;
             PathSet.ea.JoinControl(false);
             this.ef.InputAssembler.InputLayout = this.eq;
@@ -271,11 +277,12 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                     lastPass = pass;
                 }
                 // Constants are uploaded only when they differ from the previous batch. The first
-                // batch is compared against a default-constructed value.
-                if (!batch.fb.CopyBuilder(currentConstants))
+                // batch always uploads its constants.
+                if (!constantsUploaded || !batch.fb.CopyBuilder(currentConstants))
                 {
                     this.shaderConstants.CopyBuilder(batch.fb);
                     currentConstants = batch.fb;
+                    constantsUploaded = true;
                 }
                 this.ef.GeometryShader.SetConstantBuffer(0, this.shaderConstants.CopyBuilder);
                 this.ef.VertexShader.SetConstantBuffer(0, this.shaderConstants.CopyBuilder);
@@ -303,6 +310,11 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
             foreach (FunctionSerializer batch in this.el)
             {
+                if (batch.ShaderResourceView != null)
+                {
+                    this.textureVariable.SetResource(batch.ShaderResourceView);
+                }
+
                 this.ef.InputAssembler.PrimitiveTopology = batch.fg;
 
                 // Retrieve the shader technique from the effect
@@ -327,6 +339,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 this.ef.VertexShader.SetConstantBuffer(0, PathSet.ea.dy.CopyBuilder);
 
                 this.ef.Draw(batch.currentValues, batch.firstFont);
+                this.textureVariable.SetResource(null);
             }
 
             this.el.Clear();
