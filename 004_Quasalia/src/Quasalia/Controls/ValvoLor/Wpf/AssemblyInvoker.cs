@@ -238,16 +238,17 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 		}
 
 		/// <summary>
-		/// Moves both ends by half the stroke thickness along the line direction. For example, a
-		/// thickness of 4 shifts each end by 2. It does not call SwitchDrawer, so it appends to
-		/// whatever batch lineDrawer currently holds.
+		/// Moves each end outward by half the stroke thickness along the line direction. For example, a
+		/// thickness of 4 extends each end by 2. It calls SwitchDrawer first, so a pending batch from
+		/// another drawer is flushed before the line is added.
 		/// </summary>
 		protected override void DrawThickLine(IPen2D pen, Point pt1, Point pt2)
 		{
+			SwitchDrawer(lineDrawer);
 			System.Windows.Vector vector = pt2 - pt1;
 			vector.Normalize();
 			pt1 -= vector * (double)pen.StrokeThickness * 0.5;
-			pt2 -= vector * (double)pen.StrokeThickness * 0.5;
+			pt2 += vector * (double)pen.StrokeThickness * 0.5;
 			DialogInvoker dialogInvoker = lineDrawer;
 			IPen2D pen2 = pen;
 			Point[] array = new Point[2];
