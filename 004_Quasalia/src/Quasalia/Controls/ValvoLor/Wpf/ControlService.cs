@@ -230,8 +230,8 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         }
 
         /// <summary>
-        /// Moves both end points back along the line direction by half the stroke thickness. For a
-        /// pen of thickness 4 from (0,0) to (10,0), the points become (-2,0) and (8,0). A
+        /// Moves each end point outward along the line direction by half the stroke thickness. For a
+        /// pen of thickness 4 from (0,0) to (10,0), the points become (-2,0) and (12,0). A
         /// zero-length line normalizes to a NaN direction.
         /// </summary>
         protected override void DrawThickLine(IPen2D pen, Point pt1, Point pt2)
@@ -239,10 +239,11 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             var v = pt2 - pt1;
             v.Normalize();
             pt1 -= v * pen.StrokeThickness * 0.5;
-            pt2 -= v * pen.StrokeThickness * 0.5;
+            pt2 += v * pen.StrokeThickness * 0.5;
 
-            // This path does not call ViewReference, so it writes into whatever stream
-            // _processSettings has open without switching the active renderer.
+            // The active renderer is switched first, so a batch pending on another renderer is
+            // flushed before writing into the stream of _processSettings.
+            ViewReference(_processSettings);
             Point endPoint =
             _processSettings.SearchOptions(pen, new[] { pt1, pt2 }, false);
         }
