@@ -33,7 +33,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
         /// <summary>
         /// Releases any current font and sprite, then recreates them from faceName and size. If
-        /// creation throws, the exception is swallowed and both fields stay null.
+        /// creation throws, both fields are left null and the exception is passed on.
         /// </summary>
         public void CopyBuilder()
         {
@@ -68,6 +68,8 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             }
             catch (Exception)
             {
+                Dispose();
+                throw;
             }
         }
 
