@@ -147,8 +147,12 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 Disposer.RemoveAndDispose(DepthStencilView);
                 Disposer.RemoveAndDispose(depthTexture);
 
+                Disposer.RemoveAndDispose(sharedTexture);
+
                 // Nulled so a later CreateRenderTargets does not dispose the same texture again.
                 colorTexture = null;
+                depthTexture = null;
+                sharedTexture = null;
 
                 // Disposes every cached texture, so textures handed out earlier are invalid after
                 // Stop.
@@ -169,8 +173,11 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             // Release the references if they exist
             Disposer.RemoveAndDispose(ColorTargetView);
             Disposer.RemoveAndDispose(colorTexture);
+            Disposer.RemoveAndDispose(DepthStencilView);
+            Disposer.RemoveAndDispose(depthTexture);
 
             colorTexture = null;
+            depthTexture = null;
 
             // The Shared flag and the B8G8R8A8 format let Direct3D 9 open this texture as
             // A8R8G8B8; changing either breaks the sharing.
