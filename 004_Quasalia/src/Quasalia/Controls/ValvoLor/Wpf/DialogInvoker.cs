@@ -227,9 +227,9 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 if (thickLine)
                 {
                     // vertexTotalCount already includes the 2 extra vertices, so the last-index
-                    // test compares against the padded count rather than the number of points.
+                    // test subtracts 3 from the padded count to reach the final point.
                     if (currentOffset == 0 
-                        || currentOffset == vertexTotalCount - 1)
+                        || currentOffset == vertexTotalCount - 3)
                     {
                         this.ShowOptions(pointX, pointY, colorCode);
                         count++;
