@@ -69,7 +69,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
         private static bool SelectClient(string uriInstance)
         {
-            return uriInstance.ToUpper(CultureInfo.InvariantCulture).EndsWith(".cso");
+            return uriInstance.ToUpper(CultureInfo.InvariantCulture).EndsWith(".CSO", StringComparison.Ordinal);
         }
     }
 }
