@@ -235,6 +235,10 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             Disposer.RemoveAndDispose(ColorTargetView);
             Disposer.RemoveAndDispose(colorTexture);
             colorTexture = null;
+            Disposer.RemoveAndDispose(stagingTexture);
+            stagingTexture = null;
+            Disposer.RemoveAndDispose(DepthStencilView);
+            Disposer.RemoveAndDispose(depthTexture);
 
             const BindFlags colorTextureFlags = BindFlags.RenderTarget | BindFlags.ShaderResource;
 
