@@ -45,8 +45,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             // Releases any earlier font and sprite first, so calling this again rebuilds both
             // rather than holding two sets.
             Dispose();
-            // If creation throws, the exception is swallowed and font and sprite stay null, since
-            // Dispose has already cleared them.
+            // If creation throws, font and sprite are left null and the exception is passed on.
             try
             {
                 FontDescription fontDescription = new FontDescription();
@@ -68,6 +67,8 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             }
             catch (Exception)
             {
+                Dispose();
+                throw;
             }
         }
 
@@ -76,7 +77,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         /// </summary>
         public bool Disposed
         {
-            get { return font != null && font.IsDisposed; }
+            get { return font == null || font.IsDisposed; }
         }
 
         /// <summary>
