@@ -90,6 +90,11 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         /// </summary>
         public void Dispose()
         {
+            if (resourceView != null)
+            {
+                resourceView.Dispose();
+                resourceView = null;
+            }
         }
 
         /// <summary>
@@ -135,6 +140,10 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                     textureNative = SharpDX.Direct3D10.Resource.FromMemory<Texture2D>((Device)this.imageScope.D3D10Device, bytes);
                     // The cache entry size is in bytes, four per Pbgra32 pixel.
                     imageScope.TextureCache.ViewReference(viewSize, brush, textureNative, bmpRender.PixelHeight*bmpRender.PixelWidth*4, rowData);
+                }
+                if (resourceView != null)
+                {
+                    resourceView.Dispose();
                 }
                 resourceView = new ShaderResourceView((Device)imageScope.D3D10Device, textureNative);
                 // The size is kept so the next call can tell whether the view size changed.
