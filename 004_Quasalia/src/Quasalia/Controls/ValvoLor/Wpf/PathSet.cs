@@ -131,7 +131,15 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 		{
 			colorEnabled = colorEnabledValue;
 			nextNode = nextNodeValue;
-			Initialize();
+			try
+			{
+				Initialize();
+			}
+			catch
+			{
+				ReleaseResources();
+				throw;
+			}
 		}
 
 		public void hr()
@@ -149,19 +157,25 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 			{
 				return;
 			}
-			referenceCount++;
 			ea = new PathSet(colorEnabledValue, nextNodeValue);
+			referenceCount++;
 		}
 
 		/// <summary>
-		/// Decrements the count, and disposes ea only while the count is still above zero.
+		/// Decrements the count, and disposes and clears ea once the count reaches zero.
+		/// Calls at zero do nothing.
 		/// </summary>
 		public static void BuildMenuItem()
 		{
+			if (referenceCount <= 0)
+			{
+				return;
+			}
 			referenceCount--;
-			if (referenceCount > 0)
+			if (referenceCount == 0)
 			{
 				Disposer.RemoveAndDispose(ea);
+				ea = null;
 			}
 		}
 
@@ -243,8 +257,8 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 			swapChainDescription.ModeDescription.Format = Format.R8G8B8A8_UNorm;
 			swapChainDescription.ModeDescription.Width = 1024;
 			swapChainDescription.ModeDescription.Height = 768;
-			swapChainDescription.ModeDescription.RefreshRate.Denominator = 60;
-			swapChainDescription.ModeDescription.RefreshRate.Numerator = 1;
+			swapChainDescription.ModeDescription.RefreshRate.Denominator = 1;
+			swapChainDescription.ModeDescription.RefreshRate.Numerator = 60;
 			swapChainDescription.SampleDescription.Count = 1;
 			swapChainDescription.SampleDescription.Quality = 0;
 			swapChainDescription.Usage = (Usage.RenderTargetOutput | Usage.BackBuffer);
@@ -342,12 +356,18 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 			Disposer.RemoveAndDispose(dc);
 			Disposer.RemoveAndDispose(db);
 			Disposer.RemoveAndDispose(da);
-			Disposer.RemoveAndDispose(depthDisabledState);
+			Disposer.RemoveAndDispose(de);
 			Disposer.RemoveAndDispose(dd);
+			Disposer.RemoveAndDispose(dy);
+			Disposer.RemoveAndDispose(cy);
 			Disposer.RemoveAndDispose(cx);
 			if (eb != null && !eb.IsDisposed)
 			{
 				eb.Dispose();
+			}
+			if (direct3D != null && !direct3D.IsDisposed)
+			{
+				direct3D.Dispose();
 			}
 			bool flag = CopyBuilder(windowHandle);
 		}
