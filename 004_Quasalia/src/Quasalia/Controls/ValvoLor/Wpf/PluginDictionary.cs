@@ -153,9 +153,12 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             if (renderOp != null)
             {
                 // The ellipse is merged into the previous operation when the pen is the same
-                // object. That operation's size, brush and effect are then used, even if this call
-                // passes different ones.
-                if (ReferenceEquals(renderOp.Pen, pen))
+                // object and the size, brush and effect match.
+                if (ReferenceEquals(renderOp.Pen, pen)
+                    && renderOp.Effect == effect
+                    && renderOp.Constants.EllipseWidth == constants.EllipseWidth
+                    && renderOp.Constants.EllipseHeight == constants.EllipseHeight
+                    && renderOp.Constants.BrushColor.Equals(constants.BrushColor))
                 {
                     renderOp.Count++;
                     return;

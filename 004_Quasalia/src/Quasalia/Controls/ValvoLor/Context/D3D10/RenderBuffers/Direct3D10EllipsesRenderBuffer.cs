@@ -142,12 +142,14 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10.RenderBuffers
             }
 
             PrimitiveInfo previousPrimitive = GetPreviousPrimitive();
-            // Consecutive ellipses with the same pen and technique grow the previous primitive
-            // instead of adding a new one. Only the first ellipse's constants are kept, so a
-            // different size or brush under the same pen is drawn with those first constants.
+            // Consecutive ellipses with the same pen, technique, size and brush grow the previous
+            // primitive instead of adding a new one.
             if (previousPrimitive != null
                 && previousPrimitive.Pen == pen
-                && previousPrimitive.RenderingTechniqueIndex == renderingTechIndex)
+                && previousPrimitive.RenderingTechniqueIndex == renderingTechIndex
+                && previousPrimitive.DrawingConstantsForShaders.SpriteOrPrimitiveWidth == visualParams.SpriteOrPrimitiveWidth
+                && previousPrimitive.DrawingConstantsForShaders.SpriteOrPrimitiveHeight == visualParams.SpriteOrPrimitiveHeight
+                && previousPrimitive.DrawingConstantsForShaders.FillColor.Equals(visualParams.FillColor))
             {
                 previousPrimitive.VertexCount += totalNumVertices;
                 return;
