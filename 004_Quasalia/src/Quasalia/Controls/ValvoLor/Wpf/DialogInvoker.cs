@@ -273,8 +273,8 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
         /// <summary>
         /// Splits an over-large line into pieces drawn from separate buffer fills, then leaves a
-        /// fresh mapping for the caller. Consecutive pieces share no vertex, so a strip has a gap
-        /// at each piece boundary.
+        /// fresh mapping for the caller. A strip piece repeats the last point of the piece before,
+        /// so a line strip keeps the segment across each piece boundary.
         /// </summary>
         private void DrawInChunks(ToolbarDesigner constants, ProcessLoader techniqueName, PrimitiveTopology topology, Int32 colorCode, IEnumerable<Point> points)
         {
@@ -310,11 +310,12 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             this.ResolveGroup();
 
             Int32 curr = 0;
+            Int32 first = firstIndex > 0 && topology != PrimitiveTopology.LineList ? firstIndex - 1 : firstIndex;
             Int32 to = firstIndex + vertexCount;
 
             foreach (var point in points)
             {
-                if (curr >= firstIndex)
+                if (curr >= first)
                 {
                     if (curr < to)
                     {
@@ -330,7 +331,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                             {
                                 ez = techniqueName,
                                 firstFont = 0,
-                                currentValues = vertexCount,
+                                currentValues = to - first,
                                 fa = topology,
                                 fb = constants
                             });

@@ -300,13 +300,14 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             DeployToolbar();
 
             var count = 0;
+            var first = startIndex > 0 && topology != PrimitiveTopology.LineList ? startIndex - 1 : startIndex;
             var size = startIndex + chunkSize;
 
             // The whole sequence is walked for every chunk, so the cost grows with the number of
             // chunks times the number of points.
             foreach (var point in points)
             {
-                if (count >= startIndex && count < size)
+                if (count >= first && count < size)
                 {
                     var x = (float)point.X;
                     var y = (float)point.Y;
@@ -321,7 +322,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                     {
                         eu = renderType, 
                         uriInstance = 0, 
-                        windowCache = chunkSize, 
+                        windowCache = size - first, 
                         ev = topology, 
                         ew = style
                     });
