@@ -154,9 +154,9 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             var points = windowCache.ToList();
 
             // insufficient to truly draw
-            if (points.Count <= 3)
+            if (points.Count < 3)
             {
-                // With three points or fewer, nothing is drawn and no draw call is queued.
+                // With fewer than three points, nothing is drawn and no draw call is queued.
                 return;
             }
 
@@ -197,8 +197,6 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             // Self-intersecting outlines are resolved by winding rather than by even-odd.
             tess.Tessellate(WindingRule.Positive, ElementType.Polygons, 3);
 
-            int baseIndex = ed;
-
             // Each element is one triangle, so there are three indices per triangle. For example,
             // 4 triangles give 12 vertices.
             int verticesLength = tess.ElementCount * 3;
@@ -210,6 +208,8 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 GenerateAssembly();
                 DeployToolbar();
             }
+
+            int baseIndex = ed;
 
             for (int i = 0; i < verticesLength; i++)
             {
@@ -271,6 +271,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             // Holds the previous point. It is null only before the first point, so one point alone
             // gives no segment and no draw call.
             Point? cur = null;
+            bool replay = false;
 
             // Each pass of the outer loop fills one batch. It repeats only when the buffer filled
             // up part way through.
@@ -279,17 +280,19 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 bool temp = false;
                 int oldSize = ed;
                 int triangleCount = 0;
-                while (prev.MoveNext())
+                while (replay || prev.MoveNext())
                 {
+                    replay = false;
                     Point prev0 = prev.Current;
                     if (cur != null)
                     {
-                        // The point that triggered the break has been read but not drawn. Because
-                        // cur is still the previous point, the segment cur-to-point is lost after
-                        // the flush unless the enumerator is restarted.
+                        // The point that triggered the break has been read but not drawn. It is
+                        // used again after the flush, so the segment cur-to-point goes into the
+                        // next batch.
                         if (base.SearchOptions <= 6)
                         {
                             temp = true;
+                            replay = true;
                             break;
                         }
                         // Equal X values are allowed, which gives a zero-width segment. A
@@ -433,17 +436,18 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             config.lastKeywords = (float)base.SearchOptions.Width;
 
             var prev = windowCache.GetEnumerator();
-            // Current is read before any MoveNext, so it is the enumerator's initial value. The
-            // first pair read only seeds prev0.
-            Tuple<Point, Point> prev0 = prev.Current;
+            // prev0 starts as null, so the first pair read only seeds prev0.
+            Tuple<Point, Point> prev0 = null;
+            bool replay = false;
 
             while (true)
             {
                 bool temp = false;
                 int oldSize = ed;
                 int triangleCount = 0;
-                while (prev.MoveNext())
+                while (replay || prev.MoveNext())
                 {
+                    replay = false;
                     Tuple<Point, Point> cur = prev.Current;
 
                     if (prev0 != null)
@@ -453,6 +457,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                         if (base.SearchOptions <= 6)
                         {
                             temp = true;
+                            replay = true;
                             break;
                         }
 
