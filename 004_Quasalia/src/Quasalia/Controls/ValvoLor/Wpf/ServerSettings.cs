@@ -138,9 +138,8 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 }
 
                 var pts = points.ToList();
-                // Input with three or fewer points is silently skipped, so a lone triangle is not
-                // drawn by this overload.
-                if (pts.Count <= 3)
+                // Input with fewer than three points encloses no area and is skipped.
+                if (pts.Count < 3)
                 {
                     return;
                 }
@@ -161,8 +160,6 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 // per element means each element is one triangle.
                 tess.Tessellate(WindingRule.Positive, ElementType.Polygons, 3);
 
-                int index = ei;
-
                 // Every tessellated triangle contributes three indexed vertices, e.g. five
                 // triangles give 15.
                 var count = tess.ElementCount * 3;
@@ -173,6 +170,8 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                     ResolveImage();
                     ResolveGroup();
                 }
+
+                int index = ei;
 
                 for (int i = 0; i < count; ++i)
                 {
@@ -226,6 +225,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
                 var e = points.GetEnumerator();
                 Point? point = null;
+                var resumeCurrent = false;
 
                 while (true)
                 {
@@ -236,8 +236,9 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
                     // Points are drawn as consecutive segments from the previous point to the
                     // current one, so the first point only seeds point.
-                    while (e.MoveNext())
+                    while (resumeCurrent || e.MoveNext())
                     {
+                        resumeCurrent = false;
                         var current = e.Current;
                         if (point.HasValue)
                         {
@@ -247,6 +248,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                             if (BuildMenuItem <= 6)
                             {
                                 repeatPoints = true;
+                                resumeCurrent = true;
                                 break;
                             }
 
@@ -368,6 +370,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 // Current before MoveNext is the enumerator's default, so the first tuple only
                 // seeds the band.
                 var tuple = e.Current;
+                var resumeCurrent = false;
 
                 while (true)
                 {
@@ -376,14 +379,16 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                     var index = ei;
                     var count = 0;
 
-                    while (e.MoveNext())
+                    while (resumeCurrent || e.MoveNext())
                     {
+                        resumeCurrent = false;
                         var current = e.Current;
                         if (tuple != null)
                         {
                             if (BuildMenuItem <= 6)
                             {
                                 repeatPoints = true;
+                                resumeCurrent = true;
                                 break;
                             }
 
