@@ -25,6 +25,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         {
             this.isTransparent = color.A == 0;
             initialAlphaBlend = alphaBlend;
+            this.alphaBlend = alphaBlend;
             this.color = color;
             this.opacity = opacity;
             colorVector = new Vector4(this.color.R / 255.0f, this.color.G / 255.0f, this.color.B / 255.0f, this.color.A / 255.0f);
