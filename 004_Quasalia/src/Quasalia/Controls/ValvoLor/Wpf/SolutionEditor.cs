@@ -158,6 +158,8 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             if (_constantsService != null)
                 _constantsService.Dispose();
             _buffer.Dispose();
+            if (_inputLayout != null)
+                _inputLayout.Dispose();
         }
 
         /// <summary>
@@ -333,6 +335,10 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
             foreach (var op in _renderRecord)
             {
+                if (op.ShaderResourceView != null)
+                {
+                    _fxTextureVar.SetResource(op.ShaderResourceView);
+                }
                 _device.InputAssembler.PrimitiveTopology = op.Topology;
                 var technique = _effect.GetTechniqueByIndex((int) op.Effect);
                 var applyPass = technique.GetPassByIndex(0);
