@@ -86,8 +86,8 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         }
 
         /// <summary>
-        /// Draws one sprite for the first rectangle only; its size replaces the sprite's own width
-        /// and height in the constants.
+        /// Draws one sprite per rectangle, each in its own draw; its size replaces the sprite's own
+        /// width and height in the constants.
         /// </summary>
         public void BuildMenuItem(IEnumerable<Rect> rects, ISprite2D sprite)
         {
@@ -110,22 +110,16 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 parentQuery = (float) sprite2D.Height
             };
             var enumerator = rects.GetEnumerator();
-            var index = ei;
-            var count = 0;
 
-            if (enumerator.MoveNext())
+            while (enumerator.MoveNext())
             {
+                var index = ei;
+                var count = 0;
                 var current = enumerator.Current;
                 BuildMenuItem((float)current.X, (float)current.Y);
                 toolbar.lineList = (float)current.Width;
                 toolbar.parentQuery = (float)current.Height;
                 ++count;
-
-                // If that vertex filled the buffer the call returns without recording a draw.
-                if (BuildMenuItem <= 0)
-                {
-                    return;
-                }
 
                 ek.Add(new RegistryOptions
                 {
@@ -136,6 +130,13 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                     fb = toolbar,
                     ShaderResourceView = sprite2D.CopyBuilder()
                 });
+
+                // If that vertex filled the buffer the recorded draw is flushed.
+                if (BuildMenuItem <= 0)
+                {
+                    ResolveImage();
+                    ResolveGroup();
+                }
             }
         }
     }
