@@ -259,26 +259,27 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 // first edge side
                 for (var x = 0; x < xCount; x += xCount - 1)
                 {
+                    var cx = x > 0 ? x - 1 : x;
                     // calculate position
                     point1.X = currX;
                     point1.Y = heights[x][z];
                     point1.Z = currZ;
-                    tex1 = colours.ViewReference(x, z, false, false);
+                    tex1 = colours.ViewReference(cx, z, x > 0, false);
 
                     point2.X = currX;
                     point2.Y = 0;
                     point2.Z = currZ;
-                    tex2 = colours.ViewReference(x, z, false, false);
+                    tex2 = colours.ViewReference(cx, z, x > 0, false);
 
                     point3.X = currX;
                     point3.Y = 0;
                     point3.Z = currZ + stepZ;
-                    tex3 = colours.ViewReference(x, z, false, true);
+                    tex3 = colours.ViewReference(cx, z, x > 0, true);
 
                     point4.X = currX;
                     point4.Y = heights[x][z + 1];
                     point4.Z = currZ + stepZ;
-                    tex4 = colours.ViewReference(x, z, false, true);
+                    tex4 = colours.ViewReference(cx, z, x > 0, true);
 
                     // render the set of points
                     if (x == 0)
@@ -320,28 +321,29 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             // 1) are walled.
             for (var z = 0; z < zCount; z += zCount - 1)
             {
+                var cz = z > 0 ? z - 1 : z;
                 for (var x = 0; x < xCount - 1; x++)
                 {
                     // calculate position
                     point1.X = currX;
                     point1.Y = heights[x][z];
                     point1.Z = currZ;
-                    tex1 = colours.ViewReference(x, z, false, false);
+                    tex1 = colours.ViewReference(x, cz, false, z > 0);
 
                     point2.X = currX;
                     point2.Y = 0f;
                     point2.Z = currZ;
-                    tex2 = colours.ViewReference(x, z, false, false);
+                    tex2 = colours.ViewReference(x, cz, false, z > 0);
 
                     point3.X = currX + stepX;
                     point3.Y = 0f;
                     point3.Z = currZ;
-                    tex3 = colours.ViewReference(x, z, true, false);
+                    tex3 = colours.ViewReference(x, cz, true, z > 0);
 
                     point4.X = currX + stepX;
                     point4.Y = heights[x + 1][z];
                     point4.Z = currZ;
-                    tex4 = colours.ViewReference(x, z, true, false);
+                    tex4 = colours.ViewReference(x, cz, true, z > 0);
 
                     // render the set of points
                     if (z == 0)

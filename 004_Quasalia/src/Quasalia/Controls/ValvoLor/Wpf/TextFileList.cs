@@ -204,22 +204,23 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 // currentId of 1 the step is zero and the loop never ends.
                 for (var j = 0; j < currentId; j += currentId - 1)
                 {
+                    var cj = j > 0 ? j - 1 : j;
                     pos0.X = num4;
                     pos0.Y = firstFont[j][i];
                     pos0.Z = num5;
-                    uiColor0 = currentValues.CopyBuilder(j, i, false, false);
+                    uiColor0 = currentValues.CopyBuilder(cj, i, j > 0, false);
                     pos1.X = num4;
                     pos1.Y = 0f;
                     pos1.Z = num5;
-                    uiColor = currentValues.CopyBuilder(j, i, false, false);
+                    uiColor = currentValues.CopyBuilder(cj, i, j > 0, false);
                     pos2.X = num4;
                     pos2.Y = 0f;
                     pos2.Z = num5 + num3;
-                    uiColor2 = currentValues.CopyBuilder(j, i, false, true);
+                    uiColor2 = currentValues.CopyBuilder(cj, i, j > 0, true);
                     pos3.X = num4;
                     pos3.Y = firstFont[j][i + 1];
                     pos3.Z = num5 + num3;
-                    uiColor3 = currentValues.CopyBuilder(j, i, false, true);
+                    uiColor3 = currentValues.CopyBuilder(cj, i, j > 0, true);
                     if (j == 0)
                     {
                         norm = new Vector3(-1f, 0f, 0f);
@@ -256,24 +257,25 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             // loop.
             for (var k = 0; k < containerInstance; k += containerInstance - 1)
             {
+                var ck = k > 0 ? k - 1 : k;
                 for (var l = 0; l < currentId - 1; l++)
                 {
                     pos0.X = num4;
                     pos0.Y = firstFont[l][k];
                     pos0.Z = num5;
-                    uiColor0 = currentValues.CopyBuilder(l, k, false, false);
+                    uiColor0 = currentValues.CopyBuilder(l, ck, false, k > 0);
                     pos1.X = num4;
                     pos1.Y = 0f;
                     pos1.Z = num5;
-                    uiColor = currentValues.CopyBuilder(l, k, false, false);
+                    uiColor = currentValues.CopyBuilder(l, ck, false, k > 0);
                     pos2.X = num4 + num2;
                     pos2.Y = 0f;
                     pos2.Z = num5;
-                    var uiColor5 = currentValues.CopyBuilder(l, k, true, false);
+                    var uiColor5 = currentValues.CopyBuilder(l, ck, true, k > 0);
                     pos3.X = num4 + num2;
                     pos3.Y = firstFont[l + 1][k];
                     pos3.Z = num5;
-                    uiColor3 = currentValues.CopyBuilder(l, k, true, false);
+                    uiColor3 = currentValues.CopyBuilder(l, ck, true, k > 0);
                     // Near and far walls use mirrored winding and opposite Z normals so that each
                     // faces outward.
                     if (k == 0)
