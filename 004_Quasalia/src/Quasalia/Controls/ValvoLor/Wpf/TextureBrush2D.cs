@@ -77,6 +77,11 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         }
         public void Dispose()
         {
+            if (shaderResourceView != null)
+            {
+                shaderResourceView.Dispose();
+                shaderResourceView = null;
+            }
         }
         /// <summary>
         /// Must be called only while the render surface is started.
@@ -116,6 +121,10 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                     texture = Resource.FromMemory<Texture2D>(renderSurface.D3D10Device, bytes);
                     // The cache size is recorded as 4 bytes per Pbgra32 pixel.
                     renderSurface.TextureCache.CopyBuilder(size, brush, texture, bitmap.PixelHeight * bitmap.PixelWidth * 4, textureId);
+                }
+                if (shaderResourceView != null)
+                {
+                    shaderResourceView.Dispose();
                 }
                 shaderResourceView = new ShaderResourceView(renderSurface.D3D10Device, texture);
                 textureSize = size;
