@@ -114,10 +114,11 @@ namespace Thorlabs.WPF.S4FC.Control
             // right. The loop is bounded by the temperature series count, and an index outside it
             // throws.
             TimeSpan lastTime = time - predictionTemperatureDataSeries.XValues[index];
+            int offset = predictionCurrentDataSeries.Count - predictionTemperatureDataSeries.Count;
             for (int i = index; i < predictionTemperatureDataSeries.Count; i++)
             {
                 predictionTemperatureDataSeries.XValues[i] += lastTime;
-                predictionCurrentDataSeries.XValues[i] += lastTime;
+                predictionCurrentDataSeries.XValues[i + offset] += lastTime;
             }
         }
 
