@@ -259,8 +259,9 @@ namespace Thorlabs.WPF.S4FC.Model
                 if (_rampMode == Common.RampMode.LaserOutput)
                 {
                     double rampOutput;
-                    if (!double.TryParse(value, out rampOutput))
+                    if (!double.TryParse(value, out rampOutput) || Math.Round(rampOutput, 2) <= 0)
                     {
+                        RaisePropertyChanged(nameof(RampValue));
                         return;
                     }
 
