@@ -50,7 +50,7 @@ namespace Thorlabs.WPF.S4FC.Plugin
             {
                 // If the key is missing or AppPath is not an existing directory, InstallDirectory
                 // keeps its previous value.
-                var key = Registry.LocalMachine.OpenSubKey("Software\\Thorlabs\\" + ThorlabsProduct.ProductName);
+                using (var key = Registry.LocalMachine.OpenSubKey("Software\\Thorlabs\\" + ThorlabsProduct.ProductName))
                 if (key != null)
                 {
                     var path = Convert.ToString(key.GetValue("AppPath"));
