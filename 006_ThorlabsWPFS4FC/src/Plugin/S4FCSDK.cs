@@ -4,6 +4,7 @@ using Microsoft.Practices.Unity;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Xml.Linq;
@@ -61,10 +62,10 @@ namespace Thorlabs.WPF.S4FC.Plugin
                         ActionParameter param = new ActionParameter();
                         param.Name = child.Attribute("Name").Value;
                         param.ParamType = (BaseType)Enum.Parse(typeof(Thorlabs.PluginInterfaces.BaseType), child.Attribute("ParamType").Value);
-                        // Parsed with the current culture, so the decimal separator follows the
-                        // machine's locale.
-                        param.Max = Double.Parse(child.Attribute("Max").Value);
-                        param.Min = Double.Parse(child.Attribute("Min").Value);
+                        // Parsed with the invariant culture, so the decimal separator does not
+                        // follow the machine's locale.
+                        param.Max = Double.Parse(child.Attribute("Max").Value, CultureInfo.InvariantCulture);
+                        param.Min = Double.Parse(child.Attribute("Min").Value, CultureInfo.InvariantCulture);
                         param.Unit = child.Attribute("Unit").Value;
                         if (param.ParamType == BaseType.EnumType)
                             param.EnumDefinition = child.Attribute("EnumDefinition").Value;

@@ -2,6 +2,7 @@ using Microsoft.Practices.Unity;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 using Thorlabs.PluginInterfaces;
@@ -50,8 +51,8 @@ namespace Thorlabs.WPF.S5FC.Plugin
                         ActionParameter param = new ActionParameter();
                         param.Name = child.Attribute("Name").Value;
                         param.ParamType = (BaseType)Enum.Parse(typeof(BaseType), child.Attribute("ParamType").Value);
-                        param.Max = Double.Parse(child.Attribute("Max").Value);
-                        param.Min = Double.Parse(child.Attribute("Min").Value);
+                        param.Max = Double.Parse(child.Attribute("Max").Value, CultureInfo.InvariantCulture);
+                        param.Min = Double.Parse(child.Attribute("Min").Value, CultureInfo.InvariantCulture);
                         param.Unit = child.Attribute("Unit").Value;
                         if (param.ParamType == BaseType.EnumType)
                             param.EnumDefinition = child.Attribute("EnumDefinition").Value;
