@@ -49,6 +49,7 @@ namespace Thorlabs.WPF.S4FC.View
 
             // Ports are listed on a worker thread so the dialog opens without waiting on the data
             // service.
+            isRefreshing = true;
             Task t = new Task(() =>
             {
                 RefreshPort();
@@ -104,6 +105,7 @@ namespace Thorlabs.WPF.S4FC.View
             if (isRefreshing)
                 return;
 
+            isRefreshing = true;
             Task t = new Task(() =>
             {
                 RefreshPort();
