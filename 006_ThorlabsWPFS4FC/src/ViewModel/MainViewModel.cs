@@ -1378,9 +1378,10 @@ namespace Thorlabs.WPF.S4FC.ViewModel
             if (!(bool)s.ShowDialog())
                 return;
 
+            FileStream fileStream = null;
             try
             {
-                FileStream fileStream = new FileStream(s.FileName, FileMode.Open, FileAccess.Read, FileShare.Read);
+                fileStream = new FileStream(s.FileName, FileMode.Open, FileAccess.Read, FileShare.Read);
                 StreamReader sr = new StreamReader(fileStream, Encoding.ASCII);
                 string str = "";
                 string[] arrstr = null;
@@ -1464,6 +1465,10 @@ namespace Thorlabs.WPF.S4FC.ViewModel
             {
                 LogHelper.Error("Failed to import file. Error: " + ex);
                 MessageBox.Show(ex.Message);
+            }
+            finally
+            {
+                fileStream?.Close();
             }
         }
 
@@ -1584,6 +1589,7 @@ namespace Thorlabs.WPF.S4FC.ViewModel
             {
                 LogHelper.Error("Failed to initialize sequence step interval.  Error: " + ex);
                 interval = Interval.Interval500ms;
+                config.AppSettings.Settings.Remove("SequenceStepInterval");
                 config.AppSettings.Settings.Add("SequenceStepInterval", ((int)interval).ToString());
                 config.Save();
             }
