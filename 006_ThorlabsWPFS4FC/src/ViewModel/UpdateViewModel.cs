@@ -539,14 +539,22 @@ namespace Thorlabs.WPF.S4FC.ViewModel
         {
             if (Path.GetExtension(_hexFileText).ToUpper() == ".ZIP")
             {
-                var zipstream = ZipArchive.OpenOnFile(hexFile, FileMode.Open, FileAccess.Read, FileShare.Read, false);
-                ZipArchive.ZipFileInfo zipfileinfo = zipstream.GetFile(Path.GetFileNameWithoutExtension(hexFile) + ".hex");
-                if (zipfileinfo.FolderFlag)
+                using (var zipstream = ZipArchive.OpenOnFile(hexFile, FileMode.Open, FileAccess.Read, FileShare.Read, false))
                 {
-                    return null;
+                    ZipArchive.ZipFileInfo zipfileinfo = zipstream.GetFile(Path.GetFileNameWithoutExtension(hexFile) + ".hex");
+                    if (zipfileinfo.FolderFlag)
+                    {
+                        return null;
+                    }
+                    MemoryStream ms = new MemoryStream();
+                    using (Stream entryStream = zipfileinfo.GetStream(FileMode.Open, FileAccess.Read))
+                    {
+                        entryStream.CopyTo(ms);
+                    }
+                    ms.Position = 0;
+                    StreamReader sr = new StreamReader(ms);
+                    return sr;
                 }
-                StreamReader sr = new StreamReader(zipfileinfo.GetStream(FileMode.Open, FileAccess.Read));
-                return sr;
             }
             else if(Path.GetExtension(_hexFileText).ToUpper() == ".HEX")
             {
@@ -608,7 +616,10 @@ namespace Thorlabs.WPF.S4FC.ViewModel
                     return false;
                 }
                 // A null description means the hex content could not be parsed.
-                _hexDSC = firmwareUpdateService.LoadHex(hexStream);
+                using (hexStream)
+                {
+                    _hexDSC = firmwareUpdateService.LoadHex(hexStream);
+                }
                 if (_hexDSC == null)
                 {
                     sendMessage(localizationService.GetString("LoadHexFailed"), Colors.Red);

@@ -49,7 +49,7 @@ namespace Thorlabs.WPF.SharedLibrary.Common
     }
 
     /// <summary>A zip file's entries, read through System.IO.Compression.</summary>
-    public class ZipArchive
+    public class ZipArchive : System.IDisposable
     {
         private readonly System.IO.Compression.ZipArchive archive;
 
@@ -63,6 +63,11 @@ namespace Thorlabs.WPF.SharedLibrary.Common
             var stream = new FileStream(path, mode, access, share);
             var zipMode = access == FileAccess.Read ? System.IO.Compression.ZipArchiveMode.Read : System.IO.Compression.ZipArchiveMode.Update;
             return new ZipArchive(new System.IO.Compression.ZipArchive(stream, zipMode));
+        }
+
+        public void Dispose()
+        {
+            archive.Dispose();
         }
 
         /// <summary>The entry with this path, or with this name in any folder.</summary>
