@@ -74,11 +74,12 @@ namespace Thorlabs.WPF.S5FC.Control
         public void RevisePredictionData(int index, TimeSpan time)
         {
             TimeSpan offset = time - this.predictionTemperatureDataSeries.XValues[index];
+            int currentShift = this.predictionCurrentDataSeries.Count - this.predictionTemperatureDataSeries.Count;
 
             for (int i = index; i < this.predictionTemperatureDataSeries.Count; i++)
             {
                 this.predictionTemperatureDataSeries.XValues[i] += offset;
-                this.predictionCurrentDataSeries.XValues[i] += offset;
+                this.predictionCurrentDataSeries.XValues[i + currentShift] += offset;
             }
         }
 
