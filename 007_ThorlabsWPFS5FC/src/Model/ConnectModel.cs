@@ -6,7 +6,7 @@ namespace Thorlabs.WPF.S5FC.Model
     /// Row model for one device connection. Id is a plain field, so changing it raises no
     /// notification.
     /// </summary>
-    public class ConnectModel
+    public class ConnectModel : INotifyPropertyChanged
     {
         public string Id;
         private string _port;
