@@ -402,7 +402,7 @@ namespace Thorlabs.WPF.S5FC.Model
                 if (_rampMode == RampMode.Rate)
                 {
                     // Example: going from 0 to 25 mA at 10 mA/s adds 2500 ms.
-                    time += TimeSpan.FromMilliseconds((int)(Math.Abs(_current - current) / _currentRate * 1000));
+                    time += TimeSpan.FromMilliseconds(_currentRate <= 0 ? 0 : (int)(Math.Abs(_current - current) / _currentRate * 1000));
                 }
                 else if (_rampMode == RampMode.Time)
                 {
