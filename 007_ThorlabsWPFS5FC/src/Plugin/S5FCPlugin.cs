@@ -56,6 +56,7 @@ namespace Thorlabs.WPF.S5FC.Plugin
                     {
                         ThorlabsProduct.InstallDirectory  = path;
                     }
+                    regKey.Close();
                 }
             }
 
