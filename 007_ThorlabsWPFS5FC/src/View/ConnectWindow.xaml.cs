@@ -43,6 +43,7 @@ namespace Thorlabs.WPF.S5FC.View
             InitializeComponent();
             this.dataService = LocalServiceLocator.GetInstance<DataService>() as S5FCDataService;
             DeviceInfos = new ObservableCollection<ConnectModel>();
+            isRefreshing = true;
             var t = new Task(() =>
             {
                 RefreshPort();
@@ -96,6 +97,7 @@ namespace Thorlabs.WPF.S5FC.View
             // A refresh already running makes this click a no-op.
             if (isRefreshing)
                 return;
+            isRefreshing = true;
             var t = new Task(() =>
             {
                 RefreshPort();
