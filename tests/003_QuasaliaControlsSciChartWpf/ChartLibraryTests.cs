@@ -1,0 +1,31 @@
+using System;
+using Quasalia.Controls.SciChart.Wpf;
+using Xunit;
+
+namespace Tests.ChartLibrary
+{
+    /// <summary>
+    /// The chart library's Int64 tick calculation, which runs without WPF.
+    /// </summary>
+    public class ChartLibraryTests
+    {
+        [Fact]
+        public void SmallSpanGetsAStepOfOne()
+        {
+            // Span 3 with base 10: the nice span 5 split into 9 parts used to give a step of 0.
+            var options = new DeploymentOptions(0, 3, 1);
+
+            Assert.Equal(Tuple.Create(1L, 1L), options.AxisDelta);
+            Assert.Equal(Tuple.Create(0L, 3L), options.NiceRange);
+        }
+
+        [Fact]
+        public void NiceRangeContainsTheData()
+        {
+            // Step 20: the ends are widened outward, not truncated to -80 and 80.
+            var options = new DeploymentOptions(-95, 95, 1);
+
+            Assert.Equal(Tuple.Create(-100L, 100L), options.NiceRange);
+        }
+    }
+}
