@@ -1,11 +1,13 @@
 using System;
+using System.Globalization;
+using System.Threading;
 using Quasalia.Controls.SciChart.Wpf;
 using Xunit;
 
 namespace Tests.ChartLibrary
 {
     /// <summary>
-    /// The chart library's Int64 tick calculation, which runs without WPF.
+    /// The chart library's Int64 tick calculation and XAML value converter, which run without WPF.
     /// </summary>
     public class ChartLibraryTests
     {
@@ -26,6 +28,22 @@ namespace Tests.ChartLibrary
             var options = new DeploymentOptions(-95, 95, 1);
 
             Assert.Equal(Tuple.Create(-100L, 100L), options.NiceRange);
+        }
+
+        [Fact]
+        public void XamlNumberIsReadInTheCultureItCarries()
+        {
+            // XAML hands "3.14" over with the invariant culture; a comma-decimal machine read it as 314.
+            var saved = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(3.14, new StringToComparableConverter().ConvertFrom(null, CultureInfo.InvariantCulture, "3.14"));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = saved;
+            }
         }
     }
 }
