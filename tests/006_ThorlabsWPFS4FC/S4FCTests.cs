@@ -240,6 +240,19 @@ namespace Tests.S4FC
         }
 
         [Fact]
+        public void Step_ZeroRampRateIsRefused_SoThePredictionKeepsTheRate()
+        {
+            var step = new Step(dataService, new Messenger()) { StepTarget = StepTarget.LaserOutput, RampMode = RampMode.LaserOutput };
+            step.TargetValue = "25";
+            step.RampValue = "0";
+
+            var end = step.GetPredicionData(new StateData(TimeSpan.Zero, 20, 10, 0)).Single();
+
+            // The default 10 mA/s stays: 10 to 25 mA takes 1.5 s.
+            Assert.Equal(TimeSpan.FromMilliseconds(1500), end.Time);
+        }
+
+        [Fact]
         public void Step_TemperatureWaitsUntilTheDeviceReportsItGood()
         {
             var step = new Step(dataService, new Messenger()) { StepTarget = StepTarget.Temperature, TargetValue = "27" };
