@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Practices.Unity;
@@ -104,6 +105,14 @@ namespace Tests.S5FC
             Assert.Equal(new List<double> { 1, 2, 3, 4, 5 }, readings);
             Assert.Equal(5, current);
             Assert.Equal(5, dataService.GetCurrent());
+        }
+
+        [Fact]
+        public void Step_PredictedZeroRateRampAddsNoTime()
+        {
+            var step = new Step(dataService) { StepTarget = StepTarget.Current, RampMode = RampMode.Rate, TargetValue = "25", RampValue = "0" };
+            var end = step.GetPredicionData(new StateData(TimeSpan.FromSeconds(3), 20, 0)).Single();
+            Assert.Equal(TimeSpan.FromSeconds(3), end.Time);
         }
 
         [Fact]
