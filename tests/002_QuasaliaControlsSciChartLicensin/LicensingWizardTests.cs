@@ -190,6 +190,14 @@ namespace Tests.LicensingWizard
         }
 
         [Fact]
+        public void ProxyWithDefaultCredentialsSendsTheUsersLogin()
+        {
+            var proxy = new CredentialledProxy(true, null, true, null, null);
+
+            Assert.NotNull(proxy.Credentials);
+        }
+
+        [Fact]
         public void PasswordHelperRoundTrip()
         {
             var encrypted = PasswordHelper.Encrypt("proxy secret");
