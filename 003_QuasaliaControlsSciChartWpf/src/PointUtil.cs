@@ -4,7 +4,7 @@
  * Intersection is the main entry. It first sorts segments by whether they collapse to a single
  * point and hands those cases to Segment and Triangle. Otherwise it solves the parametric line
  * equations, falling back to GetIntersection and GetIntvervals to project one segment onto the
- * other when a numerator is zero. RelativePosition and CrossProduct are shared by the triangle
+ * other when they are collinear. RelativePosition and CrossProduct are shared by the triangle
  * test and the collapsed-segment cases, and every member is static with no state.
  */
 using System;
@@ -140,15 +140,15 @@ namespace Quasalia.Controls.SciChart.Wpf
                 {
                     return (RelativePosition(point, firstLineStart, firstLineEnd, true) < double.Epsilon);
                 }
-                // Each flag records whether the point is on the non-positive side of one edge, and
-                // the point is inside when all three agree, for either winding order. A zero cross
-                // product counts with the non-positive side, so whether a point exactly on an edge
-                // is accepted depends on the winding order.
-                bool fpe = (CrossProduct(point, firstLineStart, firstLineEnd) < double.Epsilon);
-                bool spe = (CrossProduct(point, firstLineEnd, secondLineEnd) < double.Epsilon);
-                bool third = (CrossProduct(point, secondLineEnd, firstLineStart) < double.Epsilon);
+                // The point is inside unless the three edge cross products take both signs, for
+                // either winding order. A zero cross product fits either side, so a point exactly
+                // on an edge is accepted.
+                double fpe = CrossProduct(point, firstLineStart, firstLineEnd);
+                double spe = CrossProduct(point, firstLineEnd, secondLineEnd);
+                double third = CrossProduct(point, secondLineEnd, firstLineStart);
 
-                return (fpe == spe && spe == third);
+                return !((fpe < -double.Epsilon || spe < -double.Epsilon || third < -double.Epsilon) &&
+                         (fpe > double.Epsilon || spe > double.Epsilon || third > double.Epsilon));
             }
             // One side has collapsed, leaving a segment from the first to the last vertex. For
             // example, vertices (0, 0), (0, 0), (4, 0) test the point against the segment from (0,
@@ -228,11 +228,11 @@ namespace Quasalia.Controls.SciChart.Wpf
                       - (firstSegment.Y2 - firstSegment.Y1) * (firstSegment.X1 - secondSegment.X1);
 
             // nums is zero when the first start lies on the second segment's line, and numt is
-            // zero when the second start lies on the first's. The overlap is then found by
+            // zero when the second start lies on the first's. When also parallel, the overlap is found by
             // projecting. For example, (0, 0)-(4, 0) with (2, 0)-(6, 0) gives fractions 0.5 and
             // 1.5, clipped to [0.5, 1], returning (2, 0). An empty result falls through to the
             // checks below.
-            if (nums == 0 || numt == 0)
+            if (denomt == 0 && (nums == 0 || numt == 0))
             {
                 Point[] points = GetIntersection(new Point(firstSegment.X1, firstSegment.Y1),
                                                        new Point(firstSegment.X2, firstSegment.Y2),

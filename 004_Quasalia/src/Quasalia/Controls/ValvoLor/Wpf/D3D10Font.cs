@@ -33,7 +33,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
         /// <summary>
         /// Releases any current font and sprite, then recreates them from faceName and size. If
-        /// creation throws, the exception is swallowed and both fields stay null.
+        /// creation throws, both fields are left null and the exception is passed on.
         /// </summary>
         public void CopyBuilder()
         {
@@ -68,12 +68,14 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             }
             catch (Exception)
             {
+                Dispose();
+                throw;
             }
         }
 
         /// <summary>
-        /// Reports false when no font exists, including after Dispose has nulled it. True appears
-        /// only when the font object itself was disposed elsewhere.
+        /// Reports true when no font exists, including after Dispose has nulled it, or when the
+        /// font object itself was disposed elsewhere.
         /// </summary>
         public bool Disposed
         {
@@ -82,7 +84,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 if (font != null)
                     return font.IsDisposed;
                 else
-                    return false;
+                    return true;
             }
         }
 
