@@ -1,5 +1,5 @@
 /* Stand-in for the S4FC instrument driver S4FC_COMMAND_LIB_win32.dll: the common_* and s4fc_*
- * exports imported in 006_ThorlabsWPFS4FC/src/DataServices/CommandProvider.cs that the plug-in calls
+ * exports imported in Thorlabs.WPF.S4FC/src/DataServices/CommandProvider.cs that the plug-in calls
  * (cdecl; a C# bool is a 4-byte int, ref is a pointer, strings are char*). No hardware: one unit,
  * listed as "M00401001,S4FC" (or the list in S4FC_PORTS), whose settings live in memory; it reaches
  * every set point at once.

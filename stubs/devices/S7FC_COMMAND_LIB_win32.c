@@ -1,5 +1,5 @@
 /* Stand-in for the S5FC instrument driver S7FC_COMMAND_LIB_win32.dll: the exports imported in
- * 007_ThorlabsWPFS5FC/src/DataServices/CommandProvider.cs that the plug-in calls (cdecl; a C# bool
+ * Thorlabs.WPF.S5FC/src/DataServices/CommandProvider.cs that the plug-in calls (cdecl; a C# bool
  * is a 4-byte int, ref is a pointer, strings are char*). No hardware: one unit, listed as
  * "COM3,S5FC SLD", whose settings live in memory. It answers "*idn?" (through Get, or Write then
  * Read) with a text holding "SLD", which the S5FC connect check looks for; a second port, "COM4",
