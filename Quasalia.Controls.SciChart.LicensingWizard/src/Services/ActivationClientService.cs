@@ -100,8 +100,7 @@ namespace Quasalia.Controls.SciChart.LicensingWizard.Services
             {
                 AssemblyName assembly = new AssemblyName(typeof (SciChartSurface).Assembly.FullName);
                 Version version = assembly.Version;
-                string bar = $"SciChart v{version}";
-                return bar;
+                return $"SciChart v{version}";
             }
         }
 
