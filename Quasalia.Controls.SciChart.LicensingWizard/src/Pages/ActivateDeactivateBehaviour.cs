@@ -174,8 +174,8 @@ namespace Quasalia.Controls.SciChart.LicensingWizard.Pages
             // This must be set before CanExecuteChanged is raised, because CanActivate reads it.
             Target.HasSerialKey = Guid.TryParse(serialKey, out guid);
 
-            ((ActionCommand<object>)Target.ActivateCommand).RaiseCanExecuteChanged();
-            ((ActionCommand<object>)Target.DeactivateCommand).RaiseCanExecuteChanged();
+            Target.ActivateCommand.RaiseCanExecuteChanged();
+            Target.DeactivateCommand.RaiseCanExecuteChanged();
         }
     }
 }
