@@ -1134,10 +1134,10 @@ namespace Thorlabs.WPF.S4FC.ViewModel
         /// <param name="isReviseTemp"></param>
         private void publish(bool isReviseTemp)
         {
-            Controls_Data data1 = this.dataService.GetControlsData();
+            Controls_Data controlsData = this.dataService.GetControlsData();
 
             // laser is disable, or in lock, throw exception
-            if (!data1.IsLaserEnabled || data1.IsLocked)
+            if (!controlsData.IsLaserEnabled || controlsData.IsLocked)
             {
                 throw new Exception("LaserDisabled");
             }
@@ -1154,21 +1154,21 @@ namespace Thorlabs.WPF.S4FC.ViewModel
             else
             {
                 // read device
-                Reading_Data data2 = this.dataService.GetReadingData();
+                Reading_Data readingData = this.dataService.GetReadingData();
 
                 // error, throw exception
-                if(data2.ErrorCode != 0)
+                if(readingData.ErrorCode != 0)
                 {
                     // A nonzero error code stops the sequence. The message reaches the status area
                     // as a localization key.
                     throw new Exception("DeviceError");
                 }
 
-                this.UpdateFromReadingData(data2);
+                this.UpdateFromReadingData(readingData);
             }
 
             // update display.
-            this.UpdateFromControlsData(data1);
+            this.UpdateFromControlsData(controlsData);
             this.UpdateFromConvertedValue(this.dataService.GetConvertedValuesData());
         }
 
