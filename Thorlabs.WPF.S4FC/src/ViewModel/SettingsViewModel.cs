@@ -251,33 +251,33 @@ namespace Thorlabs.WPF.S4FC.ViewModel
             }
             set
             {
-                double o;
+                double limit;
                 // Text that doesn't parse, including the "Not Set" placeholder itself, is ignored.
-                if (!double.TryParse(value, out o))
+                if (!double.TryParse(value, out limit))
                 {
                     return;
                 }
 
                 // The stored limit is kept to two decimals, so the comparison uses the rounded
                 // value.
-                if (o == Math.Round(_outputLimit, 2))
+                if (limit == Math.Round(_outputLimit, 2))
                     return;
 
                 // Above MaxCurrent or not positive clears the limit to 0, which is shown as "Not
                 // Set".
-                if (o > S4FCSpecs.MaxCurrent || o <= 0)
+                if (limit > S4FCSpecs.MaxCurrent || limit <= 0)
                 {
                     // Clear the setting to "Not Set"
-                    o = 0;
+                    limit = 0;
                 }
-                else if (o > 0 && o < S4FCSpecs.CurrentThreshold && this.IsFromThreshold)
+                else if (limit > 0 && limit < S4FCSpecs.CurrentThreshold && this.IsFromThreshold)
                 {
                     // In threshold mode, a limit below the threshold is raised to it.
-                    o = S4FCSpecs.CurrentThreshold;
+                    limit = S4FCSpecs.CurrentThreshold;
                 }
 
                 // Two decimals are kept, so 12.3456 is stored and sent as 12.35.
-                _outputLimit = Math.Round(o, 2);
+                _outputLimit = Math.Round(limit, 2);
 
                 Controls_Data controlsData = _dataService.GetControlsData().Clone();
                 controlsData.User_Current_Limit = (float)_outputLimit;
