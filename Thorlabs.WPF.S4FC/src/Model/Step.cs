@@ -470,7 +470,7 @@ namespace Thorlabs.WPF.S4FC.Model
         public void Invoke(ref double lastLDOutput, Action<bool> publishCallBack, CancellationToken token)
         {
             Stopwatch sw = Stopwatch.StartNew();
-            double ldOutputStep_temp = 0;
+            double ldOutputStep = 0;
 
             int interval = 0;
             if (_stepTarget == StepTarget.Wait)
@@ -558,19 +558,19 @@ namespace Thorlabs.WPF.S4FC.Model
                     // The rate is per second and stepInterval is in milliseconds. For example, 10
                     // mA/s with a 100 ms interval gives 1 mA per tick, with its sign following the
                     // direction of travel.
-                    ldOutputStep_temp = (_ldOutput > lastLDOutput ? 1 : -1) * _ldOutputRate / 1000 * stepInterval;
+                    ldOutputStep = (_ldOutput > lastLDOutput ? 1 : -1) * _ldOutputRate / 1000 * stepInterval;
                     // Dividing the remaining distance by a step of the same sign always gives a
                     // non-negative tick count. The cast truncates, so with a 1 mA step a ramp from
                     // 10 to 25.5 mA runs 15 ticks, and the final write after the loop covers the
                     // last 0.5 mA. When the output already equals lastLDOutput the count is 0.
-                    interval = (int)((_ldOutput - lastLDOutput) / ldOutputStep_temp);
+                    interval = (int)((_ldOutput - lastLDOutput) / ldOutputStep);
                 }
                 else if (_rampMode == RampMode.Time)
                 {
                     interval = _time * 1000 / stepInterval;
                     // If _time * 1000 is less than stepInterval, the interval is 0 and the loop is
                     // skipped. In that case only the final set point is sent.
-                    ldOutputStep_temp = (_ldOutput - lastLDOutput) / interval;
+                    ldOutputStep = (_ldOutput - lastLDOutput) / interval;
                 }
 
                 var newCtrlStep = _dataService.ControlsData.Clone();
@@ -578,7 +578,7 @@ namespace Thorlabs.WPF.S4FC.Model
                 {
                     // Each set point is computed from the ramp start rather than added onto the
                     // previous one, so rounding errors do not build up over the ramp.
-                    newCtrlStep.LD_Output_SetPoint = (float)(lastLDOutput + ldOutputStep_temp * i);
+                    newCtrlStep.LD_Output_SetPoint = (float)(lastLDOutput + ldOutputStep * i);
                     _dataService.SetReport(newCtrlStep);
 
                     // Deadlines are multiples of stepInterval measured from the stopwatch start.
