@@ -13,18 +13,18 @@ namespace Thorlabs.WPF.S4FC.Converter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            string[] type = (parameter as string)?.Split('|');
-            if (type == null || type.Length == 0)
+            string[] labels = (parameter as string)?.Split('|');
+            if (labels == null || labels.Length == 0)
                 return null;
 
             // value must be a boxed int. Any other type throws InvalidCastException, and null
             // throws NullReferenceException.
             int val = (int)value;
 
-            if (val <= 0 || val >= type.Length)
+            if (val <= 0 || val >= labels.Length)
                 val = 0;
 
-            return type[val];
+            return labels[val];
         }
 
         /// <summary>
