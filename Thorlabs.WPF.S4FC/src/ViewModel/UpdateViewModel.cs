@@ -552,8 +552,7 @@ namespace Thorlabs.WPF.S4FC.ViewModel
                         entryStream.CopyTo(ms);
                     }
                     ms.Position = 0;
-                    StreamReader sr = new StreamReader(ms);
-                    return sr;
+                    return new StreamReader(ms);
                 }
             }
             else if(Path.GetExtension(_hexFileText).ToUpper() == ".HEX")
