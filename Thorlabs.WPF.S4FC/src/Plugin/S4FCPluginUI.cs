@@ -22,13 +22,13 @@ namespace Thorlabs.WPF.S4FC.Plugin
             isStandAlone = IsStandAlone;
             // Must run on the UI thread, which it captures for later dispatching.
             DispatcherHelper.Initialize();
-            ResourceDictionary ControlsDictionary = new ResourceDictionary();
-            ControlsDictionary.Source = new Uri("pack://application:,,,/Thorlabs.WPF.SharedLibrary;component/Resources/Theme.xaml", UriKind.Absolute);
-            Application.Current.Resources.MergedDictionaries.Add(ControlsDictionary);
+            ResourceDictionary sharedThemeDictionary = new ResourceDictionary();
+            sharedThemeDictionary.Source = new Uri("pack://application:,,,/Thorlabs.WPF.SharedLibrary;component/Resources/Theme.xaml", UriKind.Absolute);
+            Application.Current.Resources.MergedDictionaries.Add(sharedThemeDictionary);
 
-            ResourceDictionary ControlsDictionary1 = new ResourceDictionary();
-            ControlsDictionary1.Source = new Uri("pack://application:,,,/Thorlabs.WPF.S4FC;component/Resources/Theme.xaml", UriKind.Absolute);
-            Application.Current.Resources.MergedDictionaries.Add(ControlsDictionary1);
+            ResourceDictionary pluginThemeDictionary = new ResourceDictionary();
+            pluginThemeDictionary.Source = new Uri("pack://application:,,,/Thorlabs.WPF.S4FC;component/Resources/Theme.xaml", UriKind.Absolute);
+            Application.Current.Resources.MergedDictionaries.Add(pluginThemeDictionary);
             _toolBar = new ToolBar(isStandAlone, LocalServiceLocator);
             _mainView = new MainView(isStandAlone, LocalServiceLocator);
         }
