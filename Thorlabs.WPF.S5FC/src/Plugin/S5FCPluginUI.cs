@@ -21,13 +21,13 @@ namespace Thorlabs.WPF.S5FC.Plugin
         {
             isStandAlone = IsStandAlone;
             DispatcherHelper.Initialize();
-            ResourceDictionary ControlsDictionary = new ResourceDictionary();
-            ControlsDictionary.Source = new Uri("pack://application:,,,/Thorlabs.WPF.SharedLibrary;component/Resources/Theme.xaml", UriKind.Absolute);
-            Application.Current.Resources.MergedDictionaries.Add(ControlsDictionary);
+            ResourceDictionary sharedThemeDictionary = new ResourceDictionary();
+            sharedThemeDictionary.Source = new Uri("pack://application:,,,/Thorlabs.WPF.SharedLibrary;component/Resources/Theme.xaml", UriKind.Absolute);
+            Application.Current.Resources.MergedDictionaries.Add(sharedThemeDictionary);
 
-            ResourceDictionary ControlsDictionary1 = new ResourceDictionary();
-            ControlsDictionary1.Source = new Uri("pack://application:,,,/Thorlabs.WPF.S5FC;component/Resources/Theme.xaml", UriKind.Absolute);
-            Application.Current.Resources.MergedDictionaries.Add(ControlsDictionary1);
+            ResourceDictionary pluginThemeDictionary = new ResourceDictionary();
+            pluginThemeDictionary.Source = new Uri("pack://application:,,,/Thorlabs.WPF.S5FC;component/Resources/Theme.xaml", UriKind.Absolute);
+            Application.Current.Resources.MergedDictionaries.Add(pluginThemeDictionary);
             _toolBar = new ToolBar(isStandAlone, LocalServiceLocator);
             _mainView = new MainView(isStandAlone, LocalServiceLocator);
         }
