@@ -310,8 +310,8 @@ namespace Thorlabs.WPF.S5FC.Model
                     {
                         throw new Exception("SequenceCancelled");
                     }
-                    double temper = _dataService.GetActualTemperature();
-                    reached = Math.Abs(temper - _temperature) < 0.1;
+                    double temperature = _dataService.GetActualTemperature();
+                    reached = Math.Abs(temperature - _temperature) < 0.1;
                     // true marks a temperature poll, while the other loops publish false.
                     publishCallBack?.Invoke(true);
                     i++;
@@ -345,8 +345,8 @@ namespace Thorlabs.WPF.S5FC.Model
                 {
                     // Example: going from 0 to 25 mA at 10 mA/s with a 100 ms interval gives +1 mA
                     // per tick over 25 ticks. When the start equals the target, there are 0 ticks.
-                    int plus = _current > lastCurrent ? 1 : -1;
-                    increment = plus * _currentRate / 1000 * stepInterval;
+                    int direction = _current > lastCurrent ? 1 : -1;
+                    increment = direction * _currentRate / 1000 * stepInterval;
                     ticks = (int)((_current - lastCurrent) / increment);
                 }
                 else if (_rampMode == RampMode.Time)
