@@ -17,10 +17,10 @@ namespace Thorlabs.WPF.S5FC.View
         public ToolBar(bool isStandAlone,UnityServiceLocator LocalServiceLocator)
         {
             InitializeComponent();
-            ToolBarViewModel TBVM = new ToolBarViewModel(LocalServiceLocator);
+            ToolBarViewModel toolBarViewModel = new ToolBarViewModel(LocalServiceLocator);
             
-            this.DataContext = TBVM;
-            TBVM.IsStandAlone = isStandAlone;
+            this.DataContext = toolBarViewModel;
+            toolBarViewModel.IsStandAlone = isStandAlone;
             // Only standalone mode sets the main window's title and icon; as a plugin the host's
             // window is left as is.
             if (isStandAlone)
