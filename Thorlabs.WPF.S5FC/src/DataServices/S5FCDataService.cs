@@ -89,15 +89,14 @@ namespace Thorlabs.WPF.S5FC.DataServices
             Double IOp = 0.0;
             Double IMon = 0.0;
             Double ITh = 0.0;
-            byte[] s = new byte[256];
-            byte[] p = new byte[256];
-            if (invoke(() => { return commandProvider.GetSpecs(_deviceHandle, ref WaveLength, ref POut, ref IOp, ref IMon, ref ITh, s, p); }) < 0)
+            byte[] serialNumber = new byte[256];
+            byte[] product = new byte[256];
+            if (invoke(() => { return commandProvider.GetSpecs(_deviceHandle, ref WaveLength, ref POut, ref IOp, ref IMon, ref ITh, serialNumber, product); }) < 0)
                 throw new DeviceException("GetValueFailed");
 
             // Only the first 255 of the 256 bytes are decoded, zero padding included. The
             // resulting strings are not trimmed.
-            S5FC.Common.DeviceSpecs specs = new Common.DeviceSpecs(WaveLength, POut, IOp, IMon, ITh, Encoding.UTF8.GetString(s, 0, 255), Encoding.UTF8.GetString(p, 0, 255));
-            return specs;
+            return new Common.DeviceSpecs(WaveLength, POut, IOp, IMon, ITh, Encoding.UTF8.GetString(serialNumber, 0, 255), Encoding.UTF8.GetString(product, 0, 255));
         }
 
         public string GetId()
