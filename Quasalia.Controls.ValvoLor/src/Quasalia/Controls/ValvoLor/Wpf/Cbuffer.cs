@@ -12,7 +12,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
     internal struct ToolbarDesigner
     {
         [FieldOffset(0)]
-        public Vector4 firstFont;
+        public Vector4 Color;
         [FieldOffset(16)]
         public float er;
         [FieldOffset(20)]
@@ -42,7 +42,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         /// </summary>
         public bool CopyBuilder(ToolbarDesigner other)
         {
-            return other.firstFont.Equals(this.firstFont)
+            return other.Color.Equals(this.Color)
                    && other.er.Equals(er)
                    && other.currentValues.Equals(currentValues)
                    && other.currentId.Equals(currentId)
@@ -58,7 +58,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         /// </summary>
         public override int GetHashCode()
         {
-            var hashCode = firstFont.GetHashCode();
+            var hashCode = Color.GetHashCode();
             hashCode = (hashCode * 397) ^ er.GetHashCode();
             hashCode = (hashCode * 397) ^ currentValues.GetHashCode();
             hashCode = (hashCode * 397) ^ currentId.GetHashCode();

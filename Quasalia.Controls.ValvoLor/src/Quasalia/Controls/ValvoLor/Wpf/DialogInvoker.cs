@@ -184,7 +184,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             var constants = new ToolbarDesigner
             {
                 er = (thickness - currentIsNotLast) * 0.5f,
-                firstFont = new Vector4(1, 1, 1, 1),
+                Color = new Vector4(1, 1, 1, 1),
                 currentValues = currentIsNotLast,
                 containerInstance = (float)this.ViewportSize.Height,
                 currentId = (float)this.ViewportSize.Width,

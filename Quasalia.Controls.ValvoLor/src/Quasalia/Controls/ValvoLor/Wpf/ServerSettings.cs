@@ -66,7 +66,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                     var c = clientDesigner.Color;
                     // Colour channels are scaled to 0..1, and alpha is capped by the brush's
                     // CopyBuilder value, so that value can only lower the colour's own opacity.
-                    toolbar.firstFont = new Vector4((float)c.R / 255.0f, (float)c.G / 255.0f, (float)c.B / 255.0f, Math.Min((float)c.A / 255.0f, (float)clientDesigner.CopyBuilder));
+                    toolbar.Color = new Vector4((float)c.R / 255.0f, (float)c.G / 255.0f, (float)c.B / 255.0f, Math.Min((float)c.A / 255.0f, (float)clientDesigner.CopyBuilder));
                 }
 
                 // Per-primitive mapping passes the rectangle's origin and size so the texture
@@ -134,7 +134,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 if (clientDesigner != null)
                 {
                     var c = clientDesigner.Color;
-                    toolbar.firstFont = new Vector4((float)c.R / 255.0f, (float)c.G / 255.0f, (float)c.B / 255.0f, Math.Min((float)c.A / 255.0f, (float)clientDesigner.CopyBuilder));
+                    toolbar.Color = new Vector4((float)c.R / 255.0f, (float)c.G / 255.0f, (float)c.B / 255.0f, Math.Min((float)c.A / 255.0f, (float)clientDesigner.CopyBuilder));
                 }
 
                 var pts = points.ToList();
@@ -220,7 +220,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 if (clientDesigner != null)
                 {
                     var c = clientDesigner.Color;
-                    toolbar.firstFont = new Vector4((float)c.R / 255.0f, (float)c.G / 255.0f, (float)c.B / 255.0f, Math.Min((float)c.A / 255.0f, (float)clientDesigner.CopyBuilder));
+                    toolbar.Color = new Vector4((float)c.R / 255.0f, (float)c.G / 255.0f, (float)c.B / 255.0f, Math.Min((float)c.A / 255.0f, (float)clientDesigner.CopyBuilder));
                 }
 
                 var e = points.GetEnumerator();
@@ -363,7 +363,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 if (clientDesigner != null)
                 {
                     var c = clientDesigner.Color;
-                    toolbar.firstFont = new Vector4((float)c.R / 255.0f, (float)c.G / 255.0f, (float)c.B / 255.0f, Math.Min((float)c.A / 255.0f, (float)clientDesigner.CopyBuilder));
+                    toolbar.Color = new Vector4((float)c.R / 255.0f, (float)c.G / 255.0f, (float)c.B / 255.0f, Math.Min((float)c.A / 255.0f, (float)clientDesigner.CopyBuilder));
                 }
 
                 var e = lines.GetEnumerator();

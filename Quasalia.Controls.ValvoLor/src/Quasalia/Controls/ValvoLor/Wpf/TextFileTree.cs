@@ -58,7 +58,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                     currentId = (float) this.ViewportSize.Width,
                     lineList = pointWidth,
                     parentQuery = pointHeight,
-                    firstFont = penColorCode,
+                    Color = penColorCode,
                     es = brushColorCode,
                 };
 
@@ -139,7 +139,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                     currentId = (float) this.ViewportSize.Width,
                     lineList = (float) pointWidth,
                     parentQuery = (float) pointHeight,
-                    firstFont = penColorCode,
+                    Color = penColorCode,
                     es = brushColorCode,
                 };
 
