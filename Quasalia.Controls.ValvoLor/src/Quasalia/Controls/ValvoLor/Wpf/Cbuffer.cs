@@ -14,7 +14,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         [FieldOffset(0)]
         public Vector4 Color;
         [FieldOffset(16)]
-        public float er;
+        public float HalfOfThickness;
         [FieldOffset(20)]
         public float currentValues;
         [FieldOffset(24)]
@@ -43,7 +43,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         public bool CopyBuilder(ToolbarDesigner other)
         {
             return other.Color.Equals(this.Color)
-                   && other.er.Equals(er)
+                   && other.HalfOfThickness.Equals(HalfOfThickness)
                    && other.currentValues.Equals(currentValues)
                    && other.currentId.Equals(currentId)
                    && other.containerInstance.Equals(containerInstance)
@@ -59,7 +59,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         public override int GetHashCode()
         {
             var hashCode = Color.GetHashCode();
-            hashCode = (hashCode * 397) ^ er.GetHashCode();
+            hashCode = (hashCode * 397) ^ HalfOfThickness.GetHashCode();
             hashCode = (hashCode * 397) ^ currentValues.GetHashCode();
             hashCode = (hashCode * 397) ^ currentId.GetHashCode();
             hashCode = (hashCode * 397) ^ containerInstance.GetHashCode();

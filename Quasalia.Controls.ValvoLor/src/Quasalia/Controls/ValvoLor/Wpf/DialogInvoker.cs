@@ -172,7 +172,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             }
 
             // With antialiasing, one unit of thickness is held back for the edge falloff. For
-            // example, thickness 3 gives er = (3 - 1) * 0.5 = 1, and without antialiasing er =
+            // example, thickness 3 gives HalfOfThickness = (3 - 1) * 0.5 = 1, and without antialiasing HalfOfThickness =
             // 1.5.
             float currentIsNotLast = 0.0f;
             
@@ -183,7 +183,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
             var constants = new ToolbarDesigner
             {
-                er = (thickness - currentIsNotLast) * 0.5f,
+                HalfOfThickness = (thickness - currentIsNotLast) * 0.5f,
                 Color = new Vector4(1, 1, 1, 1),
                 currentValues = currentIsNotLast,
                 containerInstance = (float)this.ViewportSize.Height,
@@ -249,7 +249,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             if (last != null && last.fa == topology && vertexTotalCount == 2)
             {
                 if (last.ez.Equals(techniqueName)
-                    && constants.er.Equals(last.fb.er))
+                    && constants.HalfOfThickness.Equals(last.fb.HalfOfThickness))
                 {
                     mergeMustBeDone = true;
                     last.currentValues += 2;

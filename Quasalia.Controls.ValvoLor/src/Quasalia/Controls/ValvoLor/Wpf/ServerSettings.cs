@@ -70,14 +70,14 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 }
 
                 // Per-primitive mapping passes the rectangle's origin and size so the texture
-                // stretches over this rectangle alone; mappingValue rides along in er.
+                // stretches over this rectangle alone; mappingValue rides along in HalfOfThickness.
                 if (editorFactory != null && editorFactory.MappingMode == TextureMappingMode.PerPrimitive)
                 {
                     toolbar.lastNames = left;
                     toolbar.logCount = top;
                     toolbar.lineList = right - left;
                     toolbar.parentQuery = bottom - top;
-                    toolbar.er = (float)mappingValue;
+                    toolbar.HalfOfThickness = (float)mappingValue;
                 }
 
                 // Start vertex of this draw, read before any vertex is appended.

@@ -53,7 +53,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
             ToolbarDesigner constants = new ToolbarDesigner
                 {
-                    er = strokeThickness, 
+                    HalfOfThickness = strokeThickness, 
                     containerInstance = (float) this.ViewportSize.Height,
                     currentId = (float) this.ViewportSize.Width,
                     lineList = pointWidth,
@@ -134,7 +134,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
             ToolbarDesigner constants = new ToolbarDesigner
                 {
-                    er = strokeThickness, 
+                    HalfOfThickness = strokeThickness, 
                     containerInstance = (float) this.ViewportSize.Height,
                     currentId = (float) this.ViewportSize.Width,
                     lineList = (float) pointWidth,
