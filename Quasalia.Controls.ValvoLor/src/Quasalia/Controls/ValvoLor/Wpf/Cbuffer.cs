@@ -16,7 +16,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         [FieldOffset(16)]
         public float HalfOfThickness;
         [FieldOffset(20)]
-        public float currentValues;
+        public float SmoothBorderThickness;
         [FieldOffset(24)]
         public float currentId;
         [FieldOffset(28)]
@@ -44,7 +44,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         {
             return other.Color.Equals(this.Color)
                    && other.HalfOfThickness.Equals(HalfOfThickness)
-                   && other.currentValues.Equals(currentValues)
+                   && other.SmoothBorderThickness.Equals(SmoothBorderThickness)
                    && other.currentId.Equals(currentId)
                    && other.containerInstance.Equals(containerInstance)
                    && other.lineList.Equals(lineList)
@@ -60,7 +60,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         {
             var hashCode = Color.GetHashCode();
             hashCode = (hashCode * 397) ^ HalfOfThickness.GetHashCode();
-            hashCode = (hashCode * 397) ^ currentValues.GetHashCode();
+            hashCode = (hashCode * 397) ^ SmoothBorderThickness.GetHashCode();
             hashCode = (hashCode * 397) ^ currentId.GetHashCode();
             hashCode = (hashCode * 397) ^ containerInstance.GetHashCode();
             hashCode = (hashCode * 397) ^ lineList.GetHashCode();

@@ -185,7 +185,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             {
                 HalfOfThickness = (thickness - currentIsNotLast) * 0.5f,
                 Color = new Vector4(1, 1, 1, 1),
-                currentValues = currentIsNotLast,
+                SmoothBorderThickness = currentIsNotLast,
                 containerInstance = (float)this.ViewportSize.Height,
                 currentId = (float)this.ViewportSize.Width,
             };
