@@ -4,7 +4,7 @@ using SharpDX;
 namespace Quasalia.Controls.ValvoLor.Wpf
 {
     /// <summary>
-    /// Per-draw shader constants: colour, the viewport size in currentId/containerInstance, and a
+    /// Per-draw shader constants: colour, the viewport size in ViewportWidth/containerInstance, and a
     /// rectangle or sprite size in lastNames/logCount/lineList/parentQuery; the layout has to match
     /// the shader's constant buffer.
     /// </summary>
@@ -18,7 +18,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         [FieldOffset(20)]
         public float SmoothBorderThickness;
         [FieldOffset(24)]
-        public float currentId;
+        public float ViewportWidth;
         [FieldOffset(28)]
         public float containerInstance;
         [FieldOffset(32)]
@@ -45,7 +45,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             return other.Color.Equals(this.Color)
                    && other.HalfOfThickness.Equals(HalfOfThickness)
                    && other.SmoothBorderThickness.Equals(SmoothBorderThickness)
-                   && other.currentId.Equals(currentId)
+                   && other.ViewportWidth.Equals(ViewportWidth)
                    && other.containerInstance.Equals(containerInstance)
                    && other.lineList.Equals(lineList)
                    && other.parentQuery.Equals(parentQuery)
@@ -61,7 +61,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             var hashCode = Color.GetHashCode();
             hashCode = (hashCode * 397) ^ HalfOfThickness.GetHashCode();
             hashCode = (hashCode * 397) ^ SmoothBorderThickness.GetHashCode();
-            hashCode = (hashCode * 397) ^ currentId.GetHashCode();
+            hashCode = (hashCode * 397) ^ ViewportWidth.GetHashCode();
             hashCode = (hashCode * 397) ^ containerInstance.GetHashCode();
             hashCode = (hashCode * 397) ^ lineList.GetHashCode();
             hashCode = (hashCode * 397) ^ parentQuery.GetHashCode();

@@ -187,7 +187,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 Color = new Vector4(1, 1, 1, 1),
                 SmoothBorderThickness = currentIsNotLast,
                 containerInstance = (float)this.ViewportSize.Height,
-                currentId = (float)this.ViewportSize.Width,
+                ViewportWidth = (float)this.ViewportSize.Width,
             };
 
             Int32 currentOffset = 0;

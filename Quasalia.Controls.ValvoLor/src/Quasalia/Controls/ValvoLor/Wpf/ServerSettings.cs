@@ -58,7 +58,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 var toolbar = new ToolbarDesigner
                 {
                     containerInstance = (float)BuildMenuItem.Height,
-                    currentId = (float)BuildMenuItem.Width
+                    ViewportWidth = (float)BuildMenuItem.Width
                 };
 
                 if (clientDesigner != null)
@@ -128,7 +128,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 var toolbar = new ToolbarDesigner
                 {
                     containerInstance = (float)BuildMenuItem.Height,
-                    currentId = (float)BuildMenuItem.Width
+                    ViewportWidth = (float)BuildMenuItem.Width
                 };
 
                 if (clientDesigner != null)
@@ -214,7 +214,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 var toolbar = new ToolbarDesigner
                 {
                     containerInstance = (float)BuildMenuItem.Height,
-                    currentId = (float)BuildMenuItem.Width
+                    ViewportWidth = (float)BuildMenuItem.Width
                 };
 
                 if (clientDesigner != null)
@@ -357,7 +357,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 var toolbar = new ToolbarDesigner
                 {
                     containerInstance = (float)BuildMenuItem.Height,
-                    currentId = (float)BuildMenuItem.Width
+                    ViewportWidth = (float)BuildMenuItem.Width
                 };
 
                 if (clientDesigner != null)

@@ -39,7 +39,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             var toolbar = new ToolbarDesigner
             {
                 containerInstance = (float)BuildMenuItem.Height,
-                currentId = (float)BuildMenuItem.Width,
+                ViewportWidth = (float)BuildMenuItem.Width,
                 lineList = (float)sprite2D.Width,
                 parentQuery = (float)sprite2D.Height
             };
@@ -105,7 +105,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             var toolbar = new ToolbarDesigner
             {
                 containerInstance = (float)BuildMenuItem.Height,
-                currentId = (float)BuildMenuItem.Width,
+                ViewportWidth = (float)BuildMenuItem.Width,
                 lineList = (float)sprite2D.Width,
                 parentQuery = (float) sprite2D.Height
             };

@@ -55,7 +55,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 {
                     HalfOfThickness = strokeThickness, 
                     containerInstance = (float) this.ViewportSize.Height,
-                    currentId = (float) this.ViewportSize.Width,
+                    ViewportWidth = (float) this.ViewportSize.Width,
                     lineList = pointWidth,
                     parentQuery = pointHeight,
                     Color = penColorCode,
@@ -136,7 +136,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 {
                     HalfOfThickness = strokeThickness, 
                     containerInstance = (float) this.ViewportSize.Height,
-                    currentId = (float) this.ViewportSize.Width,
+                    ViewportWidth = (float) this.ViewportSize.Width,
                     lineList = (float) pointWidth,
                     parentQuery = (float) pointHeight,
                     Color = penColorCode,
