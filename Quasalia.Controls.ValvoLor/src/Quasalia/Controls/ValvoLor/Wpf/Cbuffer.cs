@@ -4,7 +4,7 @@ using SharpDX;
 namespace Quasalia.Controls.ValvoLor.Wpf
 {
     /// <summary>
-    /// Per-draw shader constants: colour, the viewport size in ViewportWidth/containerInstance, and a
+    /// Per-draw shader constants: colour, the viewport size in ViewportWidth/ViewportHeight, and a
     /// rectangle or sprite size in lastNames/logCount/lineList/parentQuery; the layout has to match
     /// the shader's constant buffer.
     /// </summary>
@@ -20,7 +20,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         [FieldOffset(24)]
         public float ViewportWidth;
         [FieldOffset(28)]
-        public float containerInstance;
+        public float ViewportHeight;
         [FieldOffset(32)]
         public float lineList;
         [FieldOffset(36)]
@@ -46,7 +46,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                    && other.HalfOfThickness.Equals(HalfOfThickness)
                    && other.SmoothBorderThickness.Equals(SmoothBorderThickness)
                    && other.ViewportWidth.Equals(ViewportWidth)
-                   && other.containerInstance.Equals(containerInstance)
+                   && other.ViewportHeight.Equals(ViewportHeight)
                    && other.lineList.Equals(lineList)
                    && other.parentQuery.Equals(parentQuery)
                    && other.lastNames.Equals(lastNames)
@@ -62,7 +62,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             hashCode = (hashCode * 397) ^ HalfOfThickness.GetHashCode();
             hashCode = (hashCode * 397) ^ SmoothBorderThickness.GetHashCode();
             hashCode = (hashCode * 397) ^ ViewportWidth.GetHashCode();
-            hashCode = (hashCode * 397) ^ containerInstance.GetHashCode();
+            hashCode = (hashCode * 397) ^ ViewportHeight.GetHashCode();
             hashCode = (hashCode * 397) ^ lineList.GetHashCode();
             hashCode = (hashCode * 397) ^ parentQuery.GetHashCode();
             hashCode = (hashCode * 397) ^ lastNames.GetHashCode();

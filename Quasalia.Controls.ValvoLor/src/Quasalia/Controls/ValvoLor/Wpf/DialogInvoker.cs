@@ -186,7 +186,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 HalfOfThickness = (thickness - currentIsNotLast) * 0.5f,
                 Color = new Vector4(1, 1, 1, 1),
                 SmoothBorderThickness = currentIsNotLast,
-                containerInstance = (float)this.ViewportSize.Height,
+                ViewportHeight = (float)this.ViewportSize.Height,
                 ViewportWidth = (float)this.ViewportSize.Width,
             };
 

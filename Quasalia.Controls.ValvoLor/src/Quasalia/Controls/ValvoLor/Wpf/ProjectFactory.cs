@@ -68,7 +68,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             }
             // Viewport size and the point step are passed to the shader along with the point list.
             var technique = new ToolbarDesigner {
-                containerInstance = (float)((ActivatorManager)this).BuildMenuItem.Height,
+                ViewportHeight = (float)((ActivatorManager)this).BuildMenuItem.Height,
                 ViewportWidth = (float)((ActivatorManager)this).BuildMenuItem.Width,
                 lineList = 1f,
                 parentQuery = num

@@ -57,7 +57,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 // positions into clip space.
                 var toolbar = new ToolbarDesigner
                 {
-                    containerInstance = (float)BuildMenuItem.Height,
+                    ViewportHeight = (float)BuildMenuItem.Height,
                     ViewportWidth = (float)BuildMenuItem.Width
                 };
 
@@ -127,7 +127,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
                 var toolbar = new ToolbarDesigner
                 {
-                    containerInstance = (float)BuildMenuItem.Height,
+                    ViewportHeight = (float)BuildMenuItem.Height,
                     ViewportWidth = (float)BuildMenuItem.Width
                 };
 
@@ -213,7 +213,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
                 var toolbar = new ToolbarDesigner
                 {
-                    containerInstance = (float)BuildMenuItem.Height,
+                    ViewportHeight = (float)BuildMenuItem.Height,
                     ViewportWidth = (float)BuildMenuItem.Width
                 };
 
@@ -356,7 +356,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
                 var toolbar = new ToolbarDesigner
                 {
-                    containerInstance = (float)BuildMenuItem.Height,
+                    ViewportHeight = (float)BuildMenuItem.Height,
                     ViewportWidth = (float)BuildMenuItem.Width
                 };
 

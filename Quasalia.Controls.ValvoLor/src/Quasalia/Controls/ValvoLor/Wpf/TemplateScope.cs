@@ -38,7 +38,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             var shaderResourceView = sprite2D.CopyBuilder();
             var toolbar = new ToolbarDesigner
             {
-                containerInstance = (float)BuildMenuItem.Height,
+                ViewportHeight = (float)BuildMenuItem.Height,
                 ViewportWidth = (float)BuildMenuItem.Width,
                 lineList = (float)sprite2D.Width,
                 parentQuery = (float)sprite2D.Height
@@ -104,7 +104,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
             var toolbar = new ToolbarDesigner
             {
-                containerInstance = (float)BuildMenuItem.Height,
+                ViewportHeight = (float)BuildMenuItem.Height,
                 ViewportWidth = (float)BuildMenuItem.Width,
                 lineList = (float)sprite2D.Width,
                 parentQuery = (float) sprite2D.Height

@@ -54,7 +54,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             ToolbarDesigner constants = new ToolbarDesigner
                 {
                     HalfOfThickness = strokeThickness, 
-                    containerInstance = (float) this.ViewportSize.Height,
+                    ViewportHeight = (float) this.ViewportSize.Height,
                     ViewportWidth = (float) this.ViewportSize.Width,
                     lineList = pointWidth,
                     parentQuery = pointHeight,
@@ -135,7 +135,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             ToolbarDesigner constants = new ToolbarDesigner
                 {
                     HalfOfThickness = strokeThickness, 
-                    containerInstance = (float) this.ViewportSize.Height,
+                    ViewportHeight = (float) this.ViewportSize.Height,
                     ViewportWidth = (float) this.ViewportSize.Width,
                     lineList = (float) pointWidth,
                     parentQuery = (float) pointHeight,
