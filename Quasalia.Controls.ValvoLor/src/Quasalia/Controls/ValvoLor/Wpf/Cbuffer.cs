@@ -5,7 +5,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 {
     /// <summary>
     /// Per-draw shader constants: colour, the viewport size in ViewportWidth/ViewportHeight, and a
-    /// rectangle or sprite size in lastNames/logCount/lineList/parentQuery; the layout has to match
+    /// rectangle or sprite size in lastNames/logCount/SpriteOrPrimitiveWidth/parentQuery; the layout has to match
     /// the shader's constant buffer.
     /// </summary>
     [StructLayout(LayoutKind.Explicit, Size = 48)]
@@ -22,7 +22,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         [FieldOffset(28)]
         public float ViewportHeight;
         [FieldOffset(32)]
-        public float lineList;
+        public float SpriteOrPrimitiveWidth;
         [FieldOffset(36)]
         public float parentQuery;
         [FieldOffset(40)]
@@ -47,7 +47,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                    && other.SmoothBorderThickness.Equals(SmoothBorderThickness)
                    && other.ViewportWidth.Equals(ViewportWidth)
                    && other.ViewportHeight.Equals(ViewportHeight)
-                   && other.lineList.Equals(lineList)
+                   && other.SpriteOrPrimitiveWidth.Equals(SpriteOrPrimitiveWidth)
                    && other.parentQuery.Equals(parentQuery)
                    && other.lastNames.Equals(lastNames)
                    && other.logCount.Equals(logCount);
@@ -63,7 +63,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             hashCode = (hashCode * 397) ^ SmoothBorderThickness.GetHashCode();
             hashCode = (hashCode * 397) ^ ViewportWidth.GetHashCode();
             hashCode = (hashCode * 397) ^ ViewportHeight.GetHashCode();
-            hashCode = (hashCode * 397) ^ lineList.GetHashCode();
+            hashCode = (hashCode * 397) ^ SpriteOrPrimitiveWidth.GetHashCode();
             hashCode = (hashCode * 397) ^ parentQuery.GetHashCode();
             hashCode = (hashCode * 397) ^ lastNames.GetHashCode();
             hashCode = (hashCode * 397) ^ logCount.GetHashCode();

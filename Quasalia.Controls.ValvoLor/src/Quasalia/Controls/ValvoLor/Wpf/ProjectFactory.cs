@@ -70,7 +70,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             var technique = new ToolbarDesigner {
                 ViewportHeight = (float)((ActivatorManager)this).BuildMenuItem.Height,
                 ViewportWidth = (float)((ActivatorManager)this).BuildMenuItem.Width,
-                lineList = 1f,
+                SpriteOrPrimitiveWidth = 1f,
                 parentQuery = num
             };
 

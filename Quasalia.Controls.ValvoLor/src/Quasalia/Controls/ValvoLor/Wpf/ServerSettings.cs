@@ -75,7 +75,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 {
                     toolbar.lastNames = left;
                     toolbar.logCount = top;
-                    toolbar.lineList = right - left;
+                    toolbar.SpriteOrPrimitiveWidth = right - left;
                     toolbar.parentQuery = bottom - top;
                     toolbar.HalfOfThickness = (float)mappingValue;
                 }

@@ -40,7 +40,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             {
                 ViewportHeight = (float)BuildMenuItem.Height,
                 ViewportWidth = (float)BuildMenuItem.Width,
-                lineList = (float)sprite2D.Width,
+                SpriteOrPrimitiveWidth = (float)sprite2D.Width,
                 parentQuery = (float)sprite2D.Height
             };
             var enumerator = points.GetEnumerator();
@@ -106,7 +106,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             {
                 ViewportHeight = (float)BuildMenuItem.Height,
                 ViewportWidth = (float)BuildMenuItem.Width,
-                lineList = (float)sprite2D.Width,
+                SpriteOrPrimitiveWidth = (float)sprite2D.Width,
                 parentQuery = (float) sprite2D.Height
             };
             var enumerator = rects.GetEnumerator();
@@ -117,7 +117,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 var count = 0;
                 var current = enumerator.Current;
                 BuildMenuItem((float)current.X, (float)current.Y);
-                toolbar.lineList = (float)current.Width;
+                toolbar.SpriteOrPrimitiveWidth = (float)current.Width;
                 toolbar.parentQuery = (float)current.Height;
                 ++count;
 
