@@ -5,7 +5,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 {
     /// <summary>
     /// Per-draw shader constants: colour, the viewport size in ViewportWidth/ViewportHeight, and a
-    /// rectangle or sprite size in lastNames/logCount/SpriteOrPrimitiveWidth/parentQuery; the layout has to match
+    /// rectangle or sprite size in lastNames/logCount/SpriteOrPrimitiveWidth/SpriteOrPrimitiveHeight; the layout has to match
     /// the shader's constant buffer.
     /// </summary>
     [StructLayout(LayoutKind.Explicit, Size = 48)]
@@ -24,7 +24,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         [FieldOffset(32)]
         public float SpriteOrPrimitiveWidth;
         [FieldOffset(36)]
-        public float parentQuery;
+        public float SpriteOrPrimitiveHeight;
         [FieldOffset(40)]
         public float lastNames;
         [FieldOffset(44)]
@@ -48,7 +48,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                    && other.ViewportWidth.Equals(ViewportWidth)
                    && other.ViewportHeight.Equals(ViewportHeight)
                    && other.SpriteOrPrimitiveWidth.Equals(SpriteOrPrimitiveWidth)
-                   && other.parentQuery.Equals(parentQuery)
+                   && other.SpriteOrPrimitiveHeight.Equals(SpriteOrPrimitiveHeight)
                    && other.lastNames.Equals(lastNames)
                    && other.logCount.Equals(logCount);
         }
@@ -64,7 +64,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             hashCode = (hashCode * 397) ^ ViewportWidth.GetHashCode();
             hashCode = (hashCode * 397) ^ ViewportHeight.GetHashCode();
             hashCode = (hashCode * 397) ^ SpriteOrPrimitiveWidth.GetHashCode();
-            hashCode = (hashCode * 397) ^ parentQuery.GetHashCode();
+            hashCode = (hashCode * 397) ^ SpriteOrPrimitiveHeight.GetHashCode();
             hashCode = (hashCode * 397) ^ lastNames.GetHashCode();
             hashCode = (hashCode * 397) ^ logCount.GetHashCode();
             return hashCode;

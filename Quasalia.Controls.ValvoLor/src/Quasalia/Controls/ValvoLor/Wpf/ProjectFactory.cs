@@ -71,7 +71,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 ViewportHeight = (float)((ActivatorManager)this).BuildMenuItem.Height,
                 ViewportWidth = (float)((ActivatorManager)this).BuildMenuItem.Width,
                 SpriteOrPrimitiveWidth = 1f,
-                parentQuery = num
+                SpriteOrPrimitiveHeight = num
             };
 
             ek.Add(new RegistryOptions {

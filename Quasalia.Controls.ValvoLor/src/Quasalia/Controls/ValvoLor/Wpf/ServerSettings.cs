@@ -76,7 +76,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                     toolbar.lastNames = left;
                     toolbar.logCount = top;
                     toolbar.SpriteOrPrimitiveWidth = right - left;
-                    toolbar.parentQuery = bottom - top;
+                    toolbar.SpriteOrPrimitiveHeight = bottom - top;
                     toolbar.HalfOfThickness = (float)mappingValue;
                 }
 

@@ -41,7 +41,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 ViewportHeight = (float)BuildMenuItem.Height,
                 ViewportWidth = (float)BuildMenuItem.Width,
                 SpriteOrPrimitiveWidth = (float)sprite2D.Width,
-                parentQuery = (float)sprite2D.Height
+                SpriteOrPrimitiveHeight = (float)sprite2D.Height
             };
             var enumerator = points.GetEnumerator();
             while (true)
@@ -107,7 +107,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 ViewportHeight = (float)BuildMenuItem.Height,
                 ViewportWidth = (float)BuildMenuItem.Width,
                 SpriteOrPrimitiveWidth = (float)sprite2D.Width,
-                parentQuery = (float) sprite2D.Height
+                SpriteOrPrimitiveHeight = (float) sprite2D.Height
             };
             var enumerator = rects.GetEnumerator();
 
@@ -118,7 +118,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 var current = enumerator.Current;
                 BuildMenuItem((float)current.X, (float)current.Y);
                 toolbar.SpriteOrPrimitiveWidth = (float)current.Width;
-                toolbar.parentQuery = (float)current.Height;
+                toolbar.SpriteOrPrimitiveHeight = (float)current.Height;
                 ++count;
 
                 ek.Add(new RegistryOptions

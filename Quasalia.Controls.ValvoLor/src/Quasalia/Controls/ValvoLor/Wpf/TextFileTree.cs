@@ -57,7 +57,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                     ViewportHeight = (float) this.ViewportSize.Height,
                     ViewportWidth = (float) this.ViewportSize.Width,
                     SpriteOrPrimitiveWidth = pointWidth,
-                    parentQuery = pointHeight,
+                    SpriteOrPrimitiveHeight = pointHeight,
                     Color = penColorCode,
                     es = brushColorCode,
                 };
@@ -138,7 +138,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                     ViewportHeight = (float) this.ViewportSize.Height,
                     ViewportWidth = (float) this.ViewportSize.Width,
                     SpriteOrPrimitiveWidth = (float) pointWidth,
-                    parentQuery = (float) pointHeight,
+                    SpriteOrPrimitiveHeight = (float) pointHeight,
                     Color = penColorCode,
                     es = brushColorCode,
                 };
