@@ -5,7 +5,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 {
     /// <summary>
     /// Per-draw shader constants: colour, the viewport size in ViewportWidth/ViewportHeight, and a
-    /// rectangle or sprite size in lastNames/logCount/SpriteOrPrimitiveWidth/SpriteOrPrimitiveHeight; the layout has to match
+    /// rectangle or sprite size in PrimitiveLeft/logCount/SpriteOrPrimitiveWidth/SpriteOrPrimitiveHeight; the layout has to match
     /// the shader's constant buffer.
     /// </summary>
     [StructLayout(LayoutKind.Explicit, Size = 48)]
@@ -26,7 +26,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         [FieldOffset(36)]
         public float SpriteOrPrimitiveHeight;
         [FieldOffset(40)]
-        public float lastNames;
+        public float PrimitiveLeft;
         [FieldOffset(44)]
         public float logCount;
         /// <summary>
@@ -49,7 +49,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                    && other.ViewportHeight.Equals(ViewportHeight)
                    && other.SpriteOrPrimitiveWidth.Equals(SpriteOrPrimitiveWidth)
                    && other.SpriteOrPrimitiveHeight.Equals(SpriteOrPrimitiveHeight)
-                   && other.lastNames.Equals(lastNames)
+                   && other.PrimitiveLeft.Equals(PrimitiveLeft)
                    && other.logCount.Equals(logCount);
         }
 
@@ -65,7 +65,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             hashCode = (hashCode * 397) ^ ViewportHeight.GetHashCode();
             hashCode = (hashCode * 397) ^ SpriteOrPrimitiveWidth.GetHashCode();
             hashCode = (hashCode * 397) ^ SpriteOrPrimitiveHeight.GetHashCode();
-            hashCode = (hashCode * 397) ^ lastNames.GetHashCode();
+            hashCode = (hashCode * 397) ^ PrimitiveLeft.GetHashCode();
             hashCode = (hashCode * 397) ^ logCount.GetHashCode();
             return hashCode;
         }

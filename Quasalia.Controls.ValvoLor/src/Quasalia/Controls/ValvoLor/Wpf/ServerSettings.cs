@@ -73,7 +73,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 // stretches over this rectangle alone; mappingValue rides along in HalfOfThickness.
                 if (editorFactory != null && editorFactory.MappingMode == TextureMappingMode.PerPrimitive)
                 {
-                    toolbar.lastNames = left;
+                    toolbar.PrimitiveLeft = left;
                     toolbar.logCount = top;
                     toolbar.SpriteOrPrimitiveWidth = right - left;
                     toolbar.SpriteOrPrimitiveHeight = bottom - top;
