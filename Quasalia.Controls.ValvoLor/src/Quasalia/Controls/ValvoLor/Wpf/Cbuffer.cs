@@ -5,7 +5,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 {
     /// <summary>
     /// Per-draw shader constants: colour, the viewport size in ViewportWidth/ViewportHeight, and a
-    /// rectangle or sprite size in PrimitiveLeft/logCount/SpriteOrPrimitiveWidth/SpriteOrPrimitiveHeight; the layout has to match
+    /// rectangle or sprite size in PrimitiveLeft/PrimitiveTop/SpriteOrPrimitiveWidth/SpriteOrPrimitiveHeight; the layout has to match
     /// the shader's constant buffer.
     /// </summary>
     [StructLayout(LayoutKind.Explicit, Size = 48)]
@@ -28,7 +28,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         [FieldOffset(40)]
         public float PrimitiveLeft;
         [FieldOffset(44)]
-        public float logCount;
+        public float PrimitiveTop;
         /// <summary>
         /// This field begins at offset 48 while the declared size is 48, so it lies past the stated
         /// end.
@@ -50,7 +50,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                    && other.SpriteOrPrimitiveWidth.Equals(SpriteOrPrimitiveWidth)
                    && other.SpriteOrPrimitiveHeight.Equals(SpriteOrPrimitiveHeight)
                    && other.PrimitiveLeft.Equals(PrimitiveLeft)
-                   && other.logCount.Equals(logCount);
+                   && other.PrimitiveTop.Equals(PrimitiveTop);
         }
 
         /// <summary>
@@ -66,7 +66,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             hashCode = (hashCode * 397) ^ SpriteOrPrimitiveWidth.GetHashCode();
             hashCode = (hashCode * 397) ^ SpriteOrPrimitiveHeight.GetHashCode();
             hashCode = (hashCode * 397) ^ PrimitiveLeft.GetHashCode();
-            hashCode = (hashCode * 397) ^ logCount.GetHashCode();
+            hashCode = (hashCode * 397) ^ PrimitiveTop.GetHashCode();
             return hashCode;
         }
 

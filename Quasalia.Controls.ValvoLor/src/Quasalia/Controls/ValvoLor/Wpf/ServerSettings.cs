@@ -74,7 +74,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 if (editorFactory != null && editorFactory.MappingMode == TextureMappingMode.PerPrimitive)
                 {
                     toolbar.PrimitiveLeft = left;
-                    toolbar.logCount = top;
+                    toolbar.PrimitiveTop = top;
                     toolbar.SpriteOrPrimitiveWidth = right - left;
                     toolbar.SpriteOrPrimitiveHeight = bottom - top;
                     toolbar.HalfOfThickness = (float)mappingValue;
