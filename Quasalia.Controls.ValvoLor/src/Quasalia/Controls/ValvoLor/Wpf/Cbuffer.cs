@@ -34,10 +34,10 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         /// end.
         /// </summary>
         [FieldOffset(48)]
-        public Vector4 es;
+        public Vector4 FillColor;
 
         /// <summary>
-        /// Field-by-field equality over all fields except es, which is why equality and the hash
+        /// Field-by-field equality over all fields except FillColor, which is why equality and the hash
         /// both leave it out.
         /// </summary>
         public bool CopyBuilder(ToolbarDesigner other)

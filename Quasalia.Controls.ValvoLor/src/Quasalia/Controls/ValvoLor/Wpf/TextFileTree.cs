@@ -59,7 +59,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                     SpriteOrPrimitiveWidth = pointWidth,
                     SpriteOrPrimitiveHeight = pointHeight,
                     Color = penColorCode,
-                    es = brushColorCode,
+                    FillColor = brushColorCode,
                 };
 
             // Markers no larger than one unit in both dimensions use a separate technique from
@@ -140,7 +140,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                     SpriteOrPrimitiveWidth = (float) pointWidth,
                     SpriteOrPrimitiveHeight = (float) pointHeight,
                     Color = penColorCode,
-                    es = brushColorCode,
+                    FillColor = brushColorCode,
                 };
 
             // Flushes before writing so that start refers to a slot in the current mapping.
