@@ -88,7 +88,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
     internal struct DatabaseStack
     {
         [FieldOffset(0)]
-        public Matrix firstFont;
+        public Matrix World;
         [FieldOffset(64)]
         public Matrix currentValues;
         [FieldOffset(128)]
@@ -111,7 +111,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         /// </summary>
         public bool CopyBuilder(DatabaseStack other)
         {
-            return other.firstFont.Equals(this.firstFont) 
+            return other.World.Equals(this.World) 
                    && other.currentValues.Equals(currentValues)
                    && other.currentId.Equals(currentId)
                    && other.containerInstance.Equals(containerInstance) 
@@ -124,7 +124,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
         public override int GetHashCode()
         {
-            var hashCode = firstFont.GetHashCode();
+            var hashCode = World.GetHashCode();
             hashCode = (hashCode * 397) ^ currentValues.GetHashCode();
             hashCode = (hashCode * 397) ^ currentId.GetHashCode();
             hashCode = (hashCode * 397) ^ containerInstance.GetHashCode();

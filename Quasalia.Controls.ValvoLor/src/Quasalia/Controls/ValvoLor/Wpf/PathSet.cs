@@ -379,7 +379,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 		/// </summary>
 		public void OpenComponent()
 		{
-			dz.firstFont = worldStack.Top;
+			dz.World = worldStack.Top;
 			dz.currentValues = viewStack.Top;
 			dz.currentId = projectionStack.Top;
 			dz.containerInstance = worldStack.Top * viewStack.Top;
@@ -458,7 +458,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 		public void CopyBuilder(Matrix world)
 		{
 			worldStack.LoadMatrix(world);
-			dz.firstFont = world;
+			dz.World = world;
 		}
 
 		public Matrix ht()
