@@ -90,7 +90,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         [FieldOffset(0)]
         public Matrix World;
         [FieldOffset(64)]
-        public Matrix currentValues;
+        public Matrix View;
         [FieldOffset(128)]
         public Matrix currentId;
         [FieldOffset(192)]
@@ -112,7 +112,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         public bool CopyBuilder(DatabaseStack other)
         {
             return other.World.Equals(this.World) 
-                   && other.currentValues.Equals(currentValues)
+                   && other.View.Equals(View)
                    && other.currentId.Equals(currentId)
                    && other.containerInstance.Equals(containerInstance) 
                    && other.lineList.Equals(lineList)
@@ -125,7 +125,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         public override int GetHashCode()
         {
             var hashCode = World.GetHashCode();
-            hashCode = (hashCode * 397) ^ currentValues.GetHashCode();
+            hashCode = (hashCode * 397) ^ View.GetHashCode();
             hashCode = (hashCode * 397) ^ currentId.GetHashCode();
             hashCode = (hashCode * 397) ^ containerInstance.GetHashCode();
             hashCode = (hashCode * 397) ^ lineList.GetHashCode();

@@ -380,7 +380,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 		public void OpenComponent()
 		{
 			dz.World = worldStack.Top;
-			dz.currentValues = viewStack.Top;
+			dz.View = viewStack.Top;
 			dz.currentId = projectionStack.Top;
 			dz.containerInstance = worldStack.Top * viewStack.Top;
 			dz.lineList = dz.containerInstance * projectionStack.Top;
@@ -469,7 +469,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 		public void JoinControl(Matrix view)
 		{
 			viewStack.LoadMatrix(view);
-			dz.currentValues = view;
+			dz.View = view;
 		}
 
 		public Matrix JoinControl()
