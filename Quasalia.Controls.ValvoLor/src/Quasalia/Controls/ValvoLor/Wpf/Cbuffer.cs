@@ -92,7 +92,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         [FieldOffset(64)]
         public Matrix View;
         [FieldOffset(128)]
-        public Matrix currentId;
+        public Matrix Projection;
         [FieldOffset(192)]
         public Matrix containerInstance;
         [FieldOffset(256)]
@@ -113,7 +113,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         {
             return other.World.Equals(this.World) 
                    && other.View.Equals(View)
-                   && other.currentId.Equals(currentId)
+                   && other.Projection.Equals(Projection)
                    && other.containerInstance.Equals(containerInstance) 
                    && other.lineList.Equals(lineList)
                    && other.et.Equals(et) 
@@ -126,7 +126,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         {
             var hashCode = World.GetHashCode();
             hashCode = (hashCode * 397) ^ View.GetHashCode();
-            hashCode = (hashCode * 397) ^ currentId.GetHashCode();
+            hashCode = (hashCode * 397) ^ Projection.GetHashCode();
             hashCode = (hashCode * 397) ^ containerInstance.GetHashCode();
             hashCode = (hashCode * 397) ^ lineList.GetHashCode();
             hashCode = (hashCode * 397) ^ et.GetHashCode();

@@ -381,7 +381,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 		{
 			dz.World = worldStack.Top;
 			dz.View = viewStack.Top;
-			dz.currentId = projectionStack.Top;
+			dz.Projection = projectionStack.Top;
 			dz.containerInstance = worldStack.Top * viewStack.Top;
 			dz.lineList = dz.containerInstance * projectionStack.Top;
 			dz.lineList.Transpose();
@@ -480,7 +480,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 		public void BuildMenuItem(Matrix projection)
 		{
 			projectionStack.LoadMatrix(projection);
-			dz.currentId = projection;
+			dz.Projection = projection;
 		}
 
 		public Matrix hu()
