@@ -94,7 +94,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         [FieldOffset(128)]
         public Matrix Projection;
         [FieldOffset(192)]
-        public Matrix containerInstance;
+        public Matrix WorldView;
         [FieldOffset(256)]
         public Matrix lineList;
         [FieldOffset(320)]
@@ -114,7 +114,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             return other.World.Equals(this.World) 
                    && other.View.Equals(View)
                    && other.Projection.Equals(Projection)
-                   && other.containerInstance.Equals(containerInstance) 
+                   && other.WorldView.Equals(WorldView) 
                    && other.lineList.Equals(lineList)
                    && other.et.Equals(et) 
                    && other.eu.Equals(eu) 
@@ -127,7 +127,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             var hashCode = World.GetHashCode();
             hashCode = (hashCode * 397) ^ View.GetHashCode();
             hashCode = (hashCode * 397) ^ Projection.GetHashCode();
-            hashCode = (hashCode * 397) ^ containerInstance.GetHashCode();
+            hashCode = (hashCode * 397) ^ WorldView.GetHashCode();
             hashCode = (hashCode * 397) ^ lineList.GetHashCode();
             hashCode = (hashCode * 397) ^ et.GetHashCode();
             hashCode = (hashCode * 397) ^ eu.GetHashCode();

@@ -382,10 +382,10 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 			dz.World = worldStack.Top;
 			dz.View = viewStack.Top;
 			dz.Projection = projectionStack.Top;
-			dz.containerInstance = worldStack.Top * viewStack.Top;
-			dz.lineList = dz.containerInstance * projectionStack.Top;
+			dz.WorldView = worldStack.Top * viewStack.Top;
+			dz.lineList = dz.WorldView * projectionStack.Top;
 			dz.lineList.Transpose();
-			dz.containerInstance.Transpose();
+			dz.WorldView.Transpose();
 			dy.CopyBuilder(dz);
 		}
 
