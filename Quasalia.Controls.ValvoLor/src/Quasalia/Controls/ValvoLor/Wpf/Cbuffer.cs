@@ -96,7 +96,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         [FieldOffset(192)]
         public Matrix WorldView;
         [FieldOffset(256)]
-        public Matrix lineList;
+        public Matrix WorldViewProjection;
         [FieldOffset(320)]
         public Vector4 et;
         [FieldOffset(336)]
@@ -115,7 +115,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                    && other.View.Equals(View)
                    && other.Projection.Equals(Projection)
                    && other.WorldView.Equals(WorldView) 
-                   && other.lineList.Equals(lineList)
+                   && other.WorldViewProjection.Equals(WorldViewProjection)
                    && other.et.Equals(et) 
                    && other.eu.Equals(eu) 
                    && other.ev.Equals(ev)
@@ -128,7 +128,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             hashCode = (hashCode * 397) ^ View.GetHashCode();
             hashCode = (hashCode * 397) ^ Projection.GetHashCode();
             hashCode = (hashCode * 397) ^ WorldView.GetHashCode();
-            hashCode = (hashCode * 397) ^ lineList.GetHashCode();
+            hashCode = (hashCode * 397) ^ WorldViewProjection.GetHashCode();
             hashCode = (hashCode * 397) ^ et.GetHashCode();
             hashCode = (hashCode * 397) ^ eu.GetHashCode();
             hashCode = (hashCode * 397) ^ ev.GetHashCode();

@@ -383,8 +383,8 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 			dz.View = viewStack.Top;
 			dz.Projection = projectionStack.Top;
 			dz.WorldView = worldStack.Top * viewStack.Top;
-			dz.lineList = dz.WorldView * projectionStack.Top;
-			dz.lineList.Transpose();
+			dz.WorldViewProjection = dz.WorldView * projectionStack.Top;
+			dz.WorldViewProjection.Transpose();
 			dz.WorldView.Transpose();
 			dy.CopyBuilder(dz);
 		}
