@@ -100,7 +100,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         [FieldOffset(320)]
         public Vector4 et;
         [FieldOffset(336)]
-        public Vector4 eu;
+        public Vector4 Viewport;
         [FieldOffset(352)]
         public Vector4 ev;
         [FieldOffset(368)]
@@ -117,7 +117,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                    && other.WorldView.Equals(WorldView) 
                    && other.WorldViewProjection.Equals(WorldViewProjection)
                    && other.et.Equals(et) 
-                   && other.eu.Equals(eu) 
+                   && other.Viewport.Equals(Viewport) 
                    && other.ev.Equals(ev)
                    && other.ew.Equals(ew);
         }
@@ -130,7 +130,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             hashCode = (hashCode * 397) ^ WorldView.GetHashCode();
             hashCode = (hashCode * 397) ^ WorldViewProjection.GetHashCode();
             hashCode = (hashCode * 397) ^ et.GetHashCode();
-            hashCode = (hashCode * 397) ^ eu.GetHashCode();
+            hashCode = (hashCode * 397) ^ Viewport.GetHashCode();
             hashCode = (hashCode * 397) ^ ev.GetHashCode();
             hashCode = (hashCode * 397) ^ ew.GetHashCode();
             return hashCode;

@@ -210,7 +210,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 		public void ShowOptions(int x, int y, int width, int height)
 		{
 			cx.Rasterizer.SetViewports(new SharpDX.Viewport(x, y, width, height, 0f, 1f));
-			ea.dz.eu = new Vector4(width, height, 0f, 0f);
+			ea.dz.Viewport = new Vector4(width, height, 0f, 0f);
 		}
 
 		public void CopyBuilder(bool depthEnabled)
