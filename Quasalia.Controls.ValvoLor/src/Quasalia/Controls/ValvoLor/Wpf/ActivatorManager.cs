@@ -329,7 +329,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
                 // These per-batch values are copied into shared state, then pushed by
                 // OpenComponent before the constant buffers are bound.
-                PathSet.ea.dz.ev = batch.fh.ev;
+                PathSet.ea.dz.CustomParameters = batch.fh.CustomParameters;
                 PathSet.ea.dz.ew = batch.fh.ew;
 
                 PathSet.ea.OpenComponent();

@@ -102,7 +102,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         [FieldOffset(336)]
         public Vector4 Viewport;
         [FieldOffset(352)]
-        public Vector4 ev;
+        public Vector4 CustomParameters;
         [FieldOffset(368)]
         public Vector4 ew;
 
@@ -118,7 +118,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                    && other.WorldViewProjection.Equals(WorldViewProjection)
                    && other.et.Equals(et) 
                    && other.Viewport.Equals(Viewport) 
-                   && other.ev.Equals(ev)
+                   && other.CustomParameters.Equals(CustomParameters)
                    && other.ew.Equals(ew);
         }
 
@@ -131,7 +131,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             hashCode = (hashCode * 397) ^ WorldViewProjection.GetHashCode();
             hashCode = (hashCode * 397) ^ et.GetHashCode();
             hashCode = (hashCode * 397) ^ Viewport.GetHashCode();
-            hashCode = (hashCode * 397) ^ ev.GetHashCode();
+            hashCode = (hashCode * 397) ^ CustomParameters.GetHashCode();
             hashCode = (hashCode * 397) ^ ew.GetHashCode();
             return hashCode;
         }

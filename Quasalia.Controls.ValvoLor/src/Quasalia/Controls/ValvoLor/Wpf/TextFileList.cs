@@ -88,7 +88,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             if (eh == null) throw new InvalidOperationException();
             var primitiveTopology = PrimitiveTopology.TriangleList;
             var technique = new DatabaseStack {
-                ev = lastNames,
+                CustomParameters = lastNames,
                 ew = logCount
             };
             // The buffer is enlarged before any vertex is written so that the whole mesh fits; the
