@@ -330,7 +330,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 // These per-batch values are copied into shared state, then pushed by
                 // OpenComponent before the constant buffers are bound.
                 PathSet.ea.dz.CustomParameters = batch.fh.CustomParameters;
-                PathSet.ea.dz.ew = batch.fh.ew;
+                PathSet.ea.dz.CustomParameters2 = batch.fh.CustomParameters2;
 
                 PathSet.ea.OpenComponent();
 

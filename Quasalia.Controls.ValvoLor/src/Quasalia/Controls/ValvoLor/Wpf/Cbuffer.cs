@@ -104,7 +104,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         [FieldOffset(352)]
         public Vector4 CustomParameters;
         [FieldOffset(368)]
-        public Vector4 ew;
+        public Vector4 CustomParameters2;
 
         /// <summary>
         /// Compares every field, so any changed matrix or vector counts as different.
@@ -119,7 +119,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                    && other.et.Equals(et) 
                    && other.Viewport.Equals(Viewport) 
                    && other.CustomParameters.Equals(CustomParameters)
-                   && other.ew.Equals(ew);
+                   && other.CustomParameters2.Equals(CustomParameters2);
         }
 
         public override int GetHashCode()
@@ -132,7 +132,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             hashCode = (hashCode * 397) ^ et.GetHashCode();
             hashCode = (hashCode * 397) ^ Viewport.GetHashCode();
             hashCode = (hashCode * 397) ^ CustomParameters.GetHashCode();
-            hashCode = (hashCode * 397) ^ ew.GetHashCode();
+            hashCode = (hashCode * 397) ^ CustomParameters2.GetHashCode();
             return hashCode;
         }
 

@@ -89,7 +89,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             var primitiveTopology = PrimitiveTopology.TriangleList;
             var technique = new DatabaseStack {
                 CustomParameters = lastNames,
-                ew = logCount
+                CustomParameters2 = logCount
             };
             // The buffer is enlarged before any vertex is written so that the whole mesh fits; the
             // count must match the total computed above.
