@@ -278,7 +278,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 }
                 // Constants are uploaded only when they differ from the previous batch. The first
                 // batch always uploads its constants.
-                if (!constantsUploaded || !batch.fb.CopyBuilder(currentConstants))
+                if (!constantsUploaded || !batch.fb.Equals(currentConstants))
                 {
                     this.shaderConstants.CopyBuilder(batch.fb);
                     currentConstants = batch.fb;

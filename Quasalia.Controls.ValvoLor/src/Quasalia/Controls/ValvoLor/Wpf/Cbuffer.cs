@@ -40,7 +40,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         /// Field-by-field equality over all fields except FillColor, which is why equality and the hash
         /// both leave it out.
         /// </summary>
-        public bool CopyBuilder(ToolbarDesigner other)
+        public bool Equals(ToolbarDesigner other)
         {
             return other.Color.Equals(this.Color)
                    && other.HalfOfThickness.Equals(HalfOfThickness)
@@ -76,7 +76,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             {
                 return false;
             }
-            return obj is ToolbarDesigner && CopyBuilder((ToolbarDesigner)obj);
+            return obj is ToolbarDesigner && Equals((ToolbarDesigner)obj);
         }
     }
 
