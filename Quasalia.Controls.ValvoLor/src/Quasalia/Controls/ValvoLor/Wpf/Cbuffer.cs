@@ -109,7 +109,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         /// <summary>
         /// Compares every field, so any changed matrix or vector counts as different.
         /// </summary>
-        public bool CopyBuilder(DatabaseStack other)
+        public bool Equals(DatabaseStack other)
         {
             return other.World.Equals(this.World) 
                    && other.View.Equals(View)
@@ -142,7 +142,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             {
                 return false;
             }
-            return obj is DatabaseStack && CopyBuilder((DatabaseStack)obj);
+            return obj is DatabaseStack && Equals((DatabaseStack)obj);
         }
     }
 }
