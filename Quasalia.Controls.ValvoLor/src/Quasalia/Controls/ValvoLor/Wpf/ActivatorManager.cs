@@ -252,7 +252,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             ToolbarDesigner currentConstants = new ToolbarDesigner();
             bool constantsUploaded = false;
             EffectPass lastPass = null;
-            PathSet.ea.JoinControl(false);
+            PathSet.Instance.JoinControl(false);
             this.ef.InputAssembler.InputLayout = this.eq;
 
 
@@ -296,7 +296,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         }
 
         /// <summary>
-        /// Draws the secondary batches with the shared constants on PathSet.ea. The
+        /// Draws the secondary batches with the shared constants on PathSet.Instance. The
         /// JoinControl(true)/JoinControl(false) pair brackets this block, and the method always
         /// ends by restoring false.
         /// </summary>
@@ -304,7 +304,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         {
             EffectPass lastPass = null;
 
-            PathSet.ea.JoinControl(true);
+            PathSet.Instance.JoinControl(true);
             this.ef.InputAssembler.InputLayout = this.eq;
             this.ef.InputAssembler.SetVertexBuffers(0, new VertexBufferBinding(this.eg, JoinControl(), 0));
 
@@ -329,14 +329,14 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
                 // These per-batch values are copied into shared state, then pushed by
                 // OpenComponent before the constant buffers are bound.
-                PathSet.ea.dz.CustomParameters = batch.fh.CustomParameters;
-                PathSet.ea.dz.CustomParameters2 = batch.fh.CustomParameters2;
+                PathSet.Instance.dz.CustomParameters = batch.fh.CustomParameters;
+                PathSet.Instance.dz.CustomParameters2 = batch.fh.CustomParameters2;
 
-                PathSet.ea.OpenComponent();
+                PathSet.Instance.OpenComponent();
 
-                this.ef.GeometryShader.SetConstantBuffer(0, PathSet.ea.dy.CopyBuilder);
-                this.ef.PixelShader.SetConstantBuffer(0, PathSet.ea.dy.CopyBuilder);
-                this.ef.VertexShader.SetConstantBuffer(0, PathSet.ea.dy.CopyBuilder);
+                this.ef.GeometryShader.SetConstantBuffer(0, PathSet.Instance.dy.CopyBuilder);
+                this.ef.PixelShader.SetConstantBuffer(0, PathSet.Instance.dy.CopyBuilder);
+                this.ef.VertexShader.SetConstantBuffer(0, PathSet.Instance.dy.CopyBuilder);
 
                 this.ef.Draw(batch.currentValues, batch.firstFont);
                 this.textureVariable.SetResource(null);
@@ -344,7 +344,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
             this.el.Clear();
 
-            PathSet.ea.JoinControl(false);
+            PathSet.Instance.JoinControl(false);
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 {
 	/// <summary>
 	/// Render context that sends each 2D and 3D draw call to one of the drawers owned by the shared
-	/// PathSet.ea. It holds no device of its own, only the render target it binds when constructed.
+	/// PathSet.Instance. It holds no device of its own, only the render target it binds when constructed.
 	/// </summary>
 	internal class AssemblyInvoker : RenderContextBase, IRenderContext3D, IRenderContext2D, IDisposable
 	{
@@ -50,7 +50,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 		private bool cachingEnabled;
 
 		/// <summary>
-		/// PathSet.ea must already exist. This binds the target's color and depth views, clears
+		/// PathSet.Instance must already exist. This binds the target's color and depth views, clears
 		/// them, and sets the viewport to the full target size.
 		/// </summary>
 		public AssemblyInvoker(RegistryType renderTarget, long contextId)
@@ -62,19 +62,19 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 			viewportSize = new Size(width, height);
 			// The color view is bound first because the depth overload rebinds together with the
 			// stored renderTargetView.
-			PathSet.ea.CopyBuilder(this.renderTarget.ColorTargetView);
-			PathSet.ea.CopyBuilder(this.renderTarget.DepthStencilView);
+			PathSet.Instance.CopyBuilder(this.renderTarget.ColorTargetView);
+			PathSet.Instance.CopyBuilder(this.renderTarget.DepthStencilView);
 			// Clears color and depth together, so it must come after both views are bound.
-			PathSet.ea.CopyBuilder(this.renderTarget.ClearColor);
+			PathSet.Instance.CopyBuilder(this.renderTarget.ClearColor);
 			// Also stores the size as shader data. For example, 800x600 gives (800, 600, 0, 0).
-			PathSet.ea.ShowOptions(0, 0, width, height);
-			lineDrawer = PathSet.ea.dg;
-			fillDrawer = PathSet.ea.di;
-			spriteDrawer = PathSet.ea.dh;
-			ellipseDrawer = PathSet.ea.dj;
-			pixelDrawer = PathSet.ea.dk;
-			drawer3D = PathSet.ea.dl;
-			// Every context gets the same drawer instances from PathSet.ea. Each drawer's owner is
+			PathSet.Instance.ShowOptions(0, 0, width, height);
+			lineDrawer = PathSet.Instance.dg;
+			fillDrawer = PathSet.Instance.di;
+			spriteDrawer = PathSet.Instance.dh;
+			ellipseDrawer = PathSet.Instance.dj;
+			pixelDrawer = PathSet.Instance.dk;
+			drawer3D = PathSet.Instance.dl;
+			// Every context gets the same drawer instances from PathSet.Instance. Each drawer's owner is
 			// set to this context, and a new batch is started.
 			drawers.Clear();
 			drawers.Add(spriteDrawer);
@@ -168,7 +168,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 		/// </summary>
 		public override void Clear()
 		{
-			PathSet.ea.CopyBuilder(new Color4(0f, 0f, 0f, 0f));
+			PathSet.Instance.CopyBuilder(new Color4(0f, 0f, 0f, 0f));
 		}
 
 		public override IBrush2D CreateBrush(Color color, double opacity = 1.0, bool? alphaBlend = null)
@@ -327,15 +327,15 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 		/// </summary>
 		public void SetCamera(ICamera camera)
 		{
-			PathSet.ea.CopyBuilder(false);
-			PathSet.ea.AllocateToolbox();
+			PathSet.Instance.CopyBuilder(false);
+			PathSet.Instance.AllocateToolbox();
 			currentCamera = camera;
-			PathSet.ea.CopyBuilder(TextFileSettings.currentValues);
-			PathSet.ea.JoinControl(currentCamera.ViewMatrix);
-			PathSet.ea.BuildMenuItem(currentCamera.ProjectionMatrix);
-			PathSet.ea.CopyBuilder(TextFileSettings.firstFont);
-			PathSet.ea.AttachXmlFile();
-			PathSet.ea.CopyBuilder(true);
+			PathSet.Instance.CopyBuilder(TextFileSettings.currentValues);
+			PathSet.Instance.JoinControl(currentCamera.ViewMatrix);
+			PathSet.Instance.BuildMenuItem(currentCamera.ProjectionMatrix);
+			PathSet.Instance.CopyBuilder(TextFileSettings.firstFont);
+			PathSet.Instance.AttachXmlFile();
+			PathSet.Instance.CopyBuilder(true);
 		}
 
 		/// <summary>

@@ -61,7 +61,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 description.PitchAndFamily = FontPitchAndFamily.Default;
 
                 // Both the font and the sprite are created on the same device.
-                Device device = PathSet.ea.cx;
+                Device device = PathSet.Instance.cx;
 
                 font = new Font(device, description);
                 sprite = new Sprite(device, 0);

@@ -12,7 +12,7 @@ using Device = SharpDX.Direct3D10.Device;
 namespace Quasalia.Controls.ValvoLor.Wpf
 {
 	/// <summary>
-	/// Process-wide holder, reached through the static ea, of the hidden Direct3D 10 device, its
+	/// Process-wide holder, reached through the static Instance, of the hidden Direct3D 10 device, its
 	/// swap chain, effects, drawers, render states and the world, view and projection matrix
 	/// stacks.
 	/// </summary>
@@ -110,7 +110,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
 		private static int referenceCount;
 
-		public static PathSet ea;
+		public static PathSet Instance;
 
 		public SharpDX.Direct3D9.DeviceEx eb;
 
@@ -148,7 +148,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 		}
 
 		/// <summary>
-		/// Creates ea only while referenceCount is zero. Later calls return without incrementing,
+		/// Creates Instance only while referenceCount is zero. Later calls return without incrementing,
 		/// so the count never exceeds one here.
 		/// </summary>
 		public static void JoinControl(int colorEnabledValue, int nextNodeValue)
@@ -157,12 +157,12 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 			{
 				return;
 			}
-			ea = new PathSet(colorEnabledValue, nextNodeValue);
+			Instance = new PathSet(colorEnabledValue, nextNodeValue);
 			referenceCount++;
 		}
 
 		/// <summary>
-		/// Decrements the count, and disposes and clears ea once the count reaches zero.
+		/// Decrements the count, and disposes and clears Instance once the count reaches zero.
 		/// Calls at zero do nothing.
 		/// </summary>
 		public static void BuildMenuItem()
@@ -174,8 +174,8 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 			referenceCount--;
 			if (referenceCount == 0)
 			{
-				Disposer.RemoveAndDispose(ea);
-				ea = null;
+				Disposer.RemoveAndDispose(Instance);
+				Instance = null;
 			}
 		}
 
@@ -205,12 +205,12 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 		}
 
 		/// <summary>
-		/// Writes the size through the static ea, not through this instance.
+		/// Writes the size through the static Instance, not through this instance.
 		/// </summary>
 		public void ShowOptions(int x, int y, int width, int height)
 		{
 			cx.Rasterizer.SetViewports(new SharpDX.Viewport(x, y, width, height, 0f, 1f));
-			ea.dz.Viewport = new Vector4(width, height, 0f, 0f);
+			Instance.dz.Viewport = new Vector4(width, height, 0f, 0f);
 		}
 
 		public void CopyBuilder(bool depthEnabled)
