@@ -329,8 +329,8 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
                 // These per-batch values are copied into shared state, then pushed by
                 // OpenComponent before the constant buffers are bound.
-                PathSet.Instance.dz.CustomParameters = batch.fh.CustomParameters;
-                PathSet.Instance.dz.CustomParameters2 = batch.fh.CustomParameters2;
+                PathSet.Instance._globalConstants.CustomParameters = batch.fh.CustomParameters;
+                PathSet.Instance._globalConstants.CustomParameters2 = batch.fh.CustomParameters2;
 
                 PathSet.Instance.OpenComponent();
 

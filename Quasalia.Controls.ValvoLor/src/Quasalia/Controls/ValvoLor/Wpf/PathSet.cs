@@ -106,7 +106,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
 		public Process<DatabaseStack> dy;
 
-		public DatabaseStack dz = default(DatabaseStack);
+		public DatabaseStack _globalConstants = default(DatabaseStack);
 
 		private static int referenceCount;
 
@@ -210,7 +210,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 		public void ShowOptions(int x, int y, int width, int height)
 		{
 			cx.Rasterizer.SetViewports(new SharpDX.Viewport(x, y, width, height, 0f, 1f));
-			Instance.dz.Viewport = new Vector4(width, height, 0f, 0f);
+			Instance._globalConstants.Viewport = new Vector4(width, height, 0f, 0f);
 		}
 
 		public void CopyBuilder(bool depthEnabled)
@@ -375,18 +375,18 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 		/// <summary>
 		/// Recomputes the derived matrices: containerInstance = world*view and lineList =
 		/// world*view*projection. Both are transposed before the upload. Run this after any stack
-		/// change; the three Load setters below update dz but do not upload.
+		/// change; the three Load setters below update _globalConstants but do not upload.
 		/// </summary>
 		public void OpenComponent()
 		{
-			dz.World = worldStack.Top;
-			dz.View = viewStack.Top;
-			dz.Projection = projectionStack.Top;
-			dz.WorldView = worldStack.Top * viewStack.Top;
-			dz.WorldViewProjection = dz.WorldView * projectionStack.Top;
-			dz.WorldViewProjection.Transpose();
-			dz.WorldView.Transpose();
-			dy.CopyBuilder(dz);
+			_globalConstants.World = worldStack.Top;
+			_globalConstants.View = viewStack.Top;
+			_globalConstants.Projection = projectionStack.Top;
+			_globalConstants.WorldView = worldStack.Top * viewStack.Top;
+			_globalConstants.WorldViewProjection = _globalConstants.WorldView * projectionStack.Top;
+			_globalConstants.WorldViewProjection.Transpose();
+			_globalConstants.WorldView.Transpose();
+			dy.CopyBuilder(_globalConstants);
 		}
 
 		/// <summary>
@@ -452,13 +452,13 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 		}
 
 		/// <summary>
-		/// Replaces the top of the world stack and updates dz without uploading. It takes effect at
+		/// Replaces the top of the world stack and updates _globalConstants without uploading. It takes effect at
 		/// the next OpenComponent.
 		/// </summary>
 		public void CopyBuilder(Matrix world)
 		{
 			worldStack.LoadMatrix(world);
-			dz.World = world;
+			_globalConstants.World = world;
 		}
 
 		public Matrix ht()
@@ -469,7 +469,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 		public void JoinControl(Matrix view)
 		{
 			viewStack.LoadMatrix(view);
-			dz.View = view;
+			_globalConstants.View = view;
 		}
 
 		public Matrix JoinControl()
@@ -480,7 +480,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 		public void BuildMenuItem(Matrix projection)
 		{
 			projectionStack.LoadMatrix(projection);
-			dz.Projection = projection;
+			_globalConstants.Projection = projection;
 		}
 
 		public Matrix hu()
