@@ -334,9 +334,9 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
                 PathSet.Instance.OpenComponent();
 
-                this.ef.GeometryShader.SetConstantBuffer(0, PathSet.Instance.dy.CopyBuilder);
-                this.ef.PixelShader.SetConstantBuffer(0, PathSet.Instance.dy.CopyBuilder);
-                this.ef.VertexShader.SetConstantBuffer(0, PathSet.Instance.dy.CopyBuilder);
+                this.ef.GeometryShader.SetConstantBuffer(0, PathSet.Instance._globalConstantsBuffer.CopyBuilder);
+                this.ef.PixelShader.SetConstantBuffer(0, PathSet.Instance._globalConstantsBuffer.CopyBuilder);
+                this.ef.VertexShader.SetConstantBuffer(0, PathSet.Instance._globalConstantsBuffer.CopyBuilder);
 
                 this.ef.Draw(batch.currentValues, batch.firstFont);
                 this.textureVariable.SetResource(null);

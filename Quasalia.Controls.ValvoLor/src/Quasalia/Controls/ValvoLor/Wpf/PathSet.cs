@@ -104,7 +104,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
 		private MatrixStack currentStack;
 
-		public Process<DatabaseStack> dy;
+		public Process<DatabaseStack> _globalConstantsBuffer;
 
 		public DatabaseStack _globalConstants = default(DatabaseStack);
 
@@ -309,7 +309,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 			depthStencilDescription.DepthComparison = Comparison.LessEqual;
 			depthStencilDescription.IsStencilEnabled = false;
 			depthEnabledState = new DepthStencilState(cx, depthStencilDescription);
-			dy = new Process<DatabaseStack>(cx);
+			_globalConstantsBuffer = new Process<DatabaseStack>(cx);
 			// Uploads the initial matrices before any draw.
 			OpenComponent();
 		}
@@ -358,7 +358,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 			Disposer.RemoveAndDispose(da);
 			Disposer.RemoveAndDispose(de);
 			Disposer.RemoveAndDispose(dd);
-			Disposer.RemoveAndDispose(dy);
+			Disposer.RemoveAndDispose(_globalConstantsBuffer);
 			Disposer.RemoveAndDispose(cy);
 			Disposer.RemoveAndDispose(cx);
 			if (eb != null && !eb.IsDisposed)
@@ -386,7 +386,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 			_globalConstants.WorldViewProjection = _globalConstants.WorldView * projectionStack.Top;
 			_globalConstants.WorldViewProjection.Transpose();
 			_globalConstants.WorldView.Transpose();
-			dy.CopyBuilder(_globalConstants);
+			_globalConstantsBuffer.CopyBuilder(_globalConstants);
 		}
 
 		/// <summary>
