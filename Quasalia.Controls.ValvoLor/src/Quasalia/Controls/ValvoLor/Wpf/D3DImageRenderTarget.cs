@@ -228,7 +228,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 if (sharedTexture != null)
                     sharedTexture.Dispose();
                 IntPtr sharedHandle = res.SharedHandle;
-                sharedTexture = new D3D9.Texture(PathSet.Instance.eb, colorTexture.Description.Width, colorTexture.Description.Height, 1, D3D9.Usage.RenderTarget, D3D9.Format.A8R8G8B8, D3D9.Pool.Default, ref sharedHandle);
+                sharedTexture = new D3D9.Texture(PathSet.Instance._dx9Device, colorTexture.Description.Width, colorTexture.Description.Height, 1, D3D9.Usage.RenderTarget, D3D9.Format.A8R8G8B8, D3D9.Pool.Default, ref sharedHandle);
             }
         }
 

@@ -112,7 +112,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
 		public static PathSet Instance;
 
-		public SharpDX.Direct3D9.DeviceEx eb;
+		public SharpDX.Direct3D9.DeviceEx _dx9Device;
 
 		private SharpDX.Direct3D9.Direct3DEx direct3D;
 
@@ -234,7 +234,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 			presentParameters.DeviceWindowHandle = GetDesktopWindow();
 			presentParameters.PresentationInterval = SharpDX.Direct3D9.PresentInterval.Default;
 			SharpDX.Direct3D9.PresentParameters presentParameters2 = presentParameters;
-			eb = new SharpDX.Direct3D9.DeviceEx(direct3D, 0, SharpDX.Direct3D9.DeviceType.Hardware, IntPtr.Zero, SharpDX.Direct3D9.CreateFlags.HardwareVertexProcessing | SharpDX.Direct3D9.CreateFlags.Multithreaded | SharpDX.Direct3D9.CreateFlags.FpuPreserve, presentParameters2);
+			_dx9Device = new SharpDX.Direct3D9.DeviceEx(direct3D, 0, SharpDX.Direct3D9.DeviceType.Hardware, IntPtr.Zero, SharpDX.Direct3D9.CreateFlags.HardwareVertexProcessing | SharpDX.Direct3D9.CreateFlags.Multithreaded | SharpDX.Direct3D9.CreateFlags.FpuPreserve, presentParameters2);
 		}
 
 		/// <summary>
@@ -361,9 +361,9 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 			Disposer.RemoveAndDispose(_globalConstantsBuffer);
 			Disposer.RemoveAndDispose(cy);
 			Disposer.RemoveAndDispose(cx);
-			if (eb != null && !eb.IsDisposed)
+			if (_dx9Device != null && !_dx9Device.IsDisposed)
 			{
-				eb.Dispose();
+				_dx9Device.Dispose();
 			}
 			if (direct3D != null && !direct3D.IsDisposed)
 			{
