@@ -116,7 +116,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
 		private SharpDX.Direct3D9.Direct3DEx direct3D;
 
-		public SharpDX.Direct3D9.Texture ed;
+		public SharpDX.Direct3D9.Texture _dx9Texture;
 
 		[DllImport("user32.dll", EntryPoint = "GetDesktopWindow")]
 		private static extern IntPtr GetDesktopWindow();
