@@ -4,53 +4,53 @@ using SharpDX;
 namespace Quasalia.Controls.ValvoLor.Wpf
 {
     /// <summary>
-    /// Per-draw shader constants: colour, the viewport size in currentId/containerInstance, and a
-    /// rectangle or sprite size in lastNames/logCount/lineList/parentQuery; the layout has to match
+    /// Per-draw shader constants: colour, the viewport size in ViewportWidth/ViewportHeight, and a
+    /// rectangle or sprite size in PrimitiveLeft/PrimitiveTop/SpriteOrPrimitiveWidth/SpriteOrPrimitiveHeight; the layout has to match
     /// the shader's constant buffer.
     /// </summary>
     [StructLayout(LayoutKind.Explicit, Size = 48)]
     internal struct ToolbarDesigner
     {
         [FieldOffset(0)]
-        public Vector4 firstFont;
+        public Vector4 Color;
         [FieldOffset(16)]
-        public float er;
+        public float HalfOfThickness;
         [FieldOffset(20)]
-        public float currentValues;
+        public float SmoothBorderThickness;
         [FieldOffset(24)]
-        public float currentId;
+        public float ViewportWidth;
         [FieldOffset(28)]
-        public float containerInstance;
+        public float ViewportHeight;
         [FieldOffset(32)]
-        public float lineList;
+        public float SpriteOrPrimitiveWidth;
         [FieldOffset(36)]
-        public float parentQuery;
+        public float SpriteOrPrimitiveHeight;
         [FieldOffset(40)]
-        public float lastNames;
+        public float PrimitiveLeft;
         [FieldOffset(44)]
-        public float logCount;
+        public float PrimitiveTop;
         /// <summary>
         /// This field begins at offset 48 while the declared size is 48, so it lies past the stated
         /// end.
         /// </summary>
         [FieldOffset(48)]
-        public Vector4 es;
+        public Vector4 FillColor;
 
         /// <summary>
-        /// Field-by-field equality over all fields except es, which is why equality and the hash
+        /// Field-by-field equality over all fields except FillColor, which is why equality and the hash
         /// both leave it out.
         /// </summary>
-        public bool CopyBuilder(ToolbarDesigner other)
+        public bool Equals(ToolbarDesigner other)
         {
-            return other.firstFont.Equals(this.firstFont)
-                   && other.er.Equals(er)
-                   && other.currentValues.Equals(currentValues)
-                   && other.currentId.Equals(currentId)
-                   && other.containerInstance.Equals(containerInstance)
-                   && other.lineList.Equals(lineList)
-                   && other.parentQuery.Equals(parentQuery)
-                   && other.lastNames.Equals(lastNames)
-                   && other.logCount.Equals(logCount);
+            return other.Color.Equals(this.Color)
+                   && other.HalfOfThickness.Equals(HalfOfThickness)
+                   && other.SmoothBorderThickness.Equals(SmoothBorderThickness)
+                   && other.ViewportWidth.Equals(ViewportWidth)
+                   && other.ViewportHeight.Equals(ViewportHeight)
+                   && other.SpriteOrPrimitiveWidth.Equals(SpriteOrPrimitiveWidth)
+                   && other.SpriteOrPrimitiveHeight.Equals(SpriteOrPrimitiveHeight)
+                   && other.PrimitiveLeft.Equals(PrimitiveLeft)
+                   && other.PrimitiveTop.Equals(PrimitiveTop);
         }
 
         /// <summary>
@@ -58,15 +58,15 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         /// </summary>
         public override int GetHashCode()
         {
-            var hashCode = firstFont.GetHashCode();
-            hashCode = (hashCode * 397) ^ er.GetHashCode();
-            hashCode = (hashCode * 397) ^ currentValues.GetHashCode();
-            hashCode = (hashCode * 397) ^ currentId.GetHashCode();
-            hashCode = (hashCode * 397) ^ containerInstance.GetHashCode();
-            hashCode = (hashCode * 397) ^ lineList.GetHashCode();
-            hashCode = (hashCode * 397) ^ parentQuery.GetHashCode();
-            hashCode = (hashCode * 397) ^ lastNames.GetHashCode();
-            hashCode = (hashCode * 397) ^ logCount.GetHashCode();
+            var hashCode = Color.GetHashCode();
+            hashCode = (hashCode * 397) ^ HalfOfThickness.GetHashCode();
+            hashCode = (hashCode * 397) ^ SmoothBorderThickness.GetHashCode();
+            hashCode = (hashCode * 397) ^ ViewportWidth.GetHashCode();
+            hashCode = (hashCode * 397) ^ ViewportHeight.GetHashCode();
+            hashCode = (hashCode * 397) ^ SpriteOrPrimitiveWidth.GetHashCode();
+            hashCode = (hashCode * 397) ^ SpriteOrPrimitiveHeight.GetHashCode();
+            hashCode = (hashCode * 397) ^ PrimitiveLeft.GetHashCode();
+            hashCode = (hashCode * 397) ^ PrimitiveTop.GetHashCode();
             return hashCode;
         }
 
@@ -76,7 +76,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             {
                 return false;
             }
-            return obj is ToolbarDesigner && CopyBuilder((ToolbarDesigner)obj);
+            return obj is ToolbarDesigner && Equals((ToolbarDesigner)obj);
         }
     }
 
@@ -88,51 +88,51 @@ namespace Quasalia.Controls.ValvoLor.Wpf
     internal struct DatabaseStack
     {
         [FieldOffset(0)]
-        public Matrix firstFont;
+        public Matrix World;
         [FieldOffset(64)]
-        public Matrix currentValues;
+        public Matrix View;
         [FieldOffset(128)]
-        public Matrix currentId;
+        public Matrix Projection;
         [FieldOffset(192)]
-        public Matrix containerInstance;
+        public Matrix WorldView;
         [FieldOffset(256)]
-        public Matrix lineList;
+        public Matrix WorldViewProjection;
         [FieldOffset(320)]
         public Vector4 et;
         [FieldOffset(336)]
-        public Vector4 eu;
+        public Vector4 Viewport;
         [FieldOffset(352)]
-        public Vector4 ev;
+        public Vector4 CustomParameters;
         [FieldOffset(368)]
-        public Vector4 ew;
+        public Vector4 CustomParameters2;
 
         /// <summary>
         /// Compares every field, so any changed matrix or vector counts as different.
         /// </summary>
-        public bool CopyBuilder(DatabaseStack other)
+        public bool Equals(DatabaseStack other)
         {
-            return other.firstFont.Equals(this.firstFont) 
-                   && other.currentValues.Equals(currentValues)
-                   && other.currentId.Equals(currentId)
-                   && other.containerInstance.Equals(containerInstance) 
-                   && other.lineList.Equals(lineList)
+            return other.World.Equals(this.World) 
+                   && other.View.Equals(View)
+                   && other.Projection.Equals(Projection)
+                   && other.WorldView.Equals(WorldView) 
+                   && other.WorldViewProjection.Equals(WorldViewProjection)
                    && other.et.Equals(et) 
-                   && other.eu.Equals(eu) 
-                   && other.ev.Equals(ev)
-                   && other.ew.Equals(ew);
+                   && other.Viewport.Equals(Viewport) 
+                   && other.CustomParameters.Equals(CustomParameters)
+                   && other.CustomParameters2.Equals(CustomParameters2);
         }
 
         public override int GetHashCode()
         {
-            var hashCode = firstFont.GetHashCode();
-            hashCode = (hashCode * 397) ^ currentValues.GetHashCode();
-            hashCode = (hashCode * 397) ^ currentId.GetHashCode();
-            hashCode = (hashCode * 397) ^ containerInstance.GetHashCode();
-            hashCode = (hashCode * 397) ^ lineList.GetHashCode();
+            var hashCode = World.GetHashCode();
+            hashCode = (hashCode * 397) ^ View.GetHashCode();
+            hashCode = (hashCode * 397) ^ Projection.GetHashCode();
+            hashCode = (hashCode * 397) ^ WorldView.GetHashCode();
+            hashCode = (hashCode * 397) ^ WorldViewProjection.GetHashCode();
             hashCode = (hashCode * 397) ^ et.GetHashCode();
-            hashCode = (hashCode * 397) ^ eu.GetHashCode();
-            hashCode = (hashCode * 397) ^ ev.GetHashCode();
-            hashCode = (hashCode * 397) ^ ew.GetHashCode();
+            hashCode = (hashCode * 397) ^ Viewport.GetHashCode();
+            hashCode = (hashCode * 397) ^ CustomParameters.GetHashCode();
+            hashCode = (hashCode * 397) ^ CustomParameters2.GetHashCode();
             return hashCode;
         }
 
@@ -142,7 +142,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             {
                 return false;
             }
-            return obj is DatabaseStack && CopyBuilder((DatabaseStack)obj);
+            return obj is DatabaseStack && Equals((DatabaseStack)obj);
         }
     }
 }

@@ -12,7 +12,7 @@ using Device = SharpDX.Direct3D10.Device;
 namespace Quasalia.Controls.ValvoLor.Wpf
 {
 	/// <summary>
-	/// Process-wide holder, reached through the static ea, of the hidden Direct3D 10 device, its
+	/// Process-wide holder, reached through the static Instance, of the hidden Direct3D 10 device, its
 	/// swap chain, effects, drawers, render states and the world, view and projection matrix
 	/// stacks.
 	/// </summary>
@@ -104,19 +104,19 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
 		private MatrixStack currentStack;
 
-		public Process<DatabaseStack> dy;
+		public Process<DatabaseStack> _globalConstantsBuffer;
 
-		public DatabaseStack dz = default(DatabaseStack);
+		public DatabaseStack _globalConstants = default(DatabaseStack);
 
 		private static int referenceCount;
 
-		public static PathSet ea;
+		public static PathSet Instance;
 
-		public SharpDX.Direct3D9.DeviceEx eb;
+		public SharpDX.Direct3D9.DeviceEx _dx9Device;
 
 		private SharpDX.Direct3D9.Direct3DEx direct3D;
 
-		public SharpDX.Direct3D9.Texture ed;
+		public SharpDX.Direct3D9.Texture _dx9Texture;
 
 		[DllImport("user32.dll", EntryPoint = "GetDesktopWindow")]
 		private static extern IntPtr GetDesktopWindow();
@@ -148,7 +148,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 		}
 
 		/// <summary>
-		/// Creates ea only while referenceCount is zero. Later calls return without incrementing,
+		/// Creates Instance only while referenceCount is zero. Later calls return without incrementing,
 		/// so the count never exceeds one here.
 		/// </summary>
 		public static void JoinControl(int colorEnabledValue, int nextNodeValue)
@@ -157,12 +157,12 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 			{
 				return;
 			}
-			ea = new PathSet(colorEnabledValue, nextNodeValue);
+			Instance = new PathSet(colorEnabledValue, nextNodeValue);
 			referenceCount++;
 		}
 
 		/// <summary>
-		/// Decrements the count, and disposes and clears ea once the count reaches zero.
+		/// Decrements the count, and disposes and clears Instance once the count reaches zero.
 		/// Calls at zero do nothing.
 		/// </summary>
 		public static void BuildMenuItem()
@@ -174,8 +174,8 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 			referenceCount--;
 			if (referenceCount == 0)
 			{
-				Disposer.RemoveAndDispose(ea);
-				ea = null;
+				Disposer.RemoveAndDispose(Instance);
+				Instance = null;
 			}
 		}
 
@@ -205,12 +205,12 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 		}
 
 		/// <summary>
-		/// Writes the size through the static ea, not through this instance.
+		/// Writes the size through the static Instance, not through this instance.
 		/// </summary>
 		public void ShowOptions(int x, int y, int width, int height)
 		{
 			cx.Rasterizer.SetViewports(new SharpDX.Viewport(x, y, width, height, 0f, 1f));
-			ea.dz.eu = new Vector4(width, height, 0f, 0f);
+			Instance._globalConstants.Viewport = new Vector4(width, height, 0f, 0f);
 		}
 
 		public void CopyBuilder(bool depthEnabled)
@@ -234,7 +234,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 			presentParameters.DeviceWindowHandle = GetDesktopWindow();
 			presentParameters.PresentationInterval = SharpDX.Direct3D9.PresentInterval.Default;
 			SharpDX.Direct3D9.PresentParameters presentParameters2 = presentParameters;
-			eb = new SharpDX.Direct3D9.DeviceEx(direct3D, 0, SharpDX.Direct3D9.DeviceType.Hardware, IntPtr.Zero, SharpDX.Direct3D9.CreateFlags.HardwareVertexProcessing | SharpDX.Direct3D9.CreateFlags.Multithreaded | SharpDX.Direct3D9.CreateFlags.FpuPreserve, presentParameters2);
+			_dx9Device = new SharpDX.Direct3D9.DeviceEx(direct3D, 0, SharpDX.Direct3D9.DeviceType.Hardware, IntPtr.Zero, SharpDX.Direct3D9.CreateFlags.HardwareVertexProcessing | SharpDX.Direct3D9.CreateFlags.Multithreaded | SharpDX.Direct3D9.CreateFlags.FpuPreserve, presentParameters2);
 		}
 
 		/// <summary>
@@ -309,7 +309,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 			depthStencilDescription.DepthComparison = Comparison.LessEqual;
 			depthStencilDescription.IsStencilEnabled = false;
 			depthEnabledState = new DepthStencilState(cx, depthStencilDescription);
-			dy = new Process<DatabaseStack>(cx);
+			_globalConstantsBuffer = new Process<DatabaseStack>(cx);
 			// Uploads the initial matrices before any draw.
 			OpenComponent();
 		}
@@ -358,12 +358,12 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 			Disposer.RemoveAndDispose(da);
 			Disposer.RemoveAndDispose(de);
 			Disposer.RemoveAndDispose(dd);
-			Disposer.RemoveAndDispose(dy);
+			Disposer.RemoveAndDispose(_globalConstantsBuffer);
 			Disposer.RemoveAndDispose(cy);
 			Disposer.RemoveAndDispose(cx);
-			if (eb != null && !eb.IsDisposed)
+			if (_dx9Device != null && !_dx9Device.IsDisposed)
 			{
-				eb.Dispose();
+				_dx9Device.Dispose();
 			}
 			if (direct3D != null && !direct3D.IsDisposed)
 			{
@@ -375,18 +375,18 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 		/// <summary>
 		/// Recomputes the derived matrices: containerInstance = world*view and lineList =
 		/// world*view*projection. Both are transposed before the upload. Run this after any stack
-		/// change; the three Load setters below update dz but do not upload.
+		/// change; the three Load setters below update _globalConstants but do not upload.
 		/// </summary>
 		public void OpenComponent()
 		{
-			dz.firstFont = worldStack.Top;
-			dz.currentValues = viewStack.Top;
-			dz.currentId = projectionStack.Top;
-			dz.containerInstance = worldStack.Top * viewStack.Top;
-			dz.lineList = dz.containerInstance * projectionStack.Top;
-			dz.lineList.Transpose();
-			dz.containerInstance.Transpose();
-			dy.CopyBuilder(dz);
+			_globalConstants.World = worldStack.Top;
+			_globalConstants.View = viewStack.Top;
+			_globalConstants.Projection = projectionStack.Top;
+			_globalConstants.WorldView = worldStack.Top * viewStack.Top;
+			_globalConstants.WorldViewProjection = _globalConstants.WorldView * projectionStack.Top;
+			_globalConstants.WorldViewProjection.Transpose();
+			_globalConstants.WorldView.Transpose();
+			_globalConstantsBuffer.CopyBuilder(_globalConstants);
 		}
 
 		/// <summary>
@@ -452,13 +452,13 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 		}
 
 		/// <summary>
-		/// Replaces the top of the world stack and updates dz without uploading. It takes effect at
+		/// Replaces the top of the world stack and updates _globalConstants without uploading. It takes effect at
 		/// the next OpenComponent.
 		/// </summary>
 		public void CopyBuilder(Matrix world)
 		{
 			worldStack.LoadMatrix(world);
-			dz.firstFont = world;
+			_globalConstants.World = world;
 		}
 
 		public Matrix ht()
@@ -469,7 +469,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 		public void JoinControl(Matrix view)
 		{
 			viewStack.LoadMatrix(view);
-			dz.currentValues = view;
+			_globalConstants.View = view;
 		}
 
 		public Matrix JoinControl()
@@ -480,7 +480,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 		public void BuildMenuItem(Matrix projection)
 		{
 			projectionStack.LoadMatrix(projection);
-			dz.currentId = projection;
+			_globalConstants.Projection = projection;
 		}
 
 		public Matrix hu()

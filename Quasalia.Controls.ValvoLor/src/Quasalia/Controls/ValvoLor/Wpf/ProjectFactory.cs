@@ -68,10 +68,10 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             }
             // Viewport size and the point step are passed to the shader along with the point list.
             var technique = new ToolbarDesigner {
-                containerInstance = (float)((ActivatorManager)this).BuildMenuItem.Height,
-                currentId = (float)((ActivatorManager)this).BuildMenuItem.Width,
-                lineList = 1f,
-                parentQuery = num
+                ViewportHeight = (float)((ActivatorManager)this).BuildMenuItem.Height,
+                ViewportWidth = (float)((ActivatorManager)this).BuildMenuItem.Width,
+                SpriteOrPrimitiveWidth = 1f,
+                SpriteOrPrimitiveHeight = num
             };
 
             ek.Add(new RegistryOptions {

@@ -57,8 +57,8 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 // positions into clip space.
                 var toolbar = new ToolbarDesigner
                 {
-                    containerInstance = (float)BuildMenuItem.Height,
-                    currentId = (float)BuildMenuItem.Width
+                    ViewportHeight = (float)BuildMenuItem.Height,
+                    ViewportWidth = (float)BuildMenuItem.Width
                 };
 
                 if (clientDesigner != null)
@@ -66,18 +66,18 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                     var c = clientDesigner.Color;
                     // Colour channels are scaled to 0..1, and alpha is capped by the brush's
                     // CopyBuilder value, so that value can only lower the colour's own opacity.
-                    toolbar.firstFont = new Vector4((float)c.R / 255.0f, (float)c.G / 255.0f, (float)c.B / 255.0f, Math.Min((float)c.A / 255.0f, (float)clientDesigner.CopyBuilder));
+                    toolbar.Color = new Vector4((float)c.R / 255.0f, (float)c.G / 255.0f, (float)c.B / 255.0f, Math.Min((float)c.A / 255.0f, (float)clientDesigner.CopyBuilder));
                 }
 
                 // Per-primitive mapping passes the rectangle's origin and size so the texture
-                // stretches over this rectangle alone; mappingValue rides along in er.
+                // stretches over this rectangle alone; mappingValue rides along in HalfOfThickness.
                 if (editorFactory != null && editorFactory.MappingMode == TextureMappingMode.PerPrimitive)
                 {
-                    toolbar.lastNames = left;
-                    toolbar.logCount = top;
-                    toolbar.lineList = right - left;
-                    toolbar.parentQuery = bottom - top;
-                    toolbar.er = (float)mappingValue;
+                    toolbar.PrimitiveLeft = left;
+                    toolbar.PrimitiveTop = top;
+                    toolbar.SpriteOrPrimitiveWidth = right - left;
+                    toolbar.SpriteOrPrimitiveHeight = bottom - top;
+                    toolbar.HalfOfThickness = (float)mappingValue;
                 }
 
                 // Start vertex of this draw, read before any vertex is appended.
@@ -127,14 +127,14 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
                 var toolbar = new ToolbarDesigner
                 {
-                    containerInstance = (float)BuildMenuItem.Height,
-                    currentId = (float)BuildMenuItem.Width
+                    ViewportHeight = (float)BuildMenuItem.Height,
+                    ViewportWidth = (float)BuildMenuItem.Width
                 };
 
                 if (clientDesigner != null)
                 {
                     var c = clientDesigner.Color;
-                    toolbar.firstFont = new Vector4((float)c.R / 255.0f, (float)c.G / 255.0f, (float)c.B / 255.0f, Math.Min((float)c.A / 255.0f, (float)clientDesigner.CopyBuilder));
+                    toolbar.Color = new Vector4((float)c.R / 255.0f, (float)c.G / 255.0f, (float)c.B / 255.0f, Math.Min((float)c.A / 255.0f, (float)clientDesigner.CopyBuilder));
                 }
 
                 var pts = points.ToList();
@@ -213,14 +213,14 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
                 var toolbar = new ToolbarDesigner
                 {
-                    containerInstance = (float)BuildMenuItem.Height,
-                    currentId = (float)BuildMenuItem.Width
+                    ViewportHeight = (float)BuildMenuItem.Height,
+                    ViewportWidth = (float)BuildMenuItem.Width
                 };
 
                 if (clientDesigner != null)
                 {
                     var c = clientDesigner.Color;
-                    toolbar.firstFont = new Vector4((float)c.R / 255.0f, (float)c.G / 255.0f, (float)c.B / 255.0f, Math.Min((float)c.A / 255.0f, (float)clientDesigner.CopyBuilder));
+                    toolbar.Color = new Vector4((float)c.R / 255.0f, (float)c.G / 255.0f, (float)c.B / 255.0f, Math.Min((float)c.A / 255.0f, (float)clientDesigner.CopyBuilder));
                 }
 
                 var e = points.GetEnumerator();
@@ -356,14 +356,14 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
                 var toolbar = new ToolbarDesigner
                 {
-                    containerInstance = (float)BuildMenuItem.Height,
-                    currentId = (float)BuildMenuItem.Width
+                    ViewportHeight = (float)BuildMenuItem.Height,
+                    ViewportWidth = (float)BuildMenuItem.Width
                 };
 
                 if (clientDesigner != null)
                 {
                     var c = clientDesigner.Color;
-                    toolbar.firstFont = new Vector4((float)c.R / 255.0f, (float)c.G / 255.0f, (float)c.B / 255.0f, Math.Min((float)c.A / 255.0f, (float)clientDesigner.CopyBuilder));
+                    toolbar.Color = new Vector4((float)c.R / 255.0f, (float)c.G / 255.0f, (float)c.B / 255.0f, Math.Min((float)c.A / 255.0f, (float)clientDesigner.CopyBuilder));
                 }
 
                 var e = lines.GetEnumerator();

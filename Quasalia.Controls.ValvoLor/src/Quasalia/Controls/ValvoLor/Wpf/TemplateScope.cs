@@ -38,10 +38,10 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             var shaderResourceView = sprite2D.CopyBuilder();
             var toolbar = new ToolbarDesigner
             {
-                containerInstance = (float)BuildMenuItem.Height,
-                currentId = (float)BuildMenuItem.Width,
-                lineList = (float)sprite2D.Width,
-                parentQuery = (float)sprite2D.Height
+                ViewportHeight = (float)BuildMenuItem.Height,
+                ViewportWidth = (float)BuildMenuItem.Width,
+                SpriteOrPrimitiveWidth = (float)sprite2D.Width,
+                SpriteOrPrimitiveHeight = (float)sprite2D.Height
             };
             var enumerator = points.GetEnumerator();
             while (true)
@@ -104,10 +104,10 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
             var toolbar = new ToolbarDesigner
             {
-                containerInstance = (float)BuildMenuItem.Height,
-                currentId = (float)BuildMenuItem.Width,
-                lineList = (float)sprite2D.Width,
-                parentQuery = (float) sprite2D.Height
+                ViewportHeight = (float)BuildMenuItem.Height,
+                ViewportWidth = (float)BuildMenuItem.Width,
+                SpriteOrPrimitiveWidth = (float)sprite2D.Width,
+                SpriteOrPrimitiveHeight = (float) sprite2D.Height
             };
             var enumerator = rects.GetEnumerator();
 
@@ -117,8 +117,8 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 var count = 0;
                 var current = enumerator.Current;
                 BuildMenuItem((float)current.X, (float)current.Y);
-                toolbar.lineList = (float)current.Width;
-                toolbar.parentQuery = (float)current.Height;
+                toolbar.SpriteOrPrimitiveWidth = (float)current.Width;
+                toolbar.SpriteOrPrimitiveHeight = (float)current.Height;
                 ++count;
 
                 ek.Add(new RegistryOptions

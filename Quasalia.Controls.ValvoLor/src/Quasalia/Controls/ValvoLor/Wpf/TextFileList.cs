@@ -88,8 +88,8 @@ namespace Quasalia.Controls.ValvoLor.Wpf
             if (eh == null) throw new InvalidOperationException();
             var primitiveTopology = PrimitiveTopology.TriangleList;
             var technique = new DatabaseStack {
-                ev = lastNames,
-                ew = logCount
+                CustomParameters = lastNames,
+                CustomParameters2 = logCount
             };
             // The buffer is enlarged before any vertex is written so that the whole mesh fits; the
             // count must match the total computed above.

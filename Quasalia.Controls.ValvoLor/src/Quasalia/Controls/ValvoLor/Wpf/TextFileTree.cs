@@ -53,13 +53,13 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
             ToolbarDesigner constants = new ToolbarDesigner
                 {
-                    er = strokeThickness, 
-                    containerInstance = (float) this.ViewportSize.Height,
-                    currentId = (float) this.ViewportSize.Width,
-                    lineList = pointWidth,
-                    parentQuery = pointHeight,
-                    firstFont = penColorCode,
-                    es = brushColorCode,
+                    HalfOfThickness = strokeThickness, 
+                    ViewportHeight = (float) this.ViewportSize.Height,
+                    ViewportWidth = (float) this.ViewportSize.Width,
+                    SpriteOrPrimitiveWidth = pointWidth,
+                    SpriteOrPrimitiveHeight = pointHeight,
+                    Color = penColorCode,
+                    FillColor = brushColorCode,
                 };
 
             // Markers no larger than one unit in both dimensions use a separate technique from
@@ -134,13 +134,13 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
             ToolbarDesigner constants = new ToolbarDesigner
                 {
-                    er = strokeThickness, 
-                    containerInstance = (float) this.ViewportSize.Height,
-                    currentId = (float) this.ViewportSize.Width,
-                    lineList = (float) pointWidth,
-                    parentQuery = (float) pointHeight,
-                    firstFont = penColorCode,
-                    es = brushColorCode,
+                    HalfOfThickness = strokeThickness, 
+                    ViewportHeight = (float) this.ViewportSize.Height,
+                    ViewportWidth = (float) this.ViewportSize.Width,
+                    SpriteOrPrimitiveWidth = (float) pointWidth,
+                    SpriteOrPrimitiveHeight = (float) pointHeight,
+                    Color = penColorCode,
+                    FillColor = brushColorCode,
                 };
 
             // Flushes before writing so that start refers to a slot in the current mapping.
