@@ -11,19 +11,19 @@ namespace Quasalia.Controls.SciChart.Wpf
     /// </summary>
     internal class SymbolAttribute
     {
-        private readonly Brush firstFont;
+        private readonly Brush brush;
         private readonly FrameworkElement element;
         private readonly Size size;
 
-        public SymbolAttribute(Size firstFont, Brush currentValues)
+        public SymbolAttribute(Size size, Brush brush)
         {
-            size = firstFont;
-            this.firstFont = currentValues;
+            this.size = size;
+            this.brush = brush;
         }
 
-        public SymbolAttribute(FrameworkElement firstFont)
+        public SymbolAttribute(FrameworkElement element)
         {
-            element = firstFont;
+            this.element = element;
         }
 
         public override int GetHashCode()
@@ -38,9 +38,9 @@ namespace Quasalia.Controls.SciChart.Wpf
             // change while the key is stored.
             var value = size.Width.GetHashCode() ^ size.Height.GetHashCode();
 
-            if (firstFont is LinearGradientBrush)
+            if (brush is LinearGradientBrush)
             {
-                var gradient = (LinearGradientBrush)firstFont;
+                var gradient = (LinearGradientBrush)brush;
                 foreach (var stop in gradient.GradientStops)
                 {
                     value ^= stop.Color.GetHashCode();
@@ -52,7 +52,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
             else
             {
-                value ^= firstFont.GetHashCode();
+                value ^= brush.GetHashCode();
             }
 
             return value;
@@ -81,14 +81,14 @@ namespace Quasalia.Controls.SciChart.Wpf
                 return false;
             }
 
-            if (firstFont is LinearGradientBrush)
+            if (brush is LinearGradientBrush)
             {
-                if (!(attribute.firstFont is LinearGradientBrush))
+                if (!(attribute.brush is LinearGradientBrush))
                 {
                     return false;
                 }
-                var gradient = (LinearGradientBrush)firstFont;
-                var holdGradient = (LinearGradientBrush)attribute.firstFont;
+                var gradient = (LinearGradientBrush)brush;
+                var holdGradient = (LinearGradientBrush)attribute.brush;
                 if (gradient.StartPoint != holdGradient.StartPoint)
                 {
                     return false;
@@ -122,7 +122,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
             else
             {
-                return firstFont.Equals(attribute.firstFont);
+                return brush.Equals(attribute.brush);
             }
         }
     }
