@@ -7,23 +7,23 @@ using System;
 
 namespace Quasalia.Controls.SciChart.Wpf
 {
-	internal sealed class SolutionEventArgs<T0, windowCache, lastKeywords, categoryDisposed>
+	internal sealed class SolutionEventArgs<T0, T1, T2, T3>
 	{
 		/// <summary>
 		/// Fields are hidden in debugger views, so each value appears once, through its property.
 		/// </summary>
 		[global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-		private readonly T0 uriInstance;
+		private readonly T0 x1Value;
 		[global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-		private readonly windowCache x2Value;
+		private readonly T1 x2Value;
 		[global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-		private readonly lastKeywords y1Value;
+		private readonly T2 y1Value;
 		[global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-		private readonly categoryDisposed y2Value;
+		private readonly T3 y2Value;
 		[global::System.Diagnostics.DebuggerHidden]
-		public SolutionEventArgs(T0 uriInstance, windowCache second, lastKeywords third, categoryDisposed fourth)
+		public SolutionEventArgs(T0 first, T1 second, T2 third, T3 fourth)
 		{
-			this.uriInstance = uriInstance;
+			this.x1Value = first;
 			x2Value = second;
 			y1Value = third;
 			y2Value = fourth;
@@ -32,24 +32,24 @@ namespace Quasalia.Controls.SciChart.Wpf
 		{
 			get
 			{
-				return this.uriInstance;
+				return this.x1Value;
 			}
 		}
-		public windowCache x2
+		public T1 x2
 		{
 			get
 			{
 				return this.x2Value;
 			}
 		}
-		public lastKeywords y1
+		public T2 y1
 		{
 			get
 			{
 				return this.y1Value;
 			}
 		}
-		public categoryDisposed y2
+		public T3 y2
 		{
 			get
 			{
@@ -63,7 +63,7 @@ namespace Quasalia.Controls.SciChart.Wpf
 			// Output looks like { x1 = 1, x2 = 2, y1 = 3, y2 = 4 }; a null value appends nothing
 			// after its label.
 			builder.Append("{ x1 = ");
-			builder.Append(this.uriInstance);
+			builder.Append(this.x1Value);
 			builder.Append(", x2 = ");
 			builder.Append(this.x2Value);
 			builder.Append(", y1 = ");
@@ -78,10 +78,10 @@ namespace Quasalia.Controls.SciChart.Wpf
 		{
 			// The as cast gives null for a null argument or for any other type, including another
 			// closed form of this generic, so Equals returns false.
-			SolutionEventArgs<T0, windowCache, lastKeywords, categoryDisposed> other = value as SolutionEventArgs<T0, windowCache, lastKeywords, categoryDisposed>;
+			SolutionEventArgs<T0, T1, T2, T3> other = value as SolutionEventArgs<T0, T1, T2, T3>;
 			// Each value is compared with its type's default equality comparer, so two null values
 			// count as equal.
-			return other != null && global::System.Collections.Generic.EqualityComparer<T0>.Default.Equals(this.uriInstance, other.uriInstance) && global::System.Collections.Generic.EqualityComparer<windowCache>.Default.Equals(this.x2Value, other.x2Value) && global::System.Collections.Generic.EqualityComparer<lastKeywords>.Default.Equals(this.y1Value, other.y1Value) && global::System.Collections.Generic.EqualityComparer<categoryDisposed>.Default.Equals(this.y2Value, other.y2Value);
+			return other != null && global::System.Collections.Generic.EqualityComparer<T0>.Default.Equals(this.x1Value, other.x1Value) && global::System.Collections.Generic.EqualityComparer<T1>.Default.Equals(this.x2Value, other.x2Value) && global::System.Collections.Generic.EqualityComparer<T2>.Default.Equals(this.y1Value, other.y1Value) && global::System.Collections.Generic.EqualityComparer<T3>.Default.Equals(this.y2Value, other.y2Value);
 		}
 		[global::System.Diagnostics.DebuggerHidden]
 		public override int GetHashCode()
@@ -89,10 +89,10 @@ namespace Quasalia.Controls.SciChart.Wpf
 			// Starts from a fixed seed and folds in each value as hash = multiplier * hash +
 			// valueHash; the order matters, and a null value contributes zero.
 			int hash = -590326610;
-			hash = unchecked(-1521134295 * -590326610) + global::System.Collections.Generic.EqualityComparer<T0>.Default.GetHashCode(this.uriInstance);
-			hash = -1521134295 * hash + global::System.Collections.Generic.EqualityComparer<windowCache>.Default.GetHashCode(this.x2Value);
-			hash = -1521134295 * hash + global::System.Collections.Generic.EqualityComparer<lastKeywords>.Default.GetHashCode(this.y1Value);
-			hash = -1521134295 * hash + global::System.Collections.Generic.EqualityComparer<categoryDisposed>.Default.GetHashCode(this.y2Value);
+			hash = unchecked(-1521134295 * -590326610) + global::System.Collections.Generic.EqualityComparer<T0>.Default.GetHashCode(this.x1Value);
+			hash = -1521134295 * hash + global::System.Collections.Generic.EqualityComparer<T1>.Default.GetHashCode(this.x2Value);
+			hash = -1521134295 * hash + global::System.Collections.Generic.EqualityComparer<T2>.Default.GetHashCode(this.y1Value);
+			hash = -1521134295 * hash + global::System.Collections.Generic.EqualityComparer<T3>.Default.GetHashCode(this.y2Value);
 			return hash;
 		}
 	}
