@@ -6,19 +6,19 @@ namespace Quasalia.Controls.SciChart.Wpf
 {
     internal static class BookmarkTree
     {
-        private static readonly ContextLayout firstFont = new ContextLayout();
+        private static readonly ContextLayout scheduler = new ContextLayout();
         
         /// <summary>
-        /// Returns a task already completed with a, so awaiting it continues synchronously.
+        /// Returns a task already completed with result, so awaiting it continues synchronously.
         /// </summary>
-        internal static Task<T> CopyBuilder<T>(T a)
+        internal static Task<T> CopyBuilder<T>(T result)
         {
-            var s = new TaskCompletionSource<T>();
-            s.SetResult(a);
-            return s.Task;
+            var completionSource = new TaskCompletionSource<T>();
+            completionSource.SetResult(result);
+            return completionSource.Task;
         }
 
-        internal static TaskScheduler CopyBuilder() { return firstFont; }
+        internal static TaskScheduler CopyBuilder() { return scheduler; }
     }
 
     /// <summary>
