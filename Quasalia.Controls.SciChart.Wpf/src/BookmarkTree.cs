@@ -11,14 +11,14 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// <summary>
         /// Returns a task already completed with result, so awaiting it continues synchronously.
         /// </summary>
-        internal static Task<T> CopyBuilder<T>(T result)
+        internal static Task<T> FromResult<T>(T result)
         {
             var completionSource = new TaskCompletionSource<T>();
             completionSource.SetResult(result);
             return completionSource.Task;
         }
 
-        internal static TaskScheduler CopyBuilder() { return scheduler; }
+        internal static TaskScheduler GetScheduler() { return scheduler; }
     }
 
     /// <summary>
