@@ -61,7 +61,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// </summary>
         public void Begin()
         {
-            SplineDoubleKeyFrame keyFrame = new SplineDoubleKeyFrame
+            SplineDoubleKeyFrame startFrame = new SplineDoubleKeyFrame
             {
                 KeyTime = KeyTime.FromTimeSpan(System.TimeSpan.Zero),
                 Value = this.from
@@ -69,27 +69,27 @@ namespace Quasalia.Controls.SciChart.Wpf
             // The second frame moves from the start value to the end value along a cubic spline.
             // Its control points make the motion start slowly, speed up, then settle gently at the
             // end.
-            SplineDoubleKeyFrame frame2 = new SplineDoubleKeyFrame
+            SplineDoubleKeyFrame endFrame = new SplineDoubleKeyFrame
             {
                 KeyTime = KeyTime.FromTimeSpan(this.duration),
                 KeySpline = new KeySpline { ControlPoint1 = new Point(0.73, 0.14), ControlPoint2 = new Point(0.1, 1.0) },
                 Value = this.to
             };
-            DoubleAnimationUsingKeyFrames target = new DoubleAnimationUsingKeyFrames();
-            target.KeyFrames.Add(keyFrame);
-            target.KeyFrames.Add(frame2);
-            Storyboard.SetTarget(target, this.target);
-            Storyboard.SetTargetProperty(target, new PropertyPath(this.propertyPath, new object[0]));
+            DoubleAnimationUsingKeyFrames animation = new DoubleAnimationUsingKeyFrames();
+            animation.KeyFrames.Add(startFrame);
+            animation.KeyFrames.Add(endFrame);
+            Storyboard.SetTarget(animation, this.target);
+            Storyboard.SetTargetProperty(animation, new PropertyPath(this.propertyPath, new object[0]));
             // The handler is attached to the animation rather than the storyboard, so it fires
             // when this single animation finishes.
             if (this.completed != null)
             {
-                target.Completed += this.completed;
+                animation.Completed += this.completed;
             }
             // A new storyboard is built on each call, so Begin can run again after the settings
             // change.
             Storyboard storyboard = new Storyboard();
-            storyboard.Children.Add(target);
+            storyboard.Children.Add(animation);
             storyboard.Begin();
         }
     }
