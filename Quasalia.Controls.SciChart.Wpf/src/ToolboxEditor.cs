@@ -21,12 +21,12 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// </summary>
         private static void OnFreezeChanged(DependencyObject element, DependencyPropertyChangedEventArgs args)
         {
-            Freezable d = element as Freezable;
-            if (d != null)
+            Freezable freezable = element as Freezable;
+            if (freezable != null)
             {
-                if (true.Equals(args.NewValue) && d.CanFreeze)
+                if (true.Equals(args.NewValue) && freezable.CanFreeze)
                 {
-                    d.Freeze();
+                    freezable.Freeze();
                 }
             }
         }
