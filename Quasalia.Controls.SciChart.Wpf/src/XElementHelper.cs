@@ -26,15 +26,15 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// <exception cref="System.InvalidOperationException">Failed to find {0} attribute.</exception>
         internal static string GetRequiredAttributeValue(this XElement element, string name)
         {
-            var attributeValue = element.Attribute(name);
-            if (attributeValue == null)
+            var attribute = element.Attribute(name);
+            if (attribute == null)
             {
                 // The required form throws instead of returning null so a missing attribute is
                 // reported with its name.
                 throw new InvalidOperationException(string.Format("Failed to find {0} attribute.", name));
             }
 
-            return attributeValue.Value;
+            return attribute.Value;
         }
 
         /// <summary>
@@ -44,13 +44,13 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// <param name="name">The name.</param>
         internal static string GetRequiredElementValue(this XElement element, string name)
         {
-            var value = element.Element(name);
-            if (value == null)
+            var child = element.Element(name);
+            if (child == null)
             {
                 // As with attributes, only the first child element with this name is read.
                 throw new InvalidOperationException(string.Format("Failed to find {0} element.", name));
             }
-            return value.Value;
+            return child.Value;
         }
 
         /// <summary>
@@ -60,8 +60,8 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// <param name="name">The name.</param>
         internal static string GetElementValue(this XElement element, string name)
         {
-            var value = element.Element(name);
-            return value == null ? null : value.Value;
+            var child = element.Element(name);
+            return child == null ? null : child.Value;
         }
     }
 }
