@@ -48,7 +48,7 @@ namespace Quasalia.Controls.SciChart.Wpf
 
             // The operation is not awaited, so this method returns before the action runs, and any
             // exception is raised on the dispatcher thread.
-            var dispatcherOperation = this.dispatcher.BeginInvoke(action, priority);
+            this.dispatcher.BeginInvoke(action, priority);
         }
 
         /// <summary>
