@@ -71,9 +71,9 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// <param name="second">A reference instance to be transposed.</param>
         public static void Swap(ref int first, ref int second)
         {
-            var d = second;
+            var temp = second;
             second = first;
-            first = d;
+            first = temp;
         }
 
         /// <summary>
@@ -83,9 +83,9 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// <param name="second">A reference instance to be transposed.</param>
         public static void Swap(ref long first, ref long second)
         {
-            var d = second;
+            var temp = second;
             second = first;
-            first = d;
+            first = temp;
         }
 
         /// <summary>
@@ -95,9 +95,9 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// <param name="second">A reference instance to be transposed.</param>
         public static void Swap(ref double first, ref double second)
         {
-            var d = second;
+            var temp = second;
             second = first;
-            first = d;
+            first = temp;
         }
 
         /// <summary>
@@ -107,9 +107,9 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// <param name="second">A reference instance to be transposed.</param>
         public static void Swap(ref float first, ref float second)
         {
-            var d = second;
+            var temp = second;
             second = first;
-            first = d;
+            first = temp;
         }
 
         /// <summary>
@@ -123,13 +123,13 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             if (x1 > x2)
             {
-                var a = x1;
+                var temp = x1;
                 x1 = x2;
-                x2 = a;
+                x2 = temp;
 
-                a = y1;
+                temp = y1;
                 y1 = y2;
-                y2 = a;
+                y2 = temp;
             }
         }
 
@@ -199,18 +199,18 @@ namespace Quasalia.Controls.SciChart.Wpf
             // The exponent is computed as a change of base: log of |value| divided by log of
             // |base|. A value of zero gives negative infinity.
             var exponent = System.Math.Log10(System.Math.Abs(value)) / System.Math.Log10(System.Math.Abs(n));
-            var exponentCelin = System.Math.Ceiling(exponent);
+            var exponentCeiling = System.Math.Ceiling(exponent);
             // An exact integer exponent means the value is already a power, so it is returned
             // unchanged.
-            if (System.Math.Abs(exponentCelin - exponent) < double.Epsilon)
+            if (System.Math.Abs(exponentCeiling - exponent) < double.Epsilon)
             {
                 return value;
             }
 
             // For negatives the exponent is lowered by one so that, once negated, the result is
             // still not below the value. For example, -50 with base 10 gives -10.
-            exponentCelin = isNegative ? exponentCelin - 1 : exponentCelin;
-            var result = System.Math.Pow(n, exponentCelin);
+            exponentCeiling = isNegative ? exponentCeiling - 1 : exponentCeiling;
+            var result = System.Math.Pow(n, exponentCeiling);
             if (!isNegative)
             {
                 return result;
