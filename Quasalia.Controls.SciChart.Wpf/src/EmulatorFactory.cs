@@ -80,7 +80,7 @@ namespace Quasalia.Controls.SciChart.Wpf
                     // The byte count is width * height * 4 because each pixel is four bytes; for
                     // example, 800 x 600 copies 1,920,000 bytes. The back buffer must be at least
                     // that large.
-                    FunctionDictionary.CopyBuilder(sourcePixels, 0, backBufferPixels, 0, (int)(this.xk.Width * this.xk.Height * 4.0));
+                    FunctionDictionary.CopyBytes(sourcePixels, 0, backBufferPixels, 0, (int)(this.xk.Width * this.xk.Height * 4.0));
                 }
             }
             

@@ -15,7 +15,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// Both offsets are in bytes. The regions must not overlap, as memcpy does not handle
         /// overlapping copies.
         /// </summary>
-        internal static unsafe void CopyBuilder(byte* src, int offset, byte* destination, int destinationOffset, int count)
+        internal static unsafe void CopyBytes(byte* src, int offset, byte* destination, int destinationOffset, int count)
         {
             src = src + offset;
             destination = destination + destinationOffset;
