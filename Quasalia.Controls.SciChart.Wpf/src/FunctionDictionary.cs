@@ -22,7 +22,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             MemCopy(destination, src, count);
         }
 
-        internal static unsafe void JoinControl(int* source, int* destination, int count)
+        internal static unsafe void CopyInts(int* source, int* destination, int count)
         {
             // Count is in ints and becomes a byte count, e.g. 100 ints copy 400 bytes.
             MemCopy((byte*)destination, (byte*)source, count * 4);

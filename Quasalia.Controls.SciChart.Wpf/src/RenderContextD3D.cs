@@ -541,7 +541,7 @@ namespace Quasalia.Controls.SciChart.Wpf
                         {
                             fixed (int* pixels = argbPixels)
                             {
-                                FunctionDictionary.JoinControl(cc.CopyBuilder, pixels, bitmap.PixelWidth * bitmap.PixelHeight);
+                                FunctionDictionary.CopyInts(cc.CopyBuilder, pixels, bitmap.PixelWidth * bitmap.PixelHeight);
                             }
                         }
                     }
