@@ -31,7 +31,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// <summary>
         /// Only the low byte of value is written to each of count bytes.
         /// </summary>
-        internal static void CopyBuilder(IntPtr dest, int value, int count)
+        internal static void FillBytes(IntPtr dest, int value, int count)
         {
             MemSet(dest, value, count);
         }
