@@ -19,7 +19,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             // The URI is built from a format string that holds the assembly name and the relative
             // path. Passing RelativeOrAbsolute accepts either kind of result.
-            return new Uri(string.Format(PageScope.CopyBuilder(598622), WindowScope.CopyBuilder(typeof(ResourceUriHelper).Assembly), relativePath), UriKind.RelativeOrAbsolute);
+            return new Uri(string.Format(PageScope.CopyBuilder(598622), WindowScope.GetAssemblyName(typeof(ResourceUriHelper).Assembly), relativePath), UriKind.RelativeOrAbsolute);
         }
 
         /// <summary>
@@ -30,7 +30,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// <returns>A relative path to a resource located in the given assembly.</returns>
         internal static Uri GetResourceUri(Assembly assembly, string relativePath)
         {
-            return new Uri(string.Format(PageScope.CopyBuilder(598622), WindowScope.CopyBuilder(assembly), relativePath), UriKind.RelativeOrAbsolute);
+            return new Uri(string.Format(PageScope.CopyBuilder(598622), WindowScope.GetAssemblyName(assembly), relativePath), UriKind.RelativeOrAbsolute);
         }
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             get
             {
                 // A new Uri is built on every read, and nothing is cached.
-                return new Uri(string.Format(PageScope.CopyBuilder(598703), WindowScope.CopyBuilder(typeof(Quasalia.Controls.SciChart.Visuals.SciChartSurface).Assembly)));
+                return new Uri(string.Format(PageScope.CopyBuilder(598703), WindowScope.GetAssemblyName(typeof(Quasalia.Controls.SciChart.Visuals.SciChartSurface).Assembly)));
             }
         }
 
@@ -52,7 +52,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new Uri(string.Format(PageScope.CopyBuilder(598812), WindowScope.CopyBuilder(typeof(Quasalia.Controls.SciChart.Visuals.SciChartSurface).Assembly)));
+                return new Uri(string.Format(PageScope.CopyBuilder(598812), WindowScope.GetAssemblyName(typeof(Quasalia.Controls.SciChart.Visuals.SciChartSurface).Assembly)));
             }
         }
 

@@ -18,7 +18,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// </summary>
         /// <param name="assembly">The assembly.</param>
         /// <returns>The assembly name.</returns>
-        internal static string CopyBuilder(this Assembly assembly)
+        internal static string GetAssemblyName(this Assembly assembly)
         {
             // The name is everything before the first comma, e.g. "Charts, Culture=neutral" gives
             // "Charts"; a full name with no comma makes IndexOf return -1, and Substring then
