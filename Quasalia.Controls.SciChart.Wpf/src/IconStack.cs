@@ -8,7 +8,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// <summary>
         ///   Invokes the action once for every index from the start (inclusive) to the end (exclusive), using one worker per processor.
         /// </summary>
-        internal static void CopyBuilder(int fromInclusive, int toExclusive, System.Action<int> body)
+        internal static void For(int fromInclusive, int toExclusive, System.Action<int> body)
         {
             var workerCount = System.Environment.ProcessorCount;
             // Starts one below the range because Increment returns the new value, so the first
