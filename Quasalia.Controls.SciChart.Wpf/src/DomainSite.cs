@@ -13,7 +13,7 @@ namespace Quasalia.Controls.SciChart.Wpf
     /// </summary>
     internal static class DomainSite
     {
-        internal static WriteableBitmap ViewReference(int width, int height)
+        internal static WriteableBitmap CreateWriteableBitmap(int width, int height)
         {
             // Dimensions below one become one, so a collapsed viewport still yields a 1x1 bitmap.
             if (height < 1)
