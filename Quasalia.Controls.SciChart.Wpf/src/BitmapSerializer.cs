@@ -11,7 +11,7 @@ namespace Quasalia.Controls.SciChart.Wpf
     /// </summary>
     internal class BitmapSerializer
     {
-        #region CopyBuilder
+        #region Transparent
 
         /// <summary>
         /// This is the only entry with alpha 0, which makes it fully transparent. Its red, green
@@ -19,12 +19,12 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// alpha blending is applied. If code picks entries from this table and expects an opaque
         /// colour, it must treat this entry as the exception. Every other entry uses alpha 255.
         /// </summary>
-        internal static Color CopyBuilder
+        internal static Color Transparent
         {
             get
             {
                 // The first argument is alpha. Changing it from 0 to 255 would turn this from
-                // transparent into opaque white, the same value that ExtractNetwork returns.
+                // transparent into opaque white, the same value that White returns.
                 return Color.FromArgb(0, 255, 255, 255);
             }
         }
@@ -33,7 +33,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// Every entry from here on uses alpha 255, so it is fully opaque and covers whatever lies
         /// beneath it.
         /// </summary>
-        internal static Color JoinControl
+        internal static Color AliceBlue
         {
             get
             {
@@ -41,7 +41,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color BuildMenuItem
+        internal static Color AntiqueWhite
         {
             get
             {
@@ -50,11 +50,11 @@ namespace Quasalia.Controls.SciChart.Wpf
         }
 
         /// <summary>
-        /// This entry returns the same ARGB value as DisposeQueue (255, 0, 255, 255). The two
+        /// This entry returns the same ARGB value as Cyan (255, 0, 255, 255). The two
         /// compare equal with ==, so code cannot tell them apart by value. If one of them is
         /// edited, the other will no longer match it.
         /// </summary>
-        internal static Color ShowOptions
+        internal static Color Aqua
         {
             get
             {
@@ -62,7 +62,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ResolveGroup
+        internal static Color Aquamarine
         {
             get
             {
@@ -70,7 +70,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color TestSelection
+        internal static Color Azure
         {
             get
             {
@@ -78,7 +78,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color PublishStub
+        internal static Color Beige
         {
             get
             {
@@ -86,7 +86,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ResolveImage
+        internal static Color Bisque
         {
             get
             {
@@ -98,19 +98,19 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// All three colour channels are 0 and alpha is 255. This is the darkest opaque value in
         /// the table.
         /// </summary>
-        internal static Color OpenComponent
+        internal static Color Black
         {
             get
             {
                 // Red, green and blue are all zero here. The other entries whose three channels
-                // are equal (FreeGroup, PrintPane, SelectReference, CheckStream, ResolveDevice,
-                // ConnectQueue, EnableDisk, ExtractNetwork) are greys of different lightness along
+                // are equal (DarkGray, Gray, DimGray, Gainsboro, LightGray,
+                // Silver, WhiteSmoke, White) are greys of different lightness along
                 // the same scale.
                 return Color.FromArgb(255, 0, 0, 0);
             }
         }
 
-        internal static Color AttachXmlFile
+        internal static Color BlanchedAlmond
         {
             get
             {
@@ -118,7 +118,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color AllocateToolbox
+        internal static Color Blue
         {
             get
             {
@@ -126,7 +126,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color InsertDeployment
+        internal static Color BlueViolet
         {
             get
             {
@@ -134,7 +134,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ExitReference
+        internal static Color Brown
         {
             get
             {
@@ -142,7 +142,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color CopyPane
+        internal static Color BurlyWood
         {
             get
             {
@@ -150,7 +150,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color SortAspect
+        internal static Color CadetBlue
         {
             get
             {
@@ -158,7 +158,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ChangeCondition
+        internal static Color Chartreuse
         {
             get
             {
@@ -166,7 +166,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ExtractSolution
+        internal static Color Chocolate
         {
             get
             {
@@ -174,7 +174,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color CloneConnection
+        internal static Color Coral
         {
             get
             {
@@ -182,7 +182,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color UpdateDialog
+        internal static Color CornflowerBlue
         {
             get
             {
@@ -190,7 +190,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ConnectComponent
+        internal static Color Cornsilk
         {
             get
             {
@@ -198,7 +198,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color PublishBitmap
+        internal static Color Crimson
         {
             get
             {
@@ -207,11 +207,11 @@ namespace Quasalia.Controls.SciChart.Wpf
         }
 
         /// <summary>
-        /// This entry is a duplicate of ShowOptions, with the same channel values (255, 0, 255,
+        /// This entry is a duplicate of Aqua, with the same channel values (255, 0, 255,
         /// 255). If the colour is used as a key in a dictionary or a set, both entries fall into
         /// the same slot.
         /// </summary>
-        internal static Color DisposeQueue
+        internal static Color Cyan
         {
             get
             {
@@ -219,7 +219,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color CloneAddin
+        internal static Color DarkBlue
         {
             get
             {
@@ -227,7 +227,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color DisconnectBookmark
+        internal static Color DarkCyan
         {
             get
             {
@@ -235,7 +235,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color FindPartition
+        internal static Color DarkGoldenrod
         {
             get
             {
@@ -244,10 +244,10 @@ namespace Quasalia.Controls.SciChart.Wpf
         }
 
         /// <summary>
-        /// The three channels are equal at 169, so this is a neutral grey. PrintPane uses 128 on
+        /// The three channels are equal at 169, so this is a neutral grey. Gray uses 128 on
         /// every channel and is therefore darker than this entry.
         /// </summary>
-        internal static Color FreeGroup
+        internal static Color DarkGray
         {
             get
             {
@@ -255,7 +255,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ReduceToolbox
+        internal static Color DarkGreen
         {
             get
             {
@@ -263,7 +263,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color DetachOptions
+        internal static Color DarkKhaki
         {
             get
             {
@@ -271,7 +271,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color RegisterStream
+        internal static Color DarkMagenta
         {
             get
             {
@@ -279,7 +279,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color SearchAssembly
+        internal static Color DarkOliveGreen
         {
             get
             {
@@ -287,7 +287,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color RegisterControl
+        internal static Color DarkOrange
         {
             get
             {
@@ -295,7 +295,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color DisableBookmark
+        internal static Color DarkOrchid
         {
             get
             {
@@ -303,7 +303,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color SortConnection
+        internal static Color DarkRed
         {
             get
             {
@@ -311,7 +311,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color DetachStub
+        internal static Color DarkSalmon
         {
             get
             {
@@ -319,7 +319,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color UpdateOutline
+        internal static Color DarkSeaGreen
         {
             get
             {
@@ -327,7 +327,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color OpenDatabase
+        internal static Color DarkSlateBlue
         {
             get
             {
@@ -335,7 +335,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ViewDisk
+        internal static Color DarkSlateGray
         {
             get
             {
@@ -343,7 +343,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color NavigateAddin
+        internal static Color DarkTurquoise
         {
             get
             {
@@ -351,7 +351,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color BuildEmulator
+        internal static Color DarkViolet
         {
             get
             {
@@ -359,7 +359,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color CloseFile
+        internal static Color DeepPink
         {
             get
             {
@@ -367,7 +367,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color JoinPlugin
+        internal static Color DeepSkyBlue
         {
             get
             {
@@ -376,10 +376,10 @@ namespace Quasalia.Controls.SciChart.Wpf
         }
 
         /// <summary>
-        /// All channels are 105, which makes this grey darker than PrintPane (128) and FreeGroup
+        /// All channels are 105, which makes this grey darker than Gray (128) and DarkGray
         /// (169).
         /// </summary>
-        internal static Color SelectReference
+        internal static Color DimGray
         {
             get
             {
@@ -387,7 +387,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color UpdateDeployment
+        internal static Color DodgerBlue
         {
             get
             {
@@ -395,7 +395,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ClearToolbox
+        internal static Color Firebrick
         {
             get
             {
@@ -403,7 +403,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color UnregisterPath
+        internal static Color FloralWhite
         {
             get
             {
@@ -411,7 +411,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ConnectMemory
+        internal static Color ForestGreen
         {
             get
             {
@@ -420,10 +420,10 @@ namespace Quasalia.Controls.SciChart.Wpf
         }
 
         /// <summary>
-        /// This entry returns the same ARGB value as UpdateResource (255, 255, 0, 255). A
+        /// This entry returns the same ARGB value as Magenta (255, 255, 0, 255). A
         /// comparison by value treats the two as one colour.
         /// </summary>
-        internal static Color UnregisterXmlFile
+        internal static Color Fuchsia
         {
             get
             {
@@ -432,10 +432,10 @@ namespace Quasalia.Controls.SciChart.Wpf
         }
 
         /// <summary>
-        /// All channels are 220. Only EnableDisk (245) and ExtractNetwork (255) are lighter among
+        /// All channels are 220. Only WhiteSmoke (245) and White (255) are lighter among
         /// the neutral greys.
         /// </summary>
-        internal static Color CheckStream
+        internal static Color Gainsboro
         {
             get
             {
@@ -443,7 +443,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color SplitAction
+        internal static Color GhostWhite
         {
             get
             {
@@ -451,7 +451,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ProcessDirectory
+        internal static Color Gold
         {
             get
             {
@@ -459,7 +459,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ConnectView
+        internal static Color Goldenrod
         {
             get
             {
@@ -470,7 +470,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// <summary>
         /// All channels are 128, the midpoint of the 0 to 255 byte range.
         /// </summary>
-        internal static Color PrintPane
+        internal static Color Gray
         {
             get
             {
@@ -478,7 +478,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ResolveStub
+        internal static Color Green
         {
             get
             {
@@ -486,7 +486,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color SearchPath
+        internal static Color GreenYellow
         {
             get
             {
@@ -494,7 +494,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color CleanConfig
+        internal static Color Honeydew
         {
             get
             {
@@ -502,7 +502,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color SelectFunction
+        internal static Color HotPink
         {
             get
             {
@@ -510,7 +510,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ViewAspect
+        internal static Color IndianRed
         {
             get
             {
@@ -518,7 +518,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color SaveCommand
+        internal static Color Indigo
         {
             get
             {
@@ -526,7 +526,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color SelectTreeNode
+        internal static Color Ivory
         {
             get
             {
@@ -534,7 +534,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color RegisterAction
+        internal static Color Khaki
         {
             get
             {
@@ -542,7 +542,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color SortDockingPane
+        internal static Color Lavender
         {
             get
             {
@@ -550,7 +550,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color OpenPath
+        internal static Color LavenderBlush
         {
             get
             {
@@ -558,7 +558,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color Reduce
+        internal static Color LawnGreen
         {
             get
             {
@@ -566,7 +566,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ReduceTemplate
+        internal static Color LemonChiffon
         {
             get
             {
@@ -574,7 +574,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color FormatNode
+        internal static Color LightBlue
         {
             get
             {
@@ -582,7 +582,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color SearchTemplate
+        internal static Color LightCoral
         {
             get
             {
@@ -590,7 +590,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ProcessSymbol
+        internal static Color LightCyan
         {
             get
             {
@@ -598,7 +598,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color OrderActivator
+        internal static Color LightGoldenrodYellow
         {
             get
             {
@@ -606,7 +606,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color CloneEditor
+        internal static Color LightGreen
         {
             get
             {
@@ -615,10 +615,10 @@ namespace Quasalia.Controls.SciChart.Wpf
         }
 
         /// <summary>
-        /// All channels are 211. This entry sits between FreeGroup (169) and CheckStream (220) in
+        /// All channels are 211. This entry sits between DarkGray (169) and Gainsboro (220) in
         /// lightness.
         /// </summary>
-        internal static Color ResolveDevice
+        internal static Color LightGray
         {
             get
             {
@@ -626,7 +626,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ToggleImage
+        internal static Color LightPink
         {
             get
             {
@@ -634,7 +634,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color IncreaseDevice
+        internal static Color LightSalmon
         {
             get
             {
@@ -642,7 +642,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color QuoteDisk
+        internal static Color LightSeaGreen
         {
             get
             {
@@ -650,7 +650,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ViewAssistant
+        internal static Color LightSkyBlue
         {
             get
             {
@@ -658,7 +658,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color RegisterStore
+        internal static Color LightSlateGray
         {
             get
             {
@@ -666,7 +666,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ExitDatabase
+        internal static Color LightSteelBlue
         {
             get
             {
@@ -674,7 +674,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ViewResource
+        internal static Color LightYellow
         {
             get
             {
@@ -682,7 +682,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color FreeTreeNode
+        internal static Color Lime
         {
             get
             {
@@ -690,7 +690,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color JoinContext
+        internal static Color LimeGreen
         {
             get
             {
@@ -698,7 +698,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color AllocateDialog
+        internal static Color Linen
         {
             get
             {
@@ -707,10 +707,10 @@ namespace Quasalia.Controls.SciChart.Wpf
         }
 
         /// <summary>
-        /// This is a duplicate of UnregisterXmlFile (255, 255, 0, 255). If this entry is changed,
+        /// This is a duplicate of Fuchsia (255, 255, 0, 255). If this entry is changed,
         /// the other is not affected, because each getter builds its own value.
         /// </summary>
-        internal static Color UpdateResource
+        internal static Color Magenta
         {
             get
             {
@@ -718,7 +718,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color FreeStream
+        internal static Color Maroon
         {
             get
             {
@@ -726,7 +726,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color DeployServer
+        internal static Color MediumAquamarine
         {
             get
             {
@@ -734,7 +734,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color InsertDatabase
+        internal static Color MediumBlue
         {
             get
             {
@@ -742,7 +742,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ClearControl
+        internal static Color MediumOrchid
         {
             get
             {
@@ -750,7 +750,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color FormatProject
+        internal static Color MediumPurple
         {
             get
             {
@@ -758,7 +758,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color RebuildLine
+        internal static Color MediumSeaGreen
         {
             get
             {
@@ -766,7 +766,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color FreePlugin
+        internal static Color MediumSlateBlue
         {
             get
             {
@@ -774,7 +774,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color AddCommand
+        internal static Color MediumSpringGreen
         {
             get
             {
@@ -782,7 +782,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ListControl
+        internal static Color MediumTurquoise
         {
             get
             {
@@ -790,7 +790,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color UnregisterGroup
+        internal static Color MediumVioletRed
         {
             get
             {
@@ -798,7 +798,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color JoinPane
+        internal static Color MidnightBlue
         {
             get
             {
@@ -806,7 +806,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color QuoteQueue
+        internal static Color MintCream
         {
             get
             {
@@ -814,7 +814,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color CloneDirectory
+        internal static Color MistyRose
         {
             get
             {
@@ -822,7 +822,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color SplitIcon
+        internal static Color Moccasin
         {
             get
             {
@@ -830,7 +830,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color OrderPlugin
+        internal static Color NavajoWhite
         {
             get
             {
@@ -838,7 +838,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color EnableSelection
+        internal static Color Navy
         {
             get
             {
@@ -846,7 +846,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color AddClient
+        internal static Color OldLace
         {
             get
             {
@@ -854,7 +854,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color FindWindow
+        internal static Color Olive
         {
             get
             {
@@ -862,7 +862,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color PublishRegistry
+        internal static Color OliveDrab
         {
             get
             {
@@ -870,7 +870,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color DisablePage
+        internal static Color Orange
         {
             get
             {
@@ -878,7 +878,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color DisableResource
+        internal static Color OrangeRed
         {
             get
             {
@@ -886,7 +886,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ExitPlugin
+        internal static Color Orchid
         {
             get
             {
@@ -894,7 +894,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color UnregisterLine
+        internal static Color PaleGoldenrod
         {
             get
             {
@@ -902,7 +902,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color CopyForm
+        internal static Color PaleGreen
         {
             get
             {
@@ -910,7 +910,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color BatchBuildMenuItem
+        internal static Color PaleTurquoise
         {
             get
             {
@@ -918,7 +918,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color TestAction
+        internal static Color PaleVioletRed
         {
             get
             {
@@ -926,7 +926,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color DisablePackage
+        internal static Color PapayaWhip
         {
             get
             {
@@ -934,7 +934,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color FreePciture
+        internal static Color PeachPuff
         {
             get
             {
@@ -942,7 +942,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color AddImage
+        internal static Color Peru
         {
             get
             {
@@ -950,7 +950,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color DisconnectDatabase
+        internal static Color Pink
         {
             get
             {
@@ -958,7 +958,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color OrderBitmap
+        internal static Color Plum
         {
             get
             {
@@ -966,7 +966,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color FindProcess
+        internal static Color PowderBlue
         {
             get
             {
@@ -974,7 +974,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ReduceBookmark
+        internal static Color Purple
         {
             get
             {
@@ -982,7 +982,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color CleanQueue
+        internal static Color Red
         {
             get
             {
@@ -990,7 +990,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color CopyControl
+        internal static Color RosyBrown
         {
             get
             {
@@ -998,7 +998,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ClearCommand
+        internal static Color RoyalBlue
         {
             get
             {
@@ -1006,7 +1006,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color SortPciture
+        internal static Color SaddleBrown
         {
             get
             {
@@ -1014,7 +1014,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color SplitCondition
+        internal static Color Salmon
         {
             get
             {
@@ -1022,7 +1022,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ChangeOutline
+        internal static Color SandyBrown
         {
             get
             {
@@ -1030,7 +1030,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color JoinComponent
+        internal static Color SeaGreen
         {
             get
             {
@@ -1038,7 +1038,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color RemoveDeployment
+        internal static Color SeaShell
         {
             get
             {
@@ -1046,7 +1046,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color GeneratePage
+        internal static Color Sienna
         {
             get
             {
@@ -1055,9 +1055,9 @@ namespace Quasalia.Controls.SciChart.Wpf
         }
 
         /// <summary>
-        /// All channels are 192. This entry sits between FreeGroup (169) and ResolveDevice (211).
+        /// All channels are 192. This entry sits between DarkGray (169) and LightGray (211).
         /// </summary>
-        internal static Color ConnectQueue
+        internal static Color Silver
         {
             get
             {
@@ -1065,7 +1065,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color JoinDatabase
+        internal static Color SkyBlue
         {
             get
             {
@@ -1073,7 +1073,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color QuoteTemplate
+        internal static Color SlateBlue
         {
             get
             {
@@ -1081,7 +1081,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color AllocateTextFile
+        internal static Color SlateGray
         {
             get
             {
@@ -1089,7 +1089,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color DisableDockingPane
+        internal static Color Snow
         {
             get
             {
@@ -1097,7 +1097,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color DetachResource
+        internal static Color SpringGreen
         {
             get
             {
@@ -1105,7 +1105,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color CleanToolbar
+        internal static Color SteelBlue
         {
             get
             {
@@ -1113,7 +1113,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ExitPane
+        internal static Color Tan
         {
             get
             {
@@ -1121,7 +1121,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color QuoteDeployment
+        internal static Color Teal
         {
             get
             {
@@ -1129,7 +1129,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color NavigateTextFile
+        internal static Color Thistle
         {
             get
             {
@@ -1137,7 +1137,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ReplaceToolbox
+        internal static Color Tomato
         {
             get
             {
@@ -1145,7 +1145,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color ProcessDevice
+        internal static Color Turquoise
         {
             get
             {
@@ -1153,7 +1153,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color JoinFile
+        internal static Color Violet
         {
             get
             {
@@ -1161,7 +1161,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color SearchPane
+        internal static Color Wheat
         {
             get
             {
@@ -1171,9 +1171,9 @@ namespace Quasalia.Controls.SciChart.Wpf
 
         /// <summary>
         /// Every channel, including alpha, is 255, so this is opaque white. It differs from
-        /// CopyBuilder only in its alpha channel.
+        /// Transparent only in its alpha channel.
         /// </summary>
-        internal static Color ExtractNetwork
+        internal static Color White
         {
             get
             {
@@ -1182,9 +1182,9 @@ namespace Quasalia.Controls.SciChart.Wpf
         }
 
         /// <summary>
-        /// All channels are 245. Among the neutral greys, only ExtractNetwork at 255 is lighter.
+        /// All channels are 245. Among the neutral greys, only White at 255 is lighter.
         /// </summary>
-        internal static Color EnableDisk
+        internal static Color WhiteSmoke
         {
             get
             {
@@ -1192,7 +1192,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color RemoveProject
+        internal static Color Yellow
         {
             get
             {
@@ -1200,7 +1200,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Color RegisterAddin
+        internal static Color YellowGreen
         {
             get
             {

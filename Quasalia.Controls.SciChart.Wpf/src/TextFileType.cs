@@ -24,7 +24,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             {
                 // A new brush is built on every read. In a property getter that runs often, such
                 // as inside a render pass or a data template, this adds one allocation per call.
-                return new SolidColorBrush(BitmapSerializer.CopyBuilder);
+                return new SolidColorBrush(BitmapSerializer.Transparent);
             }
         }
 
@@ -36,7 +36,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.JoinControl);
+                return new SolidColorBrush(BitmapSerializer.AliceBlue);
             }
         }
 
@@ -44,7 +44,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.BuildMenuItem);
+                return new SolidColorBrush(BitmapSerializer.AntiqueWhite);
             }
         }
 
@@ -52,7 +52,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ShowOptions);
+                return new SolidColorBrush(BitmapSerializer.Aqua);
             }
         }
 
@@ -60,7 +60,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ResolveGroup);
+                return new SolidColorBrush(BitmapSerializer.Aquamarine);
             }
         }
 
@@ -68,7 +68,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.TestSelection);
+                return new SolidColorBrush(BitmapSerializer.Azure);
             }
         }
 
@@ -76,7 +76,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.PublishStub);
+                return new SolidColorBrush(BitmapSerializer.Beige);
             }
         }
 
@@ -84,7 +84,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ResolveImage);
+                return new SolidColorBrush(BitmapSerializer.Bisque);
             }
         }
 
@@ -92,7 +92,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.OpenComponent);
+                return new SolidColorBrush(BitmapSerializer.Black);
             }
         }
 
@@ -100,7 +100,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.AttachXmlFile);
+                return new SolidColorBrush(BitmapSerializer.BlanchedAlmond);
             }
         }
         /// <summary>
@@ -111,7 +111,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.AllocateToolbox);
+                return new SolidColorBrush(BitmapSerializer.Blue);
             }
         }
 
@@ -119,7 +119,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.InsertDeployment);
+                return new SolidColorBrush(BitmapSerializer.BlueViolet);
             }
         }
 
@@ -127,7 +127,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ExitReference);
+                return new SolidColorBrush(BitmapSerializer.Brown);
             }
         }
 
@@ -135,7 +135,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.CopyPane);
+                return new SolidColorBrush(BitmapSerializer.BurlyWood);
             }
         }
 
@@ -143,7 +143,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SortAspect);
+                return new SolidColorBrush(BitmapSerializer.CadetBlue);
             }
         }
 
@@ -151,7 +151,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ChangeCondition);
+                return new SolidColorBrush(BitmapSerializer.Chartreuse);
             }
         }
 
@@ -159,7 +159,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ExtractSolution);
+                return new SolidColorBrush(BitmapSerializer.Chocolate);
             }
         }
 
@@ -167,7 +167,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.CloneConnection);
+                return new SolidColorBrush(BitmapSerializer.Coral);
             }
         }
 
@@ -175,7 +175,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.UpdateDialog);
+                return new SolidColorBrush(BitmapSerializer.CornflowerBlue);
             }
         }
 
@@ -183,7 +183,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ConnectComponent);
+                return new SolidColorBrush(BitmapSerializer.Cornsilk);
             }
         }
 
@@ -191,7 +191,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.PublishBitmap);
+                return new SolidColorBrush(BitmapSerializer.Crimson);
             }
         }
 
@@ -199,7 +199,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.DisposeQueue);
+                return new SolidColorBrush(BitmapSerializer.Cyan);
             }
         }
 
@@ -207,7 +207,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.CloneAddin);
+                return new SolidColorBrush(BitmapSerializer.DarkBlue);
             }
         }
 
@@ -215,14 +215,14 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.DisconnectBookmark);
+                return new SolidColorBrush(BitmapSerializer.DarkCyan);
             }
         }
         internal static Brush FindPartition
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.FindPartition);
+                return new SolidColorBrush(BitmapSerializer.DarkGoldenrod);
             }
         }
 
@@ -230,7 +230,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.FreeGroup);
+                return new SolidColorBrush(BitmapSerializer.DarkGray);
             }
         }
 
@@ -238,7 +238,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ReduceToolbox);
+                return new SolidColorBrush(BitmapSerializer.DarkGreen);
             }
         }
 
@@ -246,7 +246,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.DetachOptions);
+                return new SolidColorBrush(BitmapSerializer.DarkKhaki);
             }
         }
 
@@ -254,7 +254,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.RegisterStream);
+                return new SolidColorBrush(BitmapSerializer.DarkMagenta);
             }
         }
 
@@ -262,7 +262,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SearchAssembly);
+                return new SolidColorBrush(BitmapSerializer.DarkOliveGreen);
             }
         }
 
@@ -270,7 +270,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.RegisterControl);
+                return new SolidColorBrush(BitmapSerializer.DarkOrange);
             }
         }
 
@@ -278,7 +278,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.DisableBookmark);
+                return new SolidColorBrush(BitmapSerializer.DarkOrchid);
             }
         }
 
@@ -286,7 +286,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SortConnection);
+                return new SolidColorBrush(BitmapSerializer.DarkRed);
             }
         }
 
@@ -294,7 +294,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.DetachStub);
+                return new SolidColorBrush(BitmapSerializer.DarkSalmon);
             }
         }
 
@@ -302,7 +302,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.UpdateOutline);
+                return new SolidColorBrush(BitmapSerializer.DarkSeaGreen);
             }
         }
 
@@ -310,7 +310,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.OpenDatabase);
+                return new SolidColorBrush(BitmapSerializer.DarkSlateBlue);
             }
         }
 
@@ -318,7 +318,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ViewDisk);
+                return new SolidColorBrush(BitmapSerializer.DarkSlateGray);
             }
         }
 
@@ -326,7 +326,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.NavigateAddin);
+                return new SolidColorBrush(BitmapSerializer.DarkTurquoise);
             }
         }
 
@@ -334,7 +334,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.BuildEmulator);
+                return new SolidColorBrush(BitmapSerializer.DarkViolet);
             }
         }
 
@@ -342,7 +342,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.CloseFile);
+                return new SolidColorBrush(BitmapSerializer.DeepPink);
             }
         }
 
@@ -350,7 +350,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.JoinPlugin);
+                return new SolidColorBrush(BitmapSerializer.DeepSkyBlue);
             }
         }
 
@@ -358,7 +358,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SelectReference);
+                return new SolidColorBrush(BitmapSerializer.DimGray);
             }
         }
 
@@ -366,7 +366,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.UpdateDeployment);
+                return new SolidColorBrush(BitmapSerializer.DodgerBlue);
             }
         }
 
@@ -374,7 +374,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ClearToolbox);
+                return new SolidColorBrush(BitmapSerializer.Firebrick);
             }
         }
 
@@ -382,14 +382,14 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.UnregisterPath);
+                return new SolidColorBrush(BitmapSerializer.FloralWhite);
             }
         }
         internal static Brush ConnectMemory
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ConnectMemory);
+                return new SolidColorBrush(BitmapSerializer.ForestGreen);
             }
         }
 
@@ -397,7 +397,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.UnregisterXmlFile);
+                return new SolidColorBrush(BitmapSerializer.Fuchsia);
             }
         }
 
@@ -405,7 +405,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.CheckStream);
+                return new SolidColorBrush(BitmapSerializer.Gainsboro);
             }
         }
 
@@ -413,7 +413,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SplitAction);
+                return new SolidColorBrush(BitmapSerializer.GhostWhite);
             }
         }
 
@@ -421,7 +421,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ProcessDirectory);
+                return new SolidColorBrush(BitmapSerializer.Gold);
             }
         }
 
@@ -429,7 +429,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ConnectView);
+                return new SolidColorBrush(BitmapSerializer.Goldenrod);
             }
         }
 
@@ -437,7 +437,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.PrintPane);
+                return new SolidColorBrush(BitmapSerializer.Gray);
             }
         }
 
@@ -445,7 +445,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ResolveStub);
+                return new SolidColorBrush(BitmapSerializer.Green);
             }
         }
 
@@ -453,7 +453,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SearchPath);
+                return new SolidColorBrush(BitmapSerializer.GreenYellow);
             }
         }
 
@@ -461,7 +461,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.CleanConfig);
+                return new SolidColorBrush(BitmapSerializer.Honeydew);
             }
         }
 
@@ -469,7 +469,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SelectFunction);
+                return new SolidColorBrush(BitmapSerializer.HotPink);
             }
         }
 
@@ -477,7 +477,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ViewAspect);
+                return new SolidColorBrush(BitmapSerializer.IndianRed);
             }
         }
 
@@ -485,7 +485,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SaveCommand);
+                return new SolidColorBrush(BitmapSerializer.Indigo);
             }
         }
 
@@ -493,7 +493,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SelectTreeNode);
+                return new SolidColorBrush(BitmapSerializer.Ivory);
             }
         }
 
@@ -501,7 +501,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.RegisterAction);
+                return new SolidColorBrush(BitmapSerializer.Khaki);
             }
         }
 
@@ -509,7 +509,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SortDockingPane);
+                return new SolidColorBrush(BitmapSerializer.Lavender);
             }
         }
 
@@ -517,7 +517,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.OpenPath);
+                return new SolidColorBrush(BitmapSerializer.LavenderBlush);
             }
         }
 
@@ -530,7 +530,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.Reduce);
+                return new SolidColorBrush(BitmapSerializer.LawnGreen);
             }
         }
 
@@ -538,7 +538,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ReduceTemplate);
+                return new SolidColorBrush(BitmapSerializer.LemonChiffon);
             }
         }
 
@@ -546,7 +546,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.FormatNode);
+                return new SolidColorBrush(BitmapSerializer.LightBlue);
             }
         }
 
@@ -554,7 +554,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SearchTemplate);
+                return new SolidColorBrush(BitmapSerializer.LightCoral);
             }
         }
 
@@ -562,7 +562,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ProcessSymbol);
+                return new SolidColorBrush(BitmapSerializer.LightCyan);
             }
         }
 
@@ -570,7 +570,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.OrderActivator);
+                return new SolidColorBrush(BitmapSerializer.LightGoldenrodYellow);
             }
         }
 
@@ -578,7 +578,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.CloneEditor);
+                return new SolidColorBrush(BitmapSerializer.LightGreen);
             }
         }
 
@@ -586,7 +586,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ResolveDevice);
+                return new SolidColorBrush(BitmapSerializer.LightGray);
             }
         }
 
@@ -594,7 +594,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ToggleImage);
+                return new SolidColorBrush(BitmapSerializer.LightPink);
             }
         }
 
@@ -602,7 +602,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.IncreaseDevice);
+                return new SolidColorBrush(BitmapSerializer.LightSalmon);
             }
         }
 
@@ -610,7 +610,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.QuoteDisk);
+                return new SolidColorBrush(BitmapSerializer.LightSeaGreen);
             }
         }
 
@@ -618,7 +618,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ViewAssistant);
+                return new SolidColorBrush(BitmapSerializer.LightSkyBlue);
             }
         }
 
@@ -626,7 +626,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.RegisterStore);
+                return new SolidColorBrush(BitmapSerializer.LightSlateGray);
             }
         }
 
@@ -634,7 +634,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ExitDatabase);
+                return new SolidColorBrush(BitmapSerializer.LightSteelBlue);
             }
         }
 
@@ -642,7 +642,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ViewResource);
+                return new SolidColorBrush(BitmapSerializer.LightYellow);
             }
         }
 
@@ -650,7 +650,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.FreeTreeNode);
+                return new SolidColorBrush(BitmapSerializer.Lime);
             }
         }
 
@@ -658,7 +658,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.JoinContext);
+                return new SolidColorBrush(BitmapSerializer.LimeGreen);
             }
         }
 
@@ -666,7 +666,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.AllocateDialog);
+                return new SolidColorBrush(BitmapSerializer.Linen);
             }
         }
 
@@ -674,7 +674,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.UpdateResource);
+                return new SolidColorBrush(BitmapSerializer.Magenta);
             }
         }
 
@@ -682,7 +682,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.FreeStream);
+                return new SolidColorBrush(BitmapSerializer.Maroon);
             }
         }
 
@@ -690,7 +690,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.DeployServer);
+                return new SolidColorBrush(BitmapSerializer.MediumAquamarine);
             }
         }
 
@@ -698,7 +698,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.InsertDatabase);
+                return new SolidColorBrush(BitmapSerializer.MediumBlue);
             }
         }
 
@@ -706,7 +706,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ClearControl);
+                return new SolidColorBrush(BitmapSerializer.MediumOrchid);
             }
         }
 
@@ -714,7 +714,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.FormatProject);
+                return new SolidColorBrush(BitmapSerializer.MediumPurple);
             }
         }
 
@@ -722,7 +722,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.RebuildLine);
+                return new SolidColorBrush(BitmapSerializer.MediumSeaGreen);
             }
         }
 
@@ -730,7 +730,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.FreePlugin);
+                return new SolidColorBrush(BitmapSerializer.MediumSlateBlue);
             }
         }
 
@@ -738,7 +738,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.AddCommand);
+                return new SolidColorBrush(BitmapSerializer.MediumSpringGreen);
             }
         }
 
@@ -746,7 +746,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ListControl);
+                return new SolidColorBrush(BitmapSerializer.MediumTurquoise);
             }
         }
 
@@ -754,7 +754,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.UnregisterGroup);
+                return new SolidColorBrush(BitmapSerializer.MediumVioletRed);
             }
         }
 
@@ -762,7 +762,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.JoinPane);
+                return new SolidColorBrush(BitmapSerializer.MidnightBlue);
             }
         }
 
@@ -770,7 +770,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.QuoteQueue);
+                return new SolidColorBrush(BitmapSerializer.MintCream);
             }
         }
 
@@ -778,7 +778,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.CloneDirectory);
+                return new SolidColorBrush(BitmapSerializer.MistyRose);
             }
         }
 
@@ -786,7 +786,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SplitIcon);
+                return new SolidColorBrush(BitmapSerializer.Moccasin);
             }
         }
 
@@ -794,7 +794,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.OrderPlugin);
+                return new SolidColorBrush(BitmapSerializer.NavajoWhite);
             }
         }
 
@@ -802,7 +802,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.EnableSelection);
+                return new SolidColorBrush(BitmapSerializer.Navy);
             }
         }
 
@@ -810,7 +810,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.AddClient);
+                return new SolidColorBrush(BitmapSerializer.OldLace);
             }
         }
 
@@ -818,7 +818,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.FindWindow);
+                return new SolidColorBrush(BitmapSerializer.Olive);
             }
         }
 
@@ -826,7 +826,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.PublishRegistry);
+                return new SolidColorBrush(BitmapSerializer.OliveDrab);
             }
         }
 
@@ -834,14 +834,14 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.DisablePage);
+                return new SolidColorBrush(BitmapSerializer.Orange);
             }
         }
         internal static Brush DisableResource
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.DisableResource);
+                return new SolidColorBrush(BitmapSerializer.OrangeRed);
             }
         }
 
@@ -849,7 +849,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ExitPlugin);
+                return new SolidColorBrush(BitmapSerializer.Orchid);
             }
         }
 
@@ -857,7 +857,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.UnregisterLine);
+                return new SolidColorBrush(BitmapSerializer.PaleGoldenrod);
             }
         }
 
@@ -865,7 +865,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.CopyForm);
+                return new SolidColorBrush(BitmapSerializer.PaleGreen);
             }
         }
 
@@ -873,14 +873,14 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.BatchBuildMenuItem);
+                return new SolidColorBrush(BitmapSerializer.PaleTurquoise);
             }
         }
         internal static Brush TestAction
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.TestAction);
+                return new SolidColorBrush(BitmapSerializer.PaleVioletRed);
             }
         }
 
@@ -888,7 +888,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.DisablePackage);
+                return new SolidColorBrush(BitmapSerializer.PapayaWhip);
             }
         }
 
@@ -900,7 +900,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.FreePciture);
+                return new SolidColorBrush(BitmapSerializer.PeachPuff);
             }
         }
 
@@ -908,7 +908,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.AddImage);
+                return new SolidColorBrush(BitmapSerializer.Peru);
             }
         }
 
@@ -916,7 +916,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.DisconnectDatabase);
+                return new SolidColorBrush(BitmapSerializer.Pink);
             }
         }
 
@@ -924,14 +924,14 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.OrderBitmap);
+                return new SolidColorBrush(BitmapSerializer.Plum);
             }
         }
         internal static Brush FindProcess
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.FindProcess);
+                return new SolidColorBrush(BitmapSerializer.PowderBlue);
             }
         }
 
@@ -939,7 +939,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ReduceBookmark);
+                return new SolidColorBrush(BitmapSerializer.Purple);
             }
         }
 
@@ -947,7 +947,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.CleanQueue);
+                return new SolidColorBrush(BitmapSerializer.Red);
             }
         }
 
@@ -955,7 +955,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.CopyControl);
+                return new SolidColorBrush(BitmapSerializer.RosyBrown);
             }
         }
 
@@ -963,7 +963,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ClearCommand);
+                return new SolidColorBrush(BitmapSerializer.RoyalBlue);
             }
         }
 
@@ -975,7 +975,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SortPciture);
+                return new SolidColorBrush(BitmapSerializer.SaddleBrown);
             }
         }
 
@@ -983,7 +983,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SplitCondition);
+                return new SolidColorBrush(BitmapSerializer.Salmon);
             }
         }
 
@@ -991,7 +991,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ChangeOutline);
+                return new SolidColorBrush(BitmapSerializer.SandyBrown);
             }
         }
 
@@ -999,7 +999,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.JoinComponent);
+                return new SolidColorBrush(BitmapSerializer.SeaGreen);
             }
         }
 
@@ -1007,7 +1007,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.RemoveDeployment);
+                return new SolidColorBrush(BitmapSerializer.SeaShell);
             }
         }
 
@@ -1015,7 +1015,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.GeneratePage);
+                return new SolidColorBrush(BitmapSerializer.Sienna);
             }
         }
 
@@ -1023,7 +1023,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ConnectQueue);
+                return new SolidColorBrush(BitmapSerializer.Silver);
             }
         }
 
@@ -1031,7 +1031,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.JoinDatabase);
+                return new SolidColorBrush(BitmapSerializer.SkyBlue);
             }
         }
 
@@ -1039,7 +1039,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.QuoteTemplate);
+                return new SolidColorBrush(BitmapSerializer.SlateBlue);
             }
         }
 
@@ -1047,21 +1047,21 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.AllocateTextFile);
+                return new SolidColorBrush(BitmapSerializer.SlateGray);
             }
         }
         internal static Brush DisableDockingPane
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.DisableDockingPane);
+                return new SolidColorBrush(BitmapSerializer.Snow);
             }
         }
         internal static Brush DetachResource
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.DetachResource);
+                return new SolidColorBrush(BitmapSerializer.SpringGreen);
             }
         }
 
@@ -1069,7 +1069,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.CleanToolbar);
+                return new SolidColorBrush(BitmapSerializer.SteelBlue);
             }
         }
 
@@ -1077,7 +1077,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ExitPane);
+                return new SolidColorBrush(BitmapSerializer.Tan);
             }
         }
 
@@ -1085,7 +1085,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.QuoteDeployment);
+                return new SolidColorBrush(BitmapSerializer.Teal);
             }
         }
 
@@ -1093,7 +1093,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.NavigateTextFile);
+                return new SolidColorBrush(BitmapSerializer.Thistle);
             }
         }
 
@@ -1101,7 +1101,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ReplaceToolbox);
+                return new SolidColorBrush(BitmapSerializer.Tomato);
             }
         }
 
@@ -1109,7 +1109,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ProcessDevice);
+                return new SolidColorBrush(BitmapSerializer.Turquoise);
             }
         }
 
@@ -1117,7 +1117,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.JoinFile);
+                return new SolidColorBrush(BitmapSerializer.Violet);
             }
         }
 
@@ -1125,7 +1125,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SearchPane);
+                return new SolidColorBrush(BitmapSerializer.Wheat);
             }
         }
 
@@ -1133,7 +1133,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ExtractNetwork);
+                return new SolidColorBrush(BitmapSerializer.White);
             }
         }
 
@@ -1141,7 +1141,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.EnableDisk);
+                return new SolidColorBrush(BitmapSerializer.WhiteSmoke);
             }
         }
 
@@ -1149,7 +1149,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.RemoveProject);
+                return new SolidColorBrush(BitmapSerializer.Yellow);
             }
         }
 
@@ -1161,7 +1161,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.RegisterAddin);
+                return new SolidColorBrush(BitmapSerializer.YellowGreen);
             }
         }
         #endregion
