@@ -18,7 +18,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// the BitmapSerializer member are not seen by brushes that already exist, only by brushes
         /// created on later reads.
         /// </summary>
-        internal static Brush CopyBuilder
+        internal static Brush Transparent
         {
             get
             {
@@ -32,7 +32,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// This property follows the same pattern as every other one here: a fresh brush per read,
         /// with the colour copied at the moment of the read.
         /// </summary>
-        internal static Brush JoinControl
+        internal static Brush AliceBlue
         {
             get
             {
@@ -40,7 +40,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush BuildMenuItem
+        internal static Brush AntiqueWhite
         {
             get
             {
@@ -48,7 +48,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ShowOptions
+        internal static Brush Aqua
         {
             get
             {
@@ -56,7 +56,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ResolveGroup
+        internal static Brush Aquamarine
         {
             get
             {
@@ -64,7 +64,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush TestSelection
+        internal static Brush Azure
         {
             get
             {
@@ -72,7 +72,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush PublishStub
+        internal static Brush Beige
         {
             get
             {
@@ -80,7 +80,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ResolveImage
+        internal static Brush Bisque
         {
             get
             {
@@ -88,7 +88,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush OpenComponent
+        internal static Brush Black
         {
             get
             {
@@ -96,7 +96,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush AttachXmlFile
+        internal static Brush BlanchedAlmond
         {
             get
             {
@@ -107,7 +107,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// The property order here does not follow any order that the shown code depends on.
         /// Lookups are by name only, so properties can be regrouped freely.
         /// </summary>
-        internal static Brush AllocateToolbox
+        internal static Brush Blue
         {
             get
             {
@@ -115,7 +115,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush InsertDeployment
+        internal static Brush BlueViolet
         {
             get
             {
@@ -123,7 +123,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ExitReference
+        internal static Brush Brown
         {
             get
             {
@@ -131,7 +131,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush CopyPane
+        internal static Brush BurlyWood
         {
             get
             {
@@ -139,7 +139,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush SortAspect
+        internal static Brush CadetBlue
         {
             get
             {
@@ -147,7 +147,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ChangeCondition
+        internal static Brush Chartreuse
         {
             get
             {
@@ -155,7 +155,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ExtractSolution
+        internal static Brush Chocolate
         {
             get
             {
@@ -163,7 +163,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush CloneConnection
+        internal static Brush Coral
         {
             get
             {
@@ -171,7 +171,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush UpdateDialog
+        internal static Brush CornflowerBlue
         {
             get
             {
@@ -179,7 +179,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ConnectComponent
+        internal static Brush Cornsilk
         {
             get
             {
@@ -187,7 +187,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush PublishBitmap
+        internal static Brush Crimson
         {
             get
             {
@@ -195,7 +195,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush DisposeQueue
+        internal static Brush Cyan
         {
             get
             {
@@ -203,7 +203,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush CloneAddin
+        internal static Brush DarkBlue
         {
             get
             {
@@ -211,14 +211,14 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush DisconnectBookmark
+        internal static Brush DarkCyan
         {
             get
             {
                 return new SolidColorBrush(BitmapSerializer.DarkCyan);
             }
         }
-        internal static Brush FindPartition
+        internal static Brush DarkGoldenrod
         {
             get
             {
@@ -226,7 +226,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush FreeGroup
+        internal static Brush DarkGray
         {
             get
             {
@@ -234,7 +234,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ReduceToolbox
+        internal static Brush DarkGreen
         {
             get
             {
@@ -242,7 +242,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush DetachOptions
+        internal static Brush DarkKhaki
         {
             get
             {
@@ -250,7 +250,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush RegisterStream
+        internal static Brush DarkMagenta
         {
             get
             {
@@ -258,7 +258,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush SearchAssembly
+        internal static Brush DarkOliveGreen
         {
             get
             {
@@ -266,7 +266,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush RegisterControl
+        internal static Brush DarkOrange
         {
             get
             {
@@ -274,7 +274,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush DisableBookmark
+        internal static Brush DarkOrchid
         {
             get
             {
@@ -282,7 +282,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush SortConnection
+        internal static Brush DarkRed
         {
             get
             {
@@ -290,7 +290,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush DetachStub
+        internal static Brush DarkSalmon
         {
             get
             {
@@ -298,7 +298,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush UpdateOutline
+        internal static Brush DarkSeaGreen
         {
             get
             {
@@ -306,7 +306,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush OpenDatabase
+        internal static Brush DarkSlateBlue
         {
             get
             {
@@ -314,7 +314,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ViewDisk
+        internal static Brush DarkSlateGray
         {
             get
             {
@@ -322,7 +322,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush NavigateAddin
+        internal static Brush DarkTurquoise
         {
             get
             {
@@ -330,7 +330,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush BuildEmulator
+        internal static Brush DarkViolet
         {
             get
             {
@@ -338,7 +338,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush CloseFile
+        internal static Brush DeepPink
         {
             get
             {
@@ -346,7 +346,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush JoinPlugin
+        internal static Brush DeepSkyBlue
         {
             get
             {
@@ -354,7 +354,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush SelectReference
+        internal static Brush DimGray
         {
             get
             {
@@ -362,7 +362,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush UpdateDeployment
+        internal static Brush DodgerBlue
         {
             get
             {
@@ -370,7 +370,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ClearToolbox
+        internal static Brush Firebrick
         {
             get
             {
@@ -378,14 +378,14 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush UnregisterPath
+        internal static Brush FloralWhite
         {
             get
             {
                 return new SolidColorBrush(BitmapSerializer.FloralWhite);
             }
         }
-        internal static Brush ConnectMemory
+        internal static Brush ForestGreen
         {
             get
             {
@@ -393,7 +393,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush UnregisterXmlFile
+        internal static Brush Fuchsia
         {
             get
             {
@@ -401,7 +401,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush CheckStream
+        internal static Brush Gainsboro
         {
             get
             {
@@ -409,7 +409,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush SplitAction
+        internal static Brush GhostWhite
         {
             get
             {
@@ -417,7 +417,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ProcessDirectory
+        internal static Brush Gold
         {
             get
             {
@@ -425,7 +425,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ConnectView
+        internal static Brush Goldenrod
         {
             get
             {
@@ -433,7 +433,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush PrintPane
+        internal static Brush Gray
         {
             get
             {
@@ -441,7 +441,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ResolveStub
+        internal static Brush Green
         {
             get
             {
@@ -449,7 +449,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush SearchPath
+        internal static Brush GreenYellow
         {
             get
             {
@@ -457,7 +457,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush CleanConfig
+        internal static Brush Honeydew
         {
             get
             {
@@ -465,7 +465,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush SelectFunction
+        internal static Brush HotPink
         {
             get
             {
@@ -473,7 +473,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ViewAspect
+        internal static Brush IndianRed
         {
             get
             {
@@ -481,7 +481,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush SaveCommand
+        internal static Brush Indigo
         {
             get
             {
@@ -489,7 +489,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush SelectTreeNode
+        internal static Brush Ivory
         {
             get
             {
@@ -497,7 +497,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush RegisterAction
+        internal static Brush Khaki
         {
             get
             {
@@ -505,7 +505,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush SortDockingPane
+        internal static Brush Lavender
         {
             get
             {
@@ -513,7 +513,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush OpenPath
+        internal static Brush LavenderBlush
         {
             get
             {
@@ -526,7 +526,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// BitmapSerializer member of the same name. Renaming one side without the other breaks the
         /// build rather than failing silently.
         /// </summary>
-        internal static Brush Reduce
+        internal static Brush LawnGreen
         {
             get
             {
@@ -534,7 +534,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ReduceTemplate
+        internal static Brush LemonChiffon
         {
             get
             {
@@ -542,7 +542,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush FormatNode
+        internal static Brush LightBlue
         {
             get
             {
@@ -550,7 +550,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush SearchTemplate
+        internal static Brush LightCoral
         {
             get
             {
@@ -558,7 +558,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ProcessSymbol
+        internal static Brush LightCyan
         {
             get
             {
@@ -566,7 +566,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush OrderActivator
+        internal static Brush LightGoldenrodYellow
         {
             get
             {
@@ -574,7 +574,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush CloneEditor
+        internal static Brush LightGreen
         {
             get
             {
@@ -582,7 +582,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ResolveDevice
+        internal static Brush LightGray
         {
             get
             {
@@ -590,7 +590,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ToggleImage
+        internal static Brush LightPink
         {
             get
             {
@@ -598,7 +598,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush IncreaseDevice
+        internal static Brush LightSalmon
         {
             get
             {
@@ -606,7 +606,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush QuoteDisk
+        internal static Brush LightSeaGreen
         {
             get
             {
@@ -614,7 +614,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ViewAssistant
+        internal static Brush LightSkyBlue
         {
             get
             {
@@ -622,7 +622,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush RegisterStore
+        internal static Brush LightSlateGray
         {
             get
             {
@@ -630,7 +630,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ExitDatabase
+        internal static Brush LightSteelBlue
         {
             get
             {
@@ -638,7 +638,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ViewResource
+        internal static Brush LightYellow
         {
             get
             {
@@ -646,7 +646,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush FreeTreeNode
+        internal static Brush Lime
         {
             get
             {
@@ -654,7 +654,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush JoinContext
+        internal static Brush LimeGreen
         {
             get
             {
@@ -662,7 +662,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush AllocateDialog
+        internal static Brush Linen
         {
             get
             {
@@ -670,7 +670,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush UpdateResource
+        internal static Brush Magenta
         {
             get
             {
@@ -678,7 +678,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush FreeStream
+        internal static Brush Maroon
         {
             get
             {
@@ -686,7 +686,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush DeployServer
+        internal static Brush MediumAquamarine
         {
             get
             {
@@ -694,7 +694,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush InsertDatabase
+        internal static Brush MediumBlue
         {
             get
             {
@@ -702,7 +702,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ClearControl
+        internal static Brush MediumOrchid
         {
             get
             {
@@ -710,7 +710,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush FormatProject
+        internal static Brush MediumPurple
         {
             get
             {
@@ -718,7 +718,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush RebuildLine
+        internal static Brush MediumSeaGreen
         {
             get
             {
@@ -726,7 +726,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush FreePlugin
+        internal static Brush MediumSlateBlue
         {
             get
             {
@@ -734,7 +734,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush AddCommand
+        internal static Brush MediumSpringGreen
         {
             get
             {
@@ -742,7 +742,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ListControl
+        internal static Brush MediumTurquoise
         {
             get
             {
@@ -750,7 +750,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush UnregisterGroup
+        internal static Brush MediumVioletRed
         {
             get
             {
@@ -758,7 +758,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush JoinPane
+        internal static Brush MidnightBlue
         {
             get
             {
@@ -766,7 +766,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush QuoteQueue
+        internal static Brush MintCream
         {
             get
             {
@@ -774,7 +774,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush CloneDirectory
+        internal static Brush MistyRose
         {
             get
             {
@@ -782,7 +782,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush SplitIcon
+        internal static Brush Moccasin
         {
             get
             {
@@ -790,7 +790,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush OrderPlugin
+        internal static Brush NavajoWhite
         {
             get
             {
@@ -798,7 +798,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush EnableSelection
+        internal static Brush Navy
         {
             get
             {
@@ -806,7 +806,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush AddClient
+        internal static Brush OldLace
         {
             get
             {
@@ -814,7 +814,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush FindWindow
+        internal static Brush Olive
         {
             get
             {
@@ -822,7 +822,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush PublishRegistry
+        internal static Brush OliveDrab
         {
             get
             {
@@ -830,14 +830,14 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush DisablePage
+        internal static Brush Orange
         {
             get
             {
                 return new SolidColorBrush(BitmapSerializer.Orange);
             }
         }
-        internal static Brush DisableResource
+        internal static Brush OrangeRed
         {
             get
             {
@@ -845,7 +845,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ExitPlugin
+        internal static Brush Orchid
         {
             get
             {
@@ -853,7 +853,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush UnregisterLine
+        internal static Brush PaleGoldenrod
         {
             get
             {
@@ -861,7 +861,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush CopyForm
+        internal static Brush PaleGreen
         {
             get
             {
@@ -869,14 +869,14 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush BatchBuildMenuItem
+        internal static Brush PaleTurquoise
         {
             get
             {
                 return new SolidColorBrush(BitmapSerializer.PaleTurquoise);
             }
         }
-        internal static Brush TestAction
+        internal static Brush PaleVioletRed
         {
             get
             {
@@ -884,7 +884,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush DisablePackage
+        internal static Brush PapayaWhip
         {
             get
             {
@@ -896,7 +896,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// The spelling of this name has to match the BitmapSerializer member exactly. Changing it
         /// on one side only breaks the build.
         /// </summary>
-        internal static Brush FreePciture
+        internal static Brush PeachPuff
         {
             get
             {
@@ -904,7 +904,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush AddImage
+        internal static Brush Peru
         {
             get
             {
@@ -912,7 +912,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush DisconnectDatabase
+        internal static Brush Pink
         {
             get
             {
@@ -920,14 +920,14 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush OrderBitmap
+        internal static Brush Plum
         {
             get
             {
                 return new SolidColorBrush(BitmapSerializer.Plum);
             }
         }
-        internal static Brush FindProcess
+        internal static Brush PowderBlue
         {
             get
             {
@@ -935,7 +935,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ReduceBookmark
+        internal static Brush Purple
         {
             get
             {
@@ -943,7 +943,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush CleanQueue
+        internal static Brush Red
         {
             get
             {
@@ -951,7 +951,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush CopyControl
+        internal static Brush RosyBrown
         {
             get
             {
@@ -959,7 +959,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ClearCommand
+        internal static Brush RoyalBlue
         {
             get
             {
@@ -971,7 +971,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// This name must also match its BitmapSerializer member letter for letter, spelling
         /// included.
         /// </summary>
-        internal static Brush SortPciture
+        internal static Brush SaddleBrown
         {
             get
             {
@@ -979,7 +979,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush SplitCondition
+        internal static Brush Salmon
         {
             get
             {
@@ -987,7 +987,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ChangeOutline
+        internal static Brush SandyBrown
         {
             get
             {
@@ -995,7 +995,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush JoinComponent
+        internal static Brush SeaGreen
         {
             get
             {
@@ -1003,7 +1003,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush RemoveDeployment
+        internal static Brush SeaShell
         {
             get
             {
@@ -1011,7 +1011,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush GeneratePage
+        internal static Brush Sienna
         {
             get
             {
@@ -1019,7 +1019,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ConnectQueue
+        internal static Brush Silver
         {
             get
             {
@@ -1027,7 +1027,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush JoinDatabase
+        internal static Brush SkyBlue
         {
             get
             {
@@ -1035,7 +1035,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush QuoteTemplate
+        internal static Brush SlateBlue
         {
             get
             {
@@ -1043,21 +1043,21 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush AllocateTextFile
+        internal static Brush SlateGray
         {
             get
             {
                 return new SolidColorBrush(BitmapSerializer.SlateGray);
             }
         }
-        internal static Brush DisableDockingPane
+        internal static Brush Snow
         {
             get
             {
                 return new SolidColorBrush(BitmapSerializer.Snow);
             }
         }
-        internal static Brush DetachResource
+        internal static Brush SpringGreen
         {
             get
             {
@@ -1065,7 +1065,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush CleanToolbar
+        internal static Brush SteelBlue
         {
             get
             {
@@ -1073,7 +1073,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ExitPane
+        internal static Brush Tan
         {
             get
             {
@@ -1081,7 +1081,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush QuoteDeployment
+        internal static Brush Teal
         {
             get
             {
@@ -1089,7 +1089,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush NavigateTextFile
+        internal static Brush Thistle
         {
             get
             {
@@ -1097,7 +1097,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ReplaceToolbox
+        internal static Brush Tomato
         {
             get
             {
@@ -1105,7 +1105,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ProcessDevice
+        internal static Brush Turquoise
         {
             get
             {
@@ -1113,7 +1113,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush JoinFile
+        internal static Brush Violet
         {
             get
             {
@@ -1121,7 +1121,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush SearchPane
+        internal static Brush Wheat
         {
             get
             {
@@ -1129,7 +1129,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush ExtractNetwork
+        internal static Brush White
         {
             get
             {
@@ -1137,7 +1137,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush EnableDisk
+        internal static Brush WhiteSmoke
         {
             get
             {
@@ -1145,7 +1145,7 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        internal static Brush RemoveProject
+        internal static Brush Yellow
         {
             get
             {
@@ -1157,7 +1157,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// Keep new entries in the same shape: an expression-only getter with no state and no side
         /// effects, so any property can be read from anywhere at any time without setup.
         /// </summary>
-        internal static Brush RegisterAddin
+        internal static Brush YellowGreen
         {
             get
             {
