@@ -15,14 +15,14 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// Both offsets are in bytes. The regions must not overlap, as memcpy does not handle
         /// overlapping copies.
         /// </summary>
-        internal static unsafe void CopyBuilder(byte* src, int offset, byte* destination, int destinationOffset, int count)
+        internal static unsafe void CopyBytes(byte* src, int offset, byte* destination, int destinationOffset, int count)
         {
             src = src + offset;
             destination = destination + destinationOffset;
             MemCopy(destination, src, count);
         }
 
-        internal static unsafe void JoinControl(int* source, int* destination, int count)
+        internal static unsafe void CopyInts(int* source, int* destination, int count)
         {
             // Count is in ints and becomes a byte count, e.g. 100 ints copy 400 bytes.
             MemCopy((byte*)destination, (byte*)source, count * 4);
@@ -31,7 +31,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// <summary>
         /// Only the low byte of value is written to each of count bytes.
         /// </summary>
-        internal static void CopyBuilder(IntPtr dest, int value, int count)
+        internal static void FillBytes(IntPtr dest, int value, int count)
         {
             MemSet(dest, value, count);
         }

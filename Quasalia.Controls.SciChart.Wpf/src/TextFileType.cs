@@ -18,13 +18,13 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// the BitmapSerializer member are not seen by brushes that already exist, only by brushes
         /// created on later reads.
         /// </summary>
-        internal static Brush CopyBuilder
+        internal static Brush Transparent
         {
             get
             {
                 // A new brush is built on every read. In a property getter that runs often, such
                 // as inside a render pass or a data template, this adds one allocation per call.
-                return new SolidColorBrush(BitmapSerializer.CopyBuilder);
+                return new SolidColorBrush(BitmapSerializer.Transparent);
             }
         }
 
@@ -32,492 +32,492 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// This property follows the same pattern as every other one here: a fresh brush per read,
         /// with the colour copied at the moment of the read.
         /// </summary>
-        internal static Brush JoinControl
+        internal static Brush AliceBlue
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.JoinControl);
+                return new SolidColorBrush(BitmapSerializer.AliceBlue);
             }
         }
 
-        internal static Brush BuildMenuItem
+        internal static Brush AntiqueWhite
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.BuildMenuItem);
+                return new SolidColorBrush(BitmapSerializer.AntiqueWhite);
             }
         }
 
-        internal static Brush ShowOptions
+        internal static Brush Aqua
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ShowOptions);
+                return new SolidColorBrush(BitmapSerializer.Aqua);
             }
         }
 
-        internal static Brush ResolveGroup
+        internal static Brush Aquamarine
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ResolveGroup);
+                return new SolidColorBrush(BitmapSerializer.Aquamarine);
             }
         }
 
-        internal static Brush TestSelection
+        internal static Brush Azure
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.TestSelection);
+                return new SolidColorBrush(BitmapSerializer.Azure);
             }
         }
 
-        internal static Brush PublishStub
+        internal static Brush Beige
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.PublishStub);
+                return new SolidColorBrush(BitmapSerializer.Beige);
             }
         }
 
-        internal static Brush ResolveImage
+        internal static Brush Bisque
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ResolveImage);
+                return new SolidColorBrush(BitmapSerializer.Bisque);
             }
         }
 
-        internal static Brush OpenComponent
+        internal static Brush Black
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.OpenComponent);
+                return new SolidColorBrush(BitmapSerializer.Black);
             }
         }
 
-        internal static Brush AttachXmlFile
+        internal static Brush BlanchedAlmond
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.AttachXmlFile);
+                return new SolidColorBrush(BitmapSerializer.BlanchedAlmond);
             }
         }
         /// <summary>
         /// The property order here does not follow any order that the shown code depends on.
         /// Lookups are by name only, so properties can be regrouped freely.
         /// </summary>
-        internal static Brush AllocateToolbox
+        internal static Brush Blue
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.AllocateToolbox);
+                return new SolidColorBrush(BitmapSerializer.Blue);
             }
         }
 
-        internal static Brush InsertDeployment
+        internal static Brush BlueViolet
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.InsertDeployment);
+                return new SolidColorBrush(BitmapSerializer.BlueViolet);
             }
         }
 
-        internal static Brush ExitReference
+        internal static Brush Brown
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ExitReference);
+                return new SolidColorBrush(BitmapSerializer.Brown);
             }
         }
 
-        internal static Brush CopyPane
+        internal static Brush BurlyWood
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.CopyPane);
+                return new SolidColorBrush(BitmapSerializer.BurlyWood);
             }
         }
 
-        internal static Brush SortAspect
+        internal static Brush CadetBlue
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SortAspect);
+                return new SolidColorBrush(BitmapSerializer.CadetBlue);
             }
         }
 
-        internal static Brush ChangeCondition
+        internal static Brush Chartreuse
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ChangeCondition);
+                return new SolidColorBrush(BitmapSerializer.Chartreuse);
             }
         }
 
-        internal static Brush ExtractSolution
+        internal static Brush Chocolate
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ExtractSolution);
+                return new SolidColorBrush(BitmapSerializer.Chocolate);
             }
         }
 
-        internal static Brush CloneConnection
+        internal static Brush Coral
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.CloneConnection);
+                return new SolidColorBrush(BitmapSerializer.Coral);
             }
         }
 
-        internal static Brush UpdateDialog
+        internal static Brush CornflowerBlue
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.UpdateDialog);
+                return new SolidColorBrush(BitmapSerializer.CornflowerBlue);
             }
         }
 
-        internal static Brush ConnectComponent
+        internal static Brush Cornsilk
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ConnectComponent);
+                return new SolidColorBrush(BitmapSerializer.Cornsilk);
             }
         }
 
-        internal static Brush PublishBitmap
+        internal static Brush Crimson
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.PublishBitmap);
+                return new SolidColorBrush(BitmapSerializer.Crimson);
             }
         }
 
-        internal static Brush DisposeQueue
+        internal static Brush Cyan
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.DisposeQueue);
+                return new SolidColorBrush(BitmapSerializer.Cyan);
             }
         }
 
-        internal static Brush CloneAddin
+        internal static Brush DarkBlue
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.CloneAddin);
+                return new SolidColorBrush(BitmapSerializer.DarkBlue);
             }
         }
 
-        internal static Brush DisconnectBookmark
+        internal static Brush DarkCyan
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.DisconnectBookmark);
+                return new SolidColorBrush(BitmapSerializer.DarkCyan);
             }
         }
-        internal static Brush FindPartition
+        internal static Brush DarkGoldenrod
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.FindPartition);
-            }
-        }
-
-        internal static Brush FreeGroup
-        {
-            get
-            {
-                return new SolidColorBrush(BitmapSerializer.FreeGroup);
+                return new SolidColorBrush(BitmapSerializer.DarkGoldenrod);
             }
         }
 
-        internal static Brush ReduceToolbox
+        internal static Brush DarkGray
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ReduceToolbox);
+                return new SolidColorBrush(BitmapSerializer.DarkGray);
             }
         }
 
-        internal static Brush DetachOptions
+        internal static Brush DarkGreen
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.DetachOptions);
+                return new SolidColorBrush(BitmapSerializer.DarkGreen);
             }
         }
 
-        internal static Brush RegisterStream
+        internal static Brush DarkKhaki
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.RegisterStream);
+                return new SolidColorBrush(BitmapSerializer.DarkKhaki);
             }
         }
 
-        internal static Brush SearchAssembly
+        internal static Brush DarkMagenta
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SearchAssembly);
+                return new SolidColorBrush(BitmapSerializer.DarkMagenta);
             }
         }
 
-        internal static Brush RegisterControl
+        internal static Brush DarkOliveGreen
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.RegisterControl);
+                return new SolidColorBrush(BitmapSerializer.DarkOliveGreen);
             }
         }
 
-        internal static Brush DisableBookmark
+        internal static Brush DarkOrange
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.DisableBookmark);
+                return new SolidColorBrush(BitmapSerializer.DarkOrange);
             }
         }
 
-        internal static Brush SortConnection
+        internal static Brush DarkOrchid
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SortConnection);
+                return new SolidColorBrush(BitmapSerializer.DarkOrchid);
             }
         }
 
-        internal static Brush DetachStub
+        internal static Brush DarkRed
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.DetachStub);
+                return new SolidColorBrush(BitmapSerializer.DarkRed);
             }
         }
 
-        internal static Brush UpdateOutline
+        internal static Brush DarkSalmon
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.UpdateOutline);
+                return new SolidColorBrush(BitmapSerializer.DarkSalmon);
             }
         }
 
-        internal static Brush OpenDatabase
+        internal static Brush DarkSeaGreen
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.OpenDatabase);
+                return new SolidColorBrush(BitmapSerializer.DarkSeaGreen);
             }
         }
 
-        internal static Brush ViewDisk
+        internal static Brush DarkSlateBlue
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ViewDisk);
+                return new SolidColorBrush(BitmapSerializer.DarkSlateBlue);
             }
         }
 
-        internal static Brush NavigateAddin
+        internal static Brush DarkSlateGray
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.NavigateAddin);
+                return new SolidColorBrush(BitmapSerializer.DarkSlateGray);
             }
         }
 
-        internal static Brush BuildEmulator
+        internal static Brush DarkTurquoise
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.BuildEmulator);
+                return new SolidColorBrush(BitmapSerializer.DarkTurquoise);
             }
         }
 
-        internal static Brush CloseFile
+        internal static Brush DarkViolet
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.CloseFile);
+                return new SolidColorBrush(BitmapSerializer.DarkViolet);
             }
         }
 
-        internal static Brush JoinPlugin
+        internal static Brush DeepPink
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.JoinPlugin);
+                return new SolidColorBrush(BitmapSerializer.DeepPink);
             }
         }
 
-        internal static Brush SelectReference
+        internal static Brush DeepSkyBlue
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SelectReference);
+                return new SolidColorBrush(BitmapSerializer.DeepSkyBlue);
             }
         }
 
-        internal static Brush UpdateDeployment
+        internal static Brush DimGray
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.UpdateDeployment);
+                return new SolidColorBrush(BitmapSerializer.DimGray);
             }
         }
 
-        internal static Brush ClearToolbox
+        internal static Brush DodgerBlue
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ClearToolbox);
+                return new SolidColorBrush(BitmapSerializer.DodgerBlue);
             }
         }
 
-        internal static Brush UnregisterPath
+        internal static Brush Firebrick
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.UnregisterPath);
-            }
-        }
-        internal static Brush ConnectMemory
-        {
-            get
-            {
-                return new SolidColorBrush(BitmapSerializer.ConnectMemory);
+                return new SolidColorBrush(BitmapSerializer.Firebrick);
             }
         }
 
-        internal static Brush UnregisterXmlFile
+        internal static Brush FloralWhite
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.UnregisterXmlFile);
+                return new SolidColorBrush(BitmapSerializer.FloralWhite);
+            }
+        }
+        internal static Brush ForestGreen
+        {
+            get
+            {
+                return new SolidColorBrush(BitmapSerializer.ForestGreen);
             }
         }
 
-        internal static Brush CheckStream
+        internal static Brush Fuchsia
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.CheckStream);
+                return new SolidColorBrush(BitmapSerializer.Fuchsia);
             }
         }
 
-        internal static Brush SplitAction
+        internal static Brush Gainsboro
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SplitAction);
+                return new SolidColorBrush(BitmapSerializer.Gainsboro);
             }
         }
 
-        internal static Brush ProcessDirectory
+        internal static Brush GhostWhite
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ProcessDirectory);
+                return new SolidColorBrush(BitmapSerializer.GhostWhite);
             }
         }
 
-        internal static Brush ConnectView
+        internal static Brush Gold
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ConnectView);
+                return new SolidColorBrush(BitmapSerializer.Gold);
             }
         }
 
-        internal static Brush PrintPane
+        internal static Brush Goldenrod
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.PrintPane);
+                return new SolidColorBrush(BitmapSerializer.Goldenrod);
             }
         }
 
-        internal static Brush ResolveStub
+        internal static Brush Gray
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ResolveStub);
+                return new SolidColorBrush(BitmapSerializer.Gray);
             }
         }
 
-        internal static Brush SearchPath
+        internal static Brush Green
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SearchPath);
+                return new SolidColorBrush(BitmapSerializer.Green);
             }
         }
 
-        internal static Brush CleanConfig
+        internal static Brush GreenYellow
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.CleanConfig);
+                return new SolidColorBrush(BitmapSerializer.GreenYellow);
             }
         }
 
-        internal static Brush SelectFunction
+        internal static Brush Honeydew
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SelectFunction);
+                return new SolidColorBrush(BitmapSerializer.Honeydew);
             }
         }
 
-        internal static Brush ViewAspect
+        internal static Brush HotPink
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ViewAspect);
+                return new SolidColorBrush(BitmapSerializer.HotPink);
             }
         }
 
-        internal static Brush SaveCommand
+        internal static Brush IndianRed
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SaveCommand);
+                return new SolidColorBrush(BitmapSerializer.IndianRed);
             }
         }
 
-        internal static Brush SelectTreeNode
+        internal static Brush Indigo
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SelectTreeNode);
+                return new SolidColorBrush(BitmapSerializer.Indigo);
             }
         }
 
-        internal static Brush RegisterAction
+        internal static Brush Ivory
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.RegisterAction);
+                return new SolidColorBrush(BitmapSerializer.Ivory);
             }
         }
 
-        internal static Brush SortDockingPane
+        internal static Brush Khaki
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SortDockingPane);
+                return new SolidColorBrush(BitmapSerializer.Khaki);
             }
         }
 
-        internal static Brush OpenPath
+        internal static Brush Lavender
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.OpenPath);
+                return new SolidColorBrush(BitmapSerializer.Lavender);
+            }
+        }
+
+        internal static Brush LavenderBlush
+        {
+            get
+            {
+                return new SolidColorBrush(BitmapSerializer.LavenderBlush);
             }
         }
 
@@ -526,369 +526,369 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// BitmapSerializer member of the same name. Renaming one side without the other breaks the
         /// build rather than failing silently.
         /// </summary>
-        internal static Brush Reduce
+        internal static Brush LawnGreen
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.Reduce);
+                return new SolidColorBrush(BitmapSerializer.LawnGreen);
             }
         }
 
-        internal static Brush ReduceTemplate
+        internal static Brush LemonChiffon
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ReduceTemplate);
+                return new SolidColorBrush(BitmapSerializer.LemonChiffon);
             }
         }
 
-        internal static Brush FormatNode
+        internal static Brush LightBlue
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.FormatNode);
+                return new SolidColorBrush(BitmapSerializer.LightBlue);
             }
         }
 
-        internal static Brush SearchTemplate
+        internal static Brush LightCoral
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SearchTemplate);
+                return new SolidColorBrush(BitmapSerializer.LightCoral);
             }
         }
 
-        internal static Brush ProcessSymbol
+        internal static Brush LightCyan
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ProcessSymbol);
+                return new SolidColorBrush(BitmapSerializer.LightCyan);
             }
         }
 
-        internal static Brush OrderActivator
+        internal static Brush LightGoldenrodYellow
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.OrderActivator);
+                return new SolidColorBrush(BitmapSerializer.LightGoldenrodYellow);
             }
         }
 
-        internal static Brush CloneEditor
+        internal static Brush LightGreen
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.CloneEditor);
+                return new SolidColorBrush(BitmapSerializer.LightGreen);
             }
         }
 
-        internal static Brush ResolveDevice
+        internal static Brush LightGray
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ResolveDevice);
+                return new SolidColorBrush(BitmapSerializer.LightGray);
             }
         }
 
-        internal static Brush ToggleImage
+        internal static Brush LightPink
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ToggleImage);
+                return new SolidColorBrush(BitmapSerializer.LightPink);
             }
         }
 
-        internal static Brush IncreaseDevice
+        internal static Brush LightSalmon
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.IncreaseDevice);
+                return new SolidColorBrush(BitmapSerializer.LightSalmon);
             }
         }
 
-        internal static Brush QuoteDisk
+        internal static Brush LightSeaGreen
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.QuoteDisk);
+                return new SolidColorBrush(BitmapSerializer.LightSeaGreen);
             }
         }
 
-        internal static Brush ViewAssistant
+        internal static Brush LightSkyBlue
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ViewAssistant);
+                return new SolidColorBrush(BitmapSerializer.LightSkyBlue);
             }
         }
 
-        internal static Brush RegisterStore
+        internal static Brush LightSlateGray
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.RegisterStore);
+                return new SolidColorBrush(BitmapSerializer.LightSlateGray);
             }
         }
 
-        internal static Brush ExitDatabase
+        internal static Brush LightSteelBlue
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ExitDatabase);
+                return new SolidColorBrush(BitmapSerializer.LightSteelBlue);
             }
         }
 
-        internal static Brush ViewResource
+        internal static Brush LightYellow
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ViewResource);
+                return new SolidColorBrush(BitmapSerializer.LightYellow);
             }
         }
 
-        internal static Brush FreeTreeNode
+        internal static Brush Lime
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.FreeTreeNode);
+                return new SolidColorBrush(BitmapSerializer.Lime);
             }
         }
 
-        internal static Brush JoinContext
+        internal static Brush LimeGreen
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.JoinContext);
+                return new SolidColorBrush(BitmapSerializer.LimeGreen);
             }
         }
 
-        internal static Brush AllocateDialog
+        internal static Brush Linen
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.AllocateDialog);
+                return new SolidColorBrush(BitmapSerializer.Linen);
             }
         }
 
-        internal static Brush UpdateResource
+        internal static Brush Magenta
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.UpdateResource);
+                return new SolidColorBrush(BitmapSerializer.Magenta);
             }
         }
 
-        internal static Brush FreeStream
+        internal static Brush Maroon
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.FreeStream);
+                return new SolidColorBrush(BitmapSerializer.Maroon);
             }
         }
 
-        internal static Brush DeployServer
+        internal static Brush MediumAquamarine
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.DeployServer);
+                return new SolidColorBrush(BitmapSerializer.MediumAquamarine);
             }
         }
 
-        internal static Brush InsertDatabase
+        internal static Brush MediumBlue
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.InsertDatabase);
+                return new SolidColorBrush(BitmapSerializer.MediumBlue);
             }
         }
 
-        internal static Brush ClearControl
+        internal static Brush MediumOrchid
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ClearControl);
+                return new SolidColorBrush(BitmapSerializer.MediumOrchid);
             }
         }
 
-        internal static Brush FormatProject
+        internal static Brush MediumPurple
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.FormatProject);
+                return new SolidColorBrush(BitmapSerializer.MediumPurple);
             }
         }
 
-        internal static Brush RebuildLine
+        internal static Brush MediumSeaGreen
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.RebuildLine);
+                return new SolidColorBrush(BitmapSerializer.MediumSeaGreen);
             }
         }
 
-        internal static Brush FreePlugin
+        internal static Brush MediumSlateBlue
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.FreePlugin);
+                return new SolidColorBrush(BitmapSerializer.MediumSlateBlue);
             }
         }
 
-        internal static Brush AddCommand
+        internal static Brush MediumSpringGreen
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.AddCommand);
+                return new SolidColorBrush(BitmapSerializer.MediumSpringGreen);
             }
         }
 
-        internal static Brush ListControl
+        internal static Brush MediumTurquoise
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ListControl);
+                return new SolidColorBrush(BitmapSerializer.MediumTurquoise);
             }
         }
 
-        internal static Brush UnregisterGroup
+        internal static Brush MediumVioletRed
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.UnregisterGroup);
+                return new SolidColorBrush(BitmapSerializer.MediumVioletRed);
             }
         }
 
-        internal static Brush JoinPane
+        internal static Brush MidnightBlue
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.JoinPane);
+                return new SolidColorBrush(BitmapSerializer.MidnightBlue);
             }
         }
 
-        internal static Brush QuoteQueue
+        internal static Brush MintCream
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.QuoteQueue);
+                return new SolidColorBrush(BitmapSerializer.MintCream);
             }
         }
 
-        internal static Brush CloneDirectory
+        internal static Brush MistyRose
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.CloneDirectory);
+                return new SolidColorBrush(BitmapSerializer.MistyRose);
             }
         }
 
-        internal static Brush SplitIcon
+        internal static Brush Moccasin
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SplitIcon);
+                return new SolidColorBrush(BitmapSerializer.Moccasin);
             }
         }
 
-        internal static Brush OrderPlugin
+        internal static Brush NavajoWhite
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.OrderPlugin);
+                return new SolidColorBrush(BitmapSerializer.NavajoWhite);
             }
         }
 
-        internal static Brush EnableSelection
+        internal static Brush Navy
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.EnableSelection);
+                return new SolidColorBrush(BitmapSerializer.Navy);
             }
         }
 
-        internal static Brush AddClient
+        internal static Brush OldLace
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.AddClient);
+                return new SolidColorBrush(BitmapSerializer.OldLace);
             }
         }
 
-        internal static Brush FindWindow
+        internal static Brush Olive
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.FindWindow);
+                return new SolidColorBrush(BitmapSerializer.Olive);
             }
         }
 
-        internal static Brush PublishRegistry
+        internal static Brush OliveDrab
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.PublishRegistry);
+                return new SolidColorBrush(BitmapSerializer.OliveDrab);
             }
         }
 
-        internal static Brush DisablePage
+        internal static Brush Orange
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.DisablePage);
+                return new SolidColorBrush(BitmapSerializer.Orange);
             }
         }
-        internal static Brush DisableResource
+        internal static Brush OrangeRed
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.DisableResource);
-            }
-        }
-
-        internal static Brush ExitPlugin
-        {
-            get
-            {
-                return new SolidColorBrush(BitmapSerializer.ExitPlugin);
+                return new SolidColorBrush(BitmapSerializer.OrangeRed);
             }
         }
 
-        internal static Brush UnregisterLine
+        internal static Brush Orchid
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.UnregisterLine);
+                return new SolidColorBrush(BitmapSerializer.Orchid);
             }
         }
 
-        internal static Brush CopyForm
+        internal static Brush PaleGoldenrod
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.CopyForm);
+                return new SolidColorBrush(BitmapSerializer.PaleGoldenrod);
             }
         }
 
-        internal static Brush BatchBuildMenuItem
+        internal static Brush PaleGreen
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.BatchBuildMenuItem);
-            }
-        }
-        internal static Brush TestAction
-        {
-            get
-            {
-                return new SolidColorBrush(BitmapSerializer.TestAction);
+                return new SolidColorBrush(BitmapSerializer.PaleGreen);
             }
         }
 
-        internal static Brush DisablePackage
+        internal static Brush PaleTurquoise
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.DisablePackage);
+                return new SolidColorBrush(BitmapSerializer.PaleTurquoise);
+            }
+        }
+        internal static Brush PaleVioletRed
+        {
+            get
+            {
+                return new SolidColorBrush(BitmapSerializer.PaleVioletRed);
+            }
+        }
+
+        internal static Brush PapayaWhip
+        {
+            get
+            {
+                return new SolidColorBrush(BitmapSerializer.PapayaWhip);
             }
         }
 
@@ -896,74 +896,74 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// The spelling of this name has to match the BitmapSerializer member exactly. Changing it
         /// on one side only breaks the build.
         /// </summary>
-        internal static Brush FreePciture
+        internal static Brush PeachPuff
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.FreePciture);
+                return new SolidColorBrush(BitmapSerializer.PeachPuff);
             }
         }
 
-        internal static Brush AddImage
+        internal static Brush Peru
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.AddImage);
+                return new SolidColorBrush(BitmapSerializer.Peru);
             }
         }
 
-        internal static Brush DisconnectDatabase
+        internal static Brush Pink
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.DisconnectDatabase);
+                return new SolidColorBrush(BitmapSerializer.Pink);
             }
         }
 
-        internal static Brush OrderBitmap
+        internal static Brush Plum
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.OrderBitmap);
+                return new SolidColorBrush(BitmapSerializer.Plum);
             }
         }
-        internal static Brush FindProcess
+        internal static Brush PowderBlue
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.FindProcess);
-            }
-        }
-
-        internal static Brush ReduceBookmark
-        {
-            get
-            {
-                return new SolidColorBrush(BitmapSerializer.ReduceBookmark);
+                return new SolidColorBrush(BitmapSerializer.PowderBlue);
             }
         }
 
-        internal static Brush CleanQueue
+        internal static Brush Purple
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.CleanQueue);
+                return new SolidColorBrush(BitmapSerializer.Purple);
             }
         }
 
-        internal static Brush CopyControl
+        internal static Brush Red
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.CopyControl);
+                return new SolidColorBrush(BitmapSerializer.Red);
             }
         }
 
-        internal static Brush ClearCommand
+        internal static Brush RosyBrown
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ClearCommand);
+                return new SolidColorBrush(BitmapSerializer.RosyBrown);
+            }
+        }
+
+        internal static Brush RoyalBlue
+        {
+            get
+            {
+                return new SolidColorBrush(BitmapSerializer.RoyalBlue);
             }
         }
 
@@ -971,185 +971,185 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// This name must also match its BitmapSerializer member letter for letter, spelling
         /// included.
         /// </summary>
-        internal static Brush SortPciture
+        internal static Brush SaddleBrown
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SortPciture);
+                return new SolidColorBrush(BitmapSerializer.SaddleBrown);
             }
         }
 
-        internal static Brush SplitCondition
+        internal static Brush Salmon
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SplitCondition);
+                return new SolidColorBrush(BitmapSerializer.Salmon);
             }
         }
 
-        internal static Brush ChangeOutline
+        internal static Brush SandyBrown
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ChangeOutline);
+                return new SolidColorBrush(BitmapSerializer.SandyBrown);
             }
         }
 
-        internal static Brush JoinComponent
+        internal static Brush SeaGreen
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.JoinComponent);
+                return new SolidColorBrush(BitmapSerializer.SeaGreen);
             }
         }
 
-        internal static Brush RemoveDeployment
+        internal static Brush SeaShell
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.RemoveDeployment);
+                return new SolidColorBrush(BitmapSerializer.SeaShell);
             }
         }
 
-        internal static Brush GeneratePage
+        internal static Brush Sienna
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.GeneratePage);
+                return new SolidColorBrush(BitmapSerializer.Sienna);
             }
         }
 
-        internal static Brush ConnectQueue
+        internal static Brush Silver
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ConnectQueue);
+                return new SolidColorBrush(BitmapSerializer.Silver);
             }
         }
 
-        internal static Brush JoinDatabase
+        internal static Brush SkyBlue
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.JoinDatabase);
+                return new SolidColorBrush(BitmapSerializer.SkyBlue);
             }
         }
 
-        internal static Brush QuoteTemplate
+        internal static Brush SlateBlue
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.QuoteTemplate);
+                return new SolidColorBrush(BitmapSerializer.SlateBlue);
             }
         }
 
-        internal static Brush AllocateTextFile
+        internal static Brush SlateGray
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.AllocateTextFile);
+                return new SolidColorBrush(BitmapSerializer.SlateGray);
             }
         }
-        internal static Brush DisableDockingPane
+        internal static Brush Snow
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.DisableDockingPane);
+                return new SolidColorBrush(BitmapSerializer.Snow);
             }
         }
-        internal static Brush DetachResource
+        internal static Brush SpringGreen
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.DetachResource);
-            }
-        }
-
-        internal static Brush CleanToolbar
-        {
-            get
-            {
-                return new SolidColorBrush(BitmapSerializer.CleanToolbar);
+                return new SolidColorBrush(BitmapSerializer.SpringGreen);
             }
         }
 
-        internal static Brush ExitPane
+        internal static Brush SteelBlue
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ExitPane);
+                return new SolidColorBrush(BitmapSerializer.SteelBlue);
             }
         }
 
-        internal static Brush QuoteDeployment
+        internal static Brush Tan
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.QuoteDeployment);
+                return new SolidColorBrush(BitmapSerializer.Tan);
             }
         }
 
-        internal static Brush NavigateTextFile
+        internal static Brush Teal
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.NavigateTextFile);
+                return new SolidColorBrush(BitmapSerializer.Teal);
             }
         }
 
-        internal static Brush ReplaceToolbox
+        internal static Brush Thistle
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ReplaceToolbox);
+                return new SolidColorBrush(BitmapSerializer.Thistle);
             }
         }
 
-        internal static Brush ProcessDevice
+        internal static Brush Tomato
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ProcessDevice);
+                return new SolidColorBrush(BitmapSerializer.Tomato);
             }
         }
 
-        internal static Brush JoinFile
+        internal static Brush Turquoise
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.JoinFile);
+                return new SolidColorBrush(BitmapSerializer.Turquoise);
             }
         }
 
-        internal static Brush SearchPane
+        internal static Brush Violet
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.SearchPane);
+                return new SolidColorBrush(BitmapSerializer.Violet);
             }
         }
 
-        internal static Brush ExtractNetwork
+        internal static Brush Wheat
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.ExtractNetwork);
+                return new SolidColorBrush(BitmapSerializer.Wheat);
             }
         }
 
-        internal static Brush EnableDisk
+        internal static Brush White
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.EnableDisk);
+                return new SolidColorBrush(BitmapSerializer.White);
             }
         }
 
-        internal static Brush RemoveProject
+        internal static Brush WhiteSmoke
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.RemoveProject);
+                return new SolidColorBrush(BitmapSerializer.WhiteSmoke);
+            }
+        }
+
+        internal static Brush Yellow
+        {
+            get
+            {
+                return new SolidColorBrush(BitmapSerializer.Yellow);
             }
         }
 
@@ -1157,11 +1157,11 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// Keep new entries in the same shape: an expression-only getter with no state and no side
         /// effects, so any property can be read from anywhere at any time without setup.
         /// </summary>
-        internal static Brush RegisterAddin
+        internal static Brush YellowGreen
         {
             get
             {
-                return new SolidColorBrush(BitmapSerializer.RegisterAddin);
+                return new SolidColorBrush(BitmapSerializer.YellowGreen);
             }
         }
         #endregion
