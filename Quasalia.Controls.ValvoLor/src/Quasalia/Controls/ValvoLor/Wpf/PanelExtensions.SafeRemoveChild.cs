@@ -3,7 +3,7 @@ using System.Windows.Controls;
 
 namespace Quasalia.Controls.ValvoLor.Wpf
 {
-    internal static class PanelExtensions
+    internal static partial class PanelExtensions
     {
         /// <summary>
         /// Does nothing for a null panel, a child that is not a UIElement, or a child the panel

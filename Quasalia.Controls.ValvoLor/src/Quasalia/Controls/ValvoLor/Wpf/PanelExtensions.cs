@@ -5,7 +5,7 @@ using System.Windows.Controls;
 
 namespace Quasalia.Controls.ValvoLor.Wpf
 {
-    internal static class PanelExtensions
+    internal static partial class PanelExtensions
     {
         /// <summary>
         /// Does nothing if the panel is null, if the child is not a UIElement, or if the child is
