@@ -2,8 +2,8 @@
  * Supplies 2D geometry on WPF Point values: distances, dot and cross products, side-of-line and
  * point-in-triangle tests, segment intersection, collinearity, and bounds checks against a Size.
  * Intersection is the main entry. It first sorts segments by whether they collapse to a single
- * point and hands those cases to Segment and Triangle. Otherwise it solves the parametric line
- * equations, falling back to GetIntersection and GetIntvervals to project one segment onto the
+ * point and hands those cases to GetPointsIntersection and GetPointSegmentIntersection. Otherwise it solves the parametric line
+ * equations, falling back to GetIntersection and ClampToUnitRange to project one segment onto the
  * other when they are collinear. RelativePosition and CrossProduct are shared by the triangle
  * test and the collapsed-segment cases, and every member is static with no state.
  */
@@ -75,17 +75,16 @@ namespace Quasalia.Controls.SciChart.Wpf
             // positive when c lies beyond b along the direction from a to b, and RelativePosition
             // relies on that sign.
             var ab = new Point();
-            var cb = new Point();
+            var bc = new Point();
 
             ab.X = b.X - a.X;
             ab.Y = b.Y - a.Y;
 
-            cb.X = c.X - b.X;
-            cb.Y = c.Y - b.Y;
+            bc.X = c.X - b.X;
+            bc.Y = c.Y - b.Y;
 
             // dot product
-            double dotProduct = (ab.X * cb.X + ab.Y * cb.Y);
-            return dotProduct;
+            return ab.X * bc.X + ab.Y * bc.Y;
         }
 
         /// <summary>
@@ -143,12 +142,12 @@ namespace Quasalia.Controls.SciChart.Wpf
                 // The point is inside unless the three edge cross products take both signs, for
                 // either winding order. A zero cross product fits either side, so a point exactly
                 // on an edge is accepted.
-                double fpe = CrossProduct(point, firstLineStart, firstLineEnd);
-                double spe = CrossProduct(point, firstLineEnd, secondLineEnd);
-                double third = CrossProduct(point, secondLineEnd, firstLineStart);
+                double firstEdge = CrossProduct(point, firstLineStart, firstLineEnd);
+                double secondEdge = CrossProduct(point, firstLineEnd, secondLineEnd);
+                double thirdEdge = CrossProduct(point, secondLineEnd, firstLineStart);
 
-                return !((fpe < -double.Epsilon || spe < -double.Epsilon || third < -double.Epsilon) &&
-                         (fpe > double.Epsilon || spe > double.Epsilon || third > double.Epsilon));
+                return !((firstEdge < -double.Epsilon || secondEdge < -double.Epsilon || thirdEdge < -double.Epsilon) &&
+                         (firstEdge > double.Epsilon || secondEdge > double.Epsilon || thirdEdge > double.Epsilon));
             }
             // One side has collapsed, leaving a segment from the first to the last vertex. For
             // example, vertices (0, 0), (0, 0), (4, 0) test the point against the segment from (0,
@@ -166,21 +165,21 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// </summary>
         internal static double RelativePosition(Point point, Point lineStart, Point lineEnd, bool normalizeOutput = true)
         {
-            double coefficient = CrossProduct(lineStart, lineEnd, point) / Distance(lineStart, lineEnd);
+            double lineDistance = CrossProduct(lineStart, lineEnd, point) / Distance(lineStart, lineEnd);
             if (normalizeOutput)
             {
-                double disFirstLS = DotProduct(lineStart, lineEnd, point);
-                if (disFirstLS > 0)
+                double pastEndDot = DotProduct(lineStart, lineEnd, point);
+                if (pastEndDot > 0)
                 {
                     return Distance(lineEnd, point);
                 }
-                double disSecondLE = DotProduct(lineEnd, lineStart, point);
-                if (disSecondLE > 0)
+                double beforeStartDot = DotProduct(lineEnd, lineStart, point);
+                if (beforeStartDot > 0)
                 {
                     return Distance(lineStart, point);
                 }
             }
-            return Math.Abs(coefficient);
+            return Math.Abs(lineDistance);
         }
 
         /// <summary>
@@ -189,30 +188,30 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// </summary>
         internal static bool Intersection(LineSegment firstSegment, LineSegment secondSegment, out Point intersection)
         {
-            bool isFirstSegmentCorrect = Degenerate(firstSegment);
-            bool isSecondSegmentCorrect = Degenerate(secondSegment);
+            bool isFirstSegmentPoint = Degenerate(firstSegment);
+            bool isSecondSegmentPoint = Degenerate(secondSegment);
 
-            if (isFirstSegmentCorrect)
+            if (isFirstSegmentPoint)
             {
-                if (isSecondSegmentCorrect)
+                if (isSecondSegmentPoint)
                 {
                     // Both segments are points, so they intersect only when their start points
                     // coincide.
-                    return Segment(firstSegment, secondSegment, out intersection);
+                    return GetPointsIntersection(firstSegment, secondSegment, out intersection);
                 }
             }
 
-            if (isFirstSegmentCorrect)
+            if (isFirstSegmentPoint)
             {
-                // The first segment is a point and the second is a real segment, so Triangle
+                // The first segment is a point and the second is a real segment, so GetPointSegmentIntersection
                 // checks whether that point lies on the segment.
-                return Triangle(firstSegment, secondSegment, out intersection);
+                return GetPointSegmentIntersection(firstSegment, secondSegment, out intersection);
             }
 
-            if (isSecondSegmentCorrect)
+            if (isSecondSegmentPoint)
             {
                 // The arguments are swapped so the point-like segment always comes first.
-                return Triangle(secondSegment, firstSegment, out intersection);
+                return GetPointSegmentIntersection(secondSegment, firstSegment, out intersection);
             }
 
             // With P on the first segment as P1 + s*(P2 - P1) and Q on the second as Q1 + t*(Q2 -
@@ -283,7 +282,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// Handles the case where both segments are points. It reports the first point and succeeds
         /// only when the start points are exactly equal, and the out value is set even on failure.
         /// </summary>
-        private static bool Segment(LineSegment firstSegment, LineSegment secondSegment, out Point intersection)
+        private static bool GetPointsIntersection(LineSegment firstSegment, LineSegment secondSegment, out Point intersection)
         {
             Point firstStart = new Point(firstSegment.X1, firstSegment.Y1);
             Point secondStart = new Point(secondSegment.X1, secondSegment.Y1);
@@ -298,7 +297,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// RelativePosition's clamped distance from that point to the second segment is exactly
         /// zero, and the point is returned either way.
         /// </summary>
-        private static bool Triangle(LineSegment firstSegment, LineSegment secondSegment, out Point intersection)
+        private static bool GetPointSegmentIntersection(LineSegment firstSegment, LineSegment secondSegment, out Point intersection)
         {
             Point firstStart = new Point(firstSegment.X1, firstSegment.Y1);
             Point secondStart = new Point(secondSegment.X1, secondSegment.Y1);
@@ -336,22 +335,19 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
 
             var intersectionPoints = new List<Point>();
-            var steps = GetIntvervals(startFraction, endFraction);
+            var fractions = ClampToUnitRange(startFraction, endFraction);
 
             double x;
             double y;
-            Point intersectionPoint;
 
-            foreach (var item in steps)
+            foreach (var coefficient in fractions)
             {
-                var coefficient = item;
                 // Linear interpolation, where coefficient 0 gives the first segment's start and 1
                 // gives its end.
                 x = firstSegmentEnd.X * coefficient + firstSegmentStart.X * (1 - coefficient);
                 y = firstSegmentEnd.Y * coefficient + firstSegmentStart.Y * (1 - coefficient);
 
-                intersectionPoint = new Point(x, y);
-                intersectionPoints.Add(intersectionPoint);
+                intersectionPoints.Add(new Point(x, y));
             }
             return intersectionPoints.ToArray();
         }
@@ -362,7 +358,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// <param name="firstCoefficientValue">The first fraction</param>
         /// <param name="secondCoefficientValue">The second fraction</param>
         /// <returns>Returns the list of intervals</returns>
-        private static double[] GetIntvervals(double firstCoefficientValue, double secondCoefficientValue)
+        private static double[] ClampToUnitRange(double firstCoefficientValue, double secondCoefficientValue)
         {
             // Orders the fractions so the second segment may run either way, then intersects them
             // with [0, 1]. For example, 1.5 and 0.5 give [0.5, 1], -1 and -0.2 give an empty
