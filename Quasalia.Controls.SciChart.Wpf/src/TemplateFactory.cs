@@ -24,32 +24,24 @@ namespace Quasalia.Controls.SciChart.Wpf
 
         public sealed override IPointSeries Execute(ResamplingMode resamplingMode, IndexRange pointRange, int viewportWidth, bool isFifo, bool isCategoryAxis, IList xColumn, IList yColumn, bool? dataIsSorted, bool? dataIsEvenlySpaced, bool? dataIsDisplayedAs2d, IRange visibleXRange)
         {
-            int viewportWidth2 = viewportWidth;
-            IndexRange indexRange = pointRange;
             // A false result skips resampling. The casts throw InvalidCastException unless the
             // columns are IList<uriInstance> and IList<float>.
-            if (StreamManager.ViewReference(resamplingMode, indexRange, viewportWidth2) == false)
+            if (StreamManager.ViewReference(resamplingMode, pointRange, viewportWidth) == false)
             {
-                return new DeploymentDesigner<uriInstance>(indexRange, (IList<uriInstance>)xColumn, (IList<float>)yColumn, isFifo, isCategoryAxis);
+                return new DeploymentDesigner<uriInstance>(pointRange, (IList<uriInstance>)xColumn, (IList<float>)yColumn, isFifo, isCategoryAxis);
             }
             // x is converted once for all branches below, and y is kept as floats.
             IList<double> xList = LineSite.CopyBuilder<uriInstance>((IList<uriInstance>)xColumn);
-            IList<float> list = (IList<float>)yColumn;
+            IList<float> yList = (IList<float>)yColumn;
             // Cluster2D and MinMaxWithUnevenSpacing use StreamManager's helpers, and only the
             // latter receives visibleXRange.
             if (resamplingMode == ResamplingMode.Cluster2D)
             {
-                int viewportWidth3 = viewportWidth;
-                IndexRange indexRange2 = pointRange;
-                bool isCategoryAxis2 = isCategoryAxis;
-                return StreamManager.ViewReference<double, float>(xList, list, indexRange2, viewportWidth3, isCategoryAxis2);
+                return StreamManager.ViewReference<double, float>(xList, yList, pointRange, viewportWidth, isCategoryAxis);
             }
             if (resamplingMode == ResamplingMode.MinMaxWithUnevenSpacing)
             {
-                int viewportWidth4 = viewportWidth;
-                IndexRange indexRange3 = pointRange;
-                bool isCategoryAxis3 = isCategoryAxis;
-                return StreamManager.ViewReference<double, float>(xList, list, indexRange3, viewportWidth4, isCategoryAxis3, visibleXRange);
+                return StreamManager.ViewReference<double, float>(xList, yList, pointRange, viewportWidth, isCategoryAxis, visibleXRange);
             }
             // MinMax and Nyquist skip this block and reach the ResampleMinMax call at the end.
             if (resamplingMode != ResamplingMode.MinMax)
@@ -58,159 +50,130 @@ namespace Quasalia.Controls.SciChart.Wpf
                 {
                     if (resamplingMode == ResamplingMode.Max)
                     {
-                        int viewportWidth5 = viewportWidth;
-                        IndexRange indexRange4 = pointRange;
-                        bool isCategoryAxis4 = isCategoryAxis;
-                        return SelectClient(xList, list, indexRange4, viewportWidth5, isCategoryAxis4);
+                        return SelectClient(xList, yList, pointRange, viewportWidth, isCategoryAxis);
                     }
                     if (resamplingMode == ResamplingMode.Min)
                     {
-                        int viewportWidth6 = viewportWidth;
-                        IndexRange indexRange5 = pointRange;
-                        bool isCategoryAxis5 = isCategoryAxis;
-                        return SearchOptions(xList, list, indexRange5, viewportWidth6, isCategoryAxis5);
+                        return SearchOptions(xList, yList, pointRange, viewportWidth, isCategoryAxis);
                     }
                     else
                     {
                         if (resamplingMode == ResamplingMode.Mid)
                         {
-                            int viewportWidth7 = viewportWidth;
-                            IndexRange indexRange6 = pointRange;
-                            bool isCategoryAxis6 = isCategoryAxis;
-                            return HideDialog(xList, list, indexRange6, viewportWidth7, isCategoryAxis6);
+                            return HideDialog(xList, yList, pointRange, viewportWidth, isCategoryAxis);
                         }
                         // Auto counts each nullable flag only when it is true, so null acts as
                         // false.
                         if (resamplingMode == ResamplingMode.Auto)
                         {
-                            bool? nullable = dataIsDisplayedAs2d;
-                            if (nullable.GetValueOrDefault() && nullable.HasValue)
+                            if (dataIsDisplayedAs2d.GetValueOrDefault() && dataIsDisplayedAs2d.HasValue)
                             {
-                                int viewportWidth8 = viewportWidth2;
-                                IndexRange indexRange7 = indexRange;
-                                bool isCategoryAxis7 = isCategoryAxis;
-                                return StreamManager.ViewReference<double, float>(xList, list, indexRange7, viewportWidth8, isCategoryAxis7);
+                                return StreamManager.ViewReference<double, float>(xList, yList, pointRange, viewportWidth, isCategoryAxis);
                             }
-                            bool? nullable2 = dataIsEvenlySpaced;
                             // Evenly spaced data or a category axis goes to ResampleMinMax.
                             // Otherwise sorted data uses the x-range-aware overload, and unsorted
                             // data is copied unthinned through DeploymentDesigner from the raw
                             // columns.
-                            if (!(nullable2.GetValueOrDefault() && nullable2.HasValue) && !isCategoryAxis)
+                            if (!(dataIsEvenlySpaced.GetValueOrDefault() && dataIsEvenlySpaced.HasValue) && !isCategoryAxis)
                             {
-                                bool? nullable3 = dataIsSorted;
-                                if (nullable3.GetValueOrDefault() && nullable3.HasValue)
+                                if (dataIsSorted.GetValueOrDefault() && dataIsSorted.HasValue)
                                 {
-                                    int viewportWidth9 = viewportWidth;
-                                    IndexRange indexRange8 = pointRange;
-                                    bool isCategoryAxis8 = isCategoryAxis;
-                                    IRange visibleXRange2 = visibleXRange;
-                                    return StreamManager.ViewReference<double, float>(xList, list, indexRange8, viewportWidth9, isCategoryAxis8, visibleXRange2);
+                                    return StreamManager.ViewReference<double, float>(xList, yList, pointRange, viewportWidth, isCategoryAxis, visibleXRange);
                                 }
-                                IndexRange indexRange9 = pointRange;
-                                bool isFifo2 = isFifo;
-                                return new DeploymentDesigner<uriInstance>(indexRange9, (IList<uriInstance>)xColumn, (IList<float>)yColumn, isFifo2, isCategoryAxis);
+                                return new DeploymentDesigner<uriInstance>(pointRange, (IList<uriInstance>)xColumn, (IList<float>)yColumn, isFifo, isCategoryAxis);
                             }
-                            int viewportWidth10 = viewportWidth;
-                            IndexRange indexRange10 = pointRange;
-                            bool isCategoryAxis9 = isCategoryAxis;
-                            return this.ResampleMinMax(xList, list, indexRange10, viewportWidth10, isCategoryAxis9);
+                            return this.ResampleMinMax(xList, yList, pointRange, viewportWidth, isCategoryAxis);
                         }
                         // Reached by any mode value not matched above.
                         throw new Exception(string.Format("Resampling Mode {0} has not been handled", resamplingMode));
                     }
                 }
             }
-            int viewportWidth11 = viewportWidth;
-            IndexRange indexRange11 = pointRange;
-            bool isCategoryAxis10 = isCategoryAxis;
-            return this.ResampleMinMax(xList, list, indexRange11, viewportWidth11, isCategoryAxis10);
+            return this.ResampleMinMax(xList, yList, pointRange, viewportWidth, isCategoryAxis);
         }
 
         /// <summary>
-        /// Buckets the range into groups of num5 points and appends each group's last x twice,
+        /// Buckets the range into groups of bucketSize points and appends each group's last x twice,
         /// paired with its float minimum and maximum widened to double. Example: Min 10, Max 1012
-        /// and viewportWidth 100 give 1003 points, 5 per bucket and num10 1009, so indices 10 to
+        /// and viewportWidth 100 give 1003 points, 5 per bucket and lastBucketEnd 1009, so indices 10 to
         /// 1009 form 200 full buckets and 1010 to 1012 a shorter 201st.
         /// </summary>
         private IPointSeries ResampleMinMax(IList<double> xList, IList<float> yList, IndexRange indexRange, int viewportWidth, bool isCategoryAxis)
         {
-            int num = indexRange.Max;
-            int num2 = indexRange.Min;
-            int num3 = num - num2 + 1;
-            int num4 = 2 * viewportWidth;
-            int num5 = num3 / num4;
-            int capacity = 2 * num3 / num5;
-            Point2DSeries point2DSeries = new Point2DSeries(capacity);
+            int maxIndex = indexRange.Max;
+            int minIndex = indexRange.Min;
+            int pointCount = maxIndex - minIndex + 1;
+            int bucketSize = pointCount / (2 * viewportWidth);
+            Point2DSeries result = new Point2DSeries(2 * pointCount / bucketSize);
             // float.MaxValue sentinels ensure the first value of each bucket replaces both.
-            float num6 = 3.40282347E+38f;
-            float num7 = -3.40282347E+38f;
-            int num8 = num2;
-            int num9 = num5;
-            // This is the last index of the final full bucket; subtracting num3 % num5 trims the
+            float yMin = float.MaxValue;
+            float yMax = float.MinValue;
+            int index = minIndex;
+            int remaining = bucketSize;
+            // This is the last index of the final full bucket; subtracting pointCount % bucketSize trims the
             // remainder.
-            int num10 = num - num3 % num5;
+            int lastBucketEnd = maxIndex - pointCount % bucketSize;
 
             // No x loader is made on a category axis, where x is the index itself.
-            SymbolLoader<double> symbolLoader = (!isCategoryAxis) ? EnumerableExtensions.ViewReference<double>(xList, false) : null;
+            SymbolLoader<double> xLoader = (!isCategoryAxis) ? EnumerableExtensions.ViewReference<double>(xList, false) : null;
 
-            SymbolLoader<float> symbolLoader2 = EnumerableExtensions.ViewReference<float>(yList, true);
-            ServerFactory<double> xBuffer = point2DSeries.SelectClient;
-            ServerFactory<double> yBuffer = point2DSeries.SearchOptions;
-            for (; num8 <= num10; num8++)
+            SymbolLoader<float> yLoader = EnumerableExtensions.ViewReference<float>(yList, true);
+            ServerFactory<double> xBuffer = result.SelectClient;
+            ServerFactory<double> yBuffer = result.SearchOptions;
+            for (; index <= lastBucketEnd; index++)
             {
-                float num11 = symbolLoader2[num8];
+                float y = yLoader[index];
                 // The negated tests also accept equal values and NaN, because comparisons with NaN
                 // are false.
-                if (!(num6 < num11))
+                if (!(yMin < y))
                 {
-                    num6 = num11;
+                    yMin = y;
                 }
-                if (!(num7 > num11))
+                if (!(yMax > y))
                 {
-                    num7 = num11;
+                    yMax = y;
                 }
                 // When the countdown reaches zero, the bucket is closed, emitted and reset.
-                if (--num9 == 0)
+                if (--remaining == 0)
                 {
                     // x falls back to xList when no loader was returned for it.
-                    double num13 = isCategoryAxis ? ((double)num8) : ((symbolLoader != null) ? symbolLoader[num8] : xList[num8]);
-                    xBuffer.Add(num13);
-                    xBuffer.Add(num13);
-                    yBuffer.Add((double)num6);
-                    yBuffer.Add((double)num7);
-                    num6 = 3.40282347E+38f;
-                    num7 = -3.40282347E+38f;
-                    num9 = num5;
+                    double x = isCategoryAxis ? ((double)index) : ((xLoader != null) ? xLoader[index] : xList[index]);
+                    xBuffer.Add(x);
+                    xBuffer.Add(x);
+                    yBuffer.Add((double)yMin);
+                    yBuffer.Add((double)yMax);
+                    yMin = float.MaxValue;
+                    yMax = float.MinValue;
+                    remaining = bucketSize;
                 }
             }
 
             // Points left after the last full bucket are merged into one more pair.
-            if (num != num10)
+            if (maxIndex != lastBucketEnd)
             {
-                while (num8 <= num)
+                while (index <= maxIndex)
                 {
-                    float num11 = symbolLoader2[num8];
+                    float y = yLoader[index];
                     // Direct comparisons are used here, so NaN is ignored.
-                    if (num11 < num6)
+                    if (y < yMin)
                     {
-                        num6 = num11;
+                        yMin = y;
                     }
-                    if (num11 > num7)
+                    if (y > yMax)
                     {
-                        num7 = num11;
+                        yMax = y;
                     }
-                    num8++;
+                    index++;
                 }
                 // The tail pair uses the x at the range's Max index, or Max itself on a category
                 // axis.
-                double num14 = isCategoryAxis ? ((double)num) : ((symbolLoader != null) ? symbolLoader[num] : xList[num]);
-                xBuffer.Add(num14);
-                xBuffer.Add(num14);
-                yBuffer.Add((double)num6);
-                yBuffer.Add((double)num7);
+                double lastX = isCategoryAxis ? ((double)maxIndex) : ((xLoader != null) ? xLoader[maxIndex] : xList[maxIndex]);
+                xBuffer.Add(lastX);
+                xBuffer.Add(lastX);
+                yBuffer.Add((double)yMin);
+                yBuffer.Add((double)yMax);
             }
-            return point2DSeries;
+            return result;
         }
     }
 }
