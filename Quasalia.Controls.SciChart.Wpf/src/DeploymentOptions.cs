@@ -87,25 +87,25 @@ namespace Quasalia.Controls.SciChart.Wpf
         /// <returns>Closest value</returns>
         private long GetNiceNumber(long value, bool isStep)
         {
-            // Splits the value into mantissa and power of ten: 370 gives exp 2 and f 3.7.
+            // Splits the value into mantissa and power of ten: 370 gives exp 2 and mantissa 3.7.
             var exp = Math.Floor(Math.Log10(value));
-            var f = Math.Round(value / Math.Pow(10, exp), 1, MidpointRounding.AwayFromZero);
+            var mantissa = Math.Round(value / Math.Pow(10, exp), 1, MidpointRounding.AwayFromZero);
             long possibleResult;
             // Main part here
             if (isStep)
             {   
                 // Step should be equal to one of 1, 2, 5, 10
-                if (f < 1.5) possibleResult = 1L;
-                else if (f < 3) possibleResult = 2L;
-                else if (f < 7) possibleResult = 5L;
+                if (mantissa < 1.5) possibleResult = 1L;
+                else if (mantissa < 3) possibleResult = 2L;
+                else if (mantissa < 7) possibleResult = 5L;
                 else possibleResult = 10L;
             }
             else
             {
                 // Range can be altered to get "nice" numbers
-                if (f <= 1) possibleResult = 1L;
-                else if (f <= 2) possibleResult = 2L;
-                else if (f <= 5) possibleResult = 5L;
+                if (mantissa <= 1) possibleResult = 1L;
+                else if (mantissa <= 2) possibleResult = 2L;
+                else if (mantissa <= 5) possibleResult = 5L;
                 else possibleResult = 10L;
             }
             
