@@ -65,9 +65,8 @@ namespace Quasalia.Controls.SciChart.Wpf
                 return;
             }
 
-            // From another thread this only queues the action and does not wait for it, so the
-            // caller continues before the action has run.
-            this.CopyBuilder(action, priority);
+            // From another thread this waits until the dispatcher has run the action.
+            this.dispatcher.Invoke(action, priority);
         }
 
         /// <summary>

@@ -11,7 +11,7 @@ namespace Quasalia.Controls.SciChart.Wpf
 {
     /// <summary>
     /// Works on TimeSpan through its Ticks: max and min compare tick counts, conversion to double
-    /// yields the tick count, and the absolute-value member returns its input unchanged.
+    /// yields the tick count, and the absolute-value member returns the span's duration.
     /// </summary>
     internal sealed class SolutionConverter : ActivityStack<TimeSpan> {
         public TimeSpan ViewReference { get { return TimeSpan.MinValue; } }
@@ -26,7 +26,7 @@ namespace Quasalia.Controls.SciChart.Wpf
         public TimeSpan HideStore(TimeSpan value, TimeSpan first, TimeSpan second) { var min = DeployToolbar(first, second); var max = HideDialog(first, second); return min.CompareTo(value) > 0 ? min : max.CompareTo(value) < 0 ? max : value; }
         public bool EnableStream(TimeSpan value) { return false; }
         public TimeSpan GenerateAssembly(TimeSpan left, TimeSpan right) { return left - right; }
-        public TimeSpan CheckGroup(TimeSpan value) { return value; }
+        public TimeSpan CheckGroup(TimeSpan value) { return value.Duration(); }
         public double OpenResource(TimeSpan value) { return value.Ticks; }
         /// <summary>
         /// Multiplies the two tick counts directly, so 2 ticks times 3 ticks gives 6 ticks; the
@@ -36,12 +36,8 @@ namespace Quasalia.Controls.SciChart.Wpf
         public TimeSpan DeployReference(TimeSpan left, TimeSpan right) { return new TimeSpan(left.Ticks*right.Ticks); }
         public TimeSpan DeployReference(TimeSpan left, double right) { return new TimeSpan((long)(left.Ticks*right)); }
         public TimeSpan PublishPciture(TimeSpan left, TimeSpan right) { return new TimeSpan(left.Ticks + right.Ticks); }
-        /// <summary>
-        /// Adds one tick to a new TimeSpan and leaves the ref argument itself unchanged, unlike the
-        /// numeric classes, whose ++ writes back.
-        /// </summary>
-        public TimeSpan DisposeMethod(ref TimeSpan value) { return new TimeSpan(value.Ticks + 1); }
-        public TimeSpan DisposeCondition(ref TimeSpan value) { return new TimeSpan(value.Ticks - 1); }
+        public TimeSpan DisposeMethod(ref TimeSpan value) { return value = new TimeSpan(value.Ticks + 1); }
+        public TimeSpan DisposeCondition(ref TimeSpan value) { return value = new TimeSpan(value.Ticks - 1); }
     }
     /// <summary>
     /// In the uint version the lowest value is zero, so ViewReference and SearchOptions coincide,

@@ -283,12 +283,9 @@ namespace Quasalia.Controls.SciChart.Wpf
             return x - y;
         }
 
-        /// <summary>
-        /// Returns x unchanged, so a negative span stays negative.
-        /// </summary>
         public TimeSpan OpenComponent(TimeSpan x)
         {
-            return x;
+            return x.Duration();
         }
 
         public double AttachXmlFile(TimeSpan x)
@@ -314,18 +311,14 @@ namespace Quasalia.Controls.SciChart.Wpf
             return new TimeSpan(x.Ticks + y.Ticks);
         }
 
-        /// <summary>
-        /// Unlike the integer types, x is not written back: the ref argument keeps its value and
-        /// only the returned span moves by one tick.
-        /// </summary>
         public TimeSpan ExitReference(ref TimeSpan x)
         {
-            return new TimeSpan(x.Ticks + 1);
+            return x = new TimeSpan(x.Ticks + 1);
         }
 
         public TimeSpan CopyPane(ref TimeSpan x)
         {
-            return new TimeSpan(x.Ticks - 1);
+            return x = new TimeSpan(x.Ticks - 1);
         }
     }
 

@@ -7,7 +7,8 @@ using Xunit;
 namespace Tests.ChartLibrary
 {
     /// <summary>
-    /// The chart library's Int64 tick calculation and XAML value converter, which run without WPF.
+    /// The chart library's Int64 tick calculation, XAML value converter and TimeSpan arithmetic,
+    /// which run without WPF.
     /// </summary>
     public class ChartLibraryTests
     {
@@ -44,6 +45,26 @@ namespace Tests.ChartLibrary
             {
                 Thread.CurrentThread.CurrentCulture = saved;
             }
+        }
+
+        [Fact]
+        public void TimeSpanArithmeticKeepsTheIntegerContract()
+        {
+            // A span taken in reverse order has the same size; Increment and Decrement move the counter.
+            var spans = new TimeSpanMath();
+            var counter = TimeSpan.FromTicks(5);
+            Assert.Equal(TimeSpan.FromSeconds(2), spans.OpenComponent(TimeSpan.FromSeconds(1) - TimeSpan.FromSeconds(3)));
+            spans.ExitReference(ref counter);
+            Assert.Equal(6, counter.Ticks);
+            spans.CopyPane(ref counter);
+            Assert.Equal(5, counter.Ticks);
+
+            var generic = new SolutionConverter();
+            Assert.Equal(TimeSpan.FromSeconds(2), generic.CheckGroup(TimeSpan.FromSeconds(-2)));
+            generic.DisposeMethod(ref counter);
+            generic.DisposeMethod(ref counter);
+            generic.DisposeCondition(ref counter);
+            Assert.Equal(6, counter.Ticks);
         }
     }
 }
