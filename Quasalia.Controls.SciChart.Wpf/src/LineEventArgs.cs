@@ -723,9 +723,9 @@ namespace Quasalia.Controls.SciChart.Wpf
 
         public ConditionDictionary HideDialog(ConditionDictionary m)
         {
-            // m is inverted in place, then buz gives this = m⁻¹ × this: the old this is applied
+            // A copy of m is inverted, then buz gives this = m⁻¹ × this: the old this is applied
             // first and the inverse of m after it.
-            ConditionDictionary inverse = m;
+            ConditionDictionary inverse = new ConditionDictionary(m);
             inverse.SearchOptions();
             return buz(inverse);
         }
@@ -740,9 +740,9 @@ namespace Quasalia.Controls.SciChart.Wpf
 
         public ConditionDictionary DeployToolbar(ConditionDictionary m)
         {
-            // After inversion, inverse.buz(this) computes this × m⁻¹, so m's inverse acts first.
-            // The product is then copied back into this.
-            ConditionDictionary inverse = m;
+            // After inverting a copy of m, inverse.buz(this) computes this × m⁻¹, so m's inverse
+            // acts first. The product is then copied back into this.
+            ConditionDictionary inverse = new ConditionDictionary(m);
 
             inverse.SearchOptions();
             this.SelectClient(inverse.buz(this));

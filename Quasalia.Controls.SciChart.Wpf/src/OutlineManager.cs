@@ -847,30 +847,29 @@ namespace Quasalia.Controls.SciChart.Wpf
             }
         }
 
-        public void TestSelection(OutlineResolver row)
+        public void TestSelection(ref OutlineResolver row)
         {
-            // The row object is filled in place; if OutlineResolver is a struct, this changes only
-            // the local copy and the caller sees nothing.
+            // The row is taken by ref, as the vector methods above take it, so the caller's row is filled.
             row.firstFont = this.JoinControl(0, 0);
             row.currentValues = this.JoinControl(0, 1);
             row.currentId = this.JoinControl(0, 2);
         }
 
-        public void PublishStub(OutlineResolver row)
+        public void PublishStub(ref OutlineResolver row)
         {
             row.firstFont = this.JoinControl(1, 0);
             row.currentValues = this.JoinControl(1, 1);
             row.currentId = this.JoinControl(1, 2);
         }
 
-        public void ResolveImage(OutlineResolver row)
+        public void ResolveImage(ref OutlineResolver row)
         {
             row.firstFont = this.JoinControl(2, 0);
             row.currentValues = this.JoinControl(2, 1);
             row.currentId = this.JoinControl(2, 2);
         }
 
-        public void OpenComponent(OutlineResolver row)
+        public void OpenComponent(ref OutlineResolver row)
         {
             row.firstFont = this.JoinControl(3, 0);
             row.currentValues = this.JoinControl(3, 1);
