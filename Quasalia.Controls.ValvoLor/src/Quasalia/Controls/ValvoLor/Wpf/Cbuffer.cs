@@ -8,7 +8,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
     /// rectangle or sprite size in PrimitiveLeft/PrimitiveTop/SpriteOrPrimitiveWidth/SpriteOrPrimitiveHeight; the layout has to match
     /// the shader's constant buffer.
     /// </summary>
-    [StructLayout(LayoutKind.Explicit, Size = 48)]
+    [StructLayout(LayoutKind.Explicit, Size = 64)]
     internal struct ToolbarDesigner
     {
         [FieldOffset(0)]
@@ -29,10 +29,6 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         public float PrimitiveLeft;
         [FieldOffset(44)]
         public float PrimitiveTop;
-        /// <summary>
-        /// This field begins at offset 48 while the declared size is 48, so it lies past the stated
-        /// end.
-        /// </summary>
         [FieldOffset(48)]
         public Vector4 FillColor;
 

@@ -8,7 +8,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
     /// The constant buffer layout is 16-byte aligned. The field offsets must match the shader's
     /// constant buffer exactly, or values land in the wrong registers.
     /// </summary>
-    [StructLayout(LayoutKind.Explicit, Size = 48)]
+    [StructLayout(LayoutKind.Explicit, Size = 64)]
     internal struct PluginScope
     {
         [FieldOffset(0)]
