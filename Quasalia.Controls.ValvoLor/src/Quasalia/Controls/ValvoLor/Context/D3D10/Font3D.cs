@@ -42,8 +42,8 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10
             // in case this is being called more than once, release the current font
             Dispose();
 
-            // Exceptions here are swallowed, so after a failed Load _font stays null because
-            // Dispose above cleared it.
+            // A failed Load leaves _font null, because Dispose above cleared it, and passes the
+            // error on to the caller.
             try
             {
                 Device dxDevice = Direct3D10Renderer.Instance._dx9Device;
@@ -55,6 +55,7 @@ namespace Quasalia.Controls.ValvoLor.Context.D3D10
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
