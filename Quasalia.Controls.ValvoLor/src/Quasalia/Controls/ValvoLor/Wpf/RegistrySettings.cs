@@ -193,9 +193,10 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
             tess.AddContour(inputArray);
 
-            // Positive winding with polygons of size 3 makes the tessellator emit plain triangles.
-            // Self-intersecting outlines are resolved by winding rather than by even-odd.
-            tess.Tessellate(WindingRule.Positive, ElementType.Polygons, 3);
+            // Non-zero winding with polygons of size 3 makes the tessellator emit plain triangles
+            // whichever way the points run. Self-intersecting outlines are resolved by winding
+            // rather than by even-odd.
+            tess.Tessellate(WindingRule.NonZero, ElementType.Polygons, 3);
 
             // Each element is one triangle, so there are three indices per triangle. For example,
             // 4 triangles give 12 vertices.

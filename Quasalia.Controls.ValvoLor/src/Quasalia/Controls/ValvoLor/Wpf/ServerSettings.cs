@@ -156,9 +156,9 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 
                 var tess = new Tess();
                 tess.AddContour(convertedVertices);
-                // Positive winding keeps only areas with positive winding number; three vertices
+                // Non-zero winding keeps the area whichever way the points run; three vertices
                 // per element means each element is one triangle.
-                tess.Tessellate(WindingRule.Positive, ElementType.Polygons, 3);
+                tess.Tessellate(WindingRule.NonZero, ElementType.Polygons, 3);
 
                 // Every tessellated triangle contributes three indexed vertices, e.g. five
                 // triangles give 15.
