@@ -280,7 +280,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
                 // batch always uploads its constants.
                 if (!constantsUploaded || !batch.fb.Equals(currentConstants))
                 {
-                    this.shaderConstants.CopyBuilder(batch.fb);
+                    this.shaderConstants.UpdateValue(batch.fb);
                     currentConstants = batch.fb;
                     constantsUploaded = true;
                 }

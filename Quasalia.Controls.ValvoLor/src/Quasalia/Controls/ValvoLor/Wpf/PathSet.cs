@@ -386,7 +386,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
 			_globalConstants.WorldViewProjection = _globalConstants.WorldView * projectionStack.Top;
 			_globalConstants.WorldViewProjection.Transpose();
 			_globalConstants.WorldView.Transpose();
-			_globalConstantsBuffer.CopyBuilder(_globalConstants);
+			_globalConstantsBuffer.UpdateValue(_globalConstants);
 		}
 
 		/// <summary>

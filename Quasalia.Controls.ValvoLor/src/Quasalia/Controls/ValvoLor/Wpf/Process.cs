@@ -30,7 +30,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         public Process(Device device, T value)
             : this(device)
         {
-            CopyBuilder(value);
+            UpdateValue(value);
         }
 
         public Buffer CopyBuilder
@@ -45,7 +45,7 @@ namespace Quasalia.Controls.ValvoLor.Wpf
         /// Replaces the whole buffer content with value; WriteDiscard drops the previous content
         /// instead of waiting for the GPU to finish reading it.
         /// </summary>
-        public void CopyBuilder(T value)
+        public void UpdateValue(T value)
         {
             using (var dataStream = this.buffer.Map(MapMode.WriteDiscard, MapFlags.None))
             {
